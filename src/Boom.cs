@@ -1,10 +1,12 @@
 using UnityEngine;
+#if false // duplicates enum BoomType in BoomType.cs (that copy is built)
 public enum BoomType
 {
     Green,//绿色
     Money,//超级球爆炸造成的障碍物爆炸给钱
     Blick,//闪光
 }
+#endif
 public class Boom : MonoBehaviour
 {
     public BoomType boomtype;
@@ -77,9 +79,10 @@ public class Boom : MonoBehaviour
             case BoomType.Blick:
                 {
                     times += Time.deltaTime;
-                    // Blick hides itself after more than 3 s only in Normal mode. The timer
-                    // resets, so a reused object counts again from zero.
-                    if (Test._instance.type == ModeType.Normal&& times > 3f)
+                    // Blick hides itself after more than 3 s only when Test.type is test (the
+                    // mode the game runs in). The timer resets, so a reused object counts again
+                    // from zero.
+                    if (Test._instance.type == GameType.test&& times > 3f)
                     {
                         gameObject.SetActive(false);
                         times = 0;

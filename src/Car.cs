@@ -96,7 +96,7 @@ public class Car : MonoBehaviour
                 }
             }
 
-            if (Test._instance.type == Testtype.noramltype && !UIManager._instance.isSuccess && !UIManager._instance.isGameOver && UIManager._instance.CanPLay)
+            if (TestScene._instance.testtype == Testtype.noramltype && !UIManager._instance.isSuccess && !UIManager._instance.isGameOver && UIManager._instance.CanPLay)
             {
                 
                 transform.Translate(Vector3.forward * Test._instance.PLayerMoveSpeed * Time.deltaTime);

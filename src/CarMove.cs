@@ -1,12 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using Tayx.Graphy.Utils.NumString;
 using UnityEngine;
 using DG.Tweening;
 using Newtonsoft.Json.Linq;
-using Sirenix.Utilities;
-using TTSDK;
 using UnityEngine.UI;
+using TestType = GameType;
 
 /// <summary>
 /// Drives the player: drag steering, automatic fire, pickups, jump pads, hits and boss-fight
@@ -20,6 +18,7 @@ public class CarMove : MonoBehaviour
     /// </summary>
     public static CarMove _instance;
     public CarState state;
+    public const CarState CarState_Normal = CarState.Run;
 
     public float Ypoint;
     public GameObject CXK_Win;
@@ -1227,7 +1226,7 @@ public class CarMove : MonoBehaviour
     }
 
     /// <summary>
-    /// Called every frame from Update. Only the pre test scene uses the fire patterns and props.
+    /// Called every frame from Update. Only the pre (formal) scene uses the fire patterns and props.
     /// Other scenes fire single bullets.
     /// </summary>
     public void FireBullet()
@@ -1818,7 +1817,7 @@ public class CarMove : MonoBehaviour
         }
         else if (Test._instance.type == TestType.test)
         {
-            // Outside the pre test scene the key comes from the selected character's secondId, not
+            // Outside the pre (formal) scene the key comes from the selected character's secondId, not
             // the ammo's.
             if (isBoomBullet == false)
             {
@@ -1953,7 +1952,7 @@ public class CarMove : MonoBehaviour
     public Tween TweenSpeed;
 
     /// <summary>
-    /// In the pre test scene, hits go to BossReduceHp (death outside boss fights, HP loss inside).
+    /// In the pre (formal) scene, hits go to BossReduceHp (death outside boss fights, HP loss inside).
     /// In other scenes, hits destroy the player's parent.
     /// </summary>
     void OnCollisionEnter(Collision collision)
@@ -2063,7 +2062,7 @@ public class CarMove : MonoBehaviour
         }
         else
         {
-            // Outside the pre test scene, a sprinting player dies only to walls.
+            // Outside the pre (formal) scene, a sprinting player dies only to walls.
             if (state == CarState.Run)
             {
                 if (collision.gameObject.tag == "Enemy" || collision.gameObject.tag == "CubeBarrier" || collision.gameObject.tag == "DropBarrier" || collision.gameObject.tag == "Wall" || collision.gameObject.tag == "SideBob")
@@ -2703,7 +2702,7 @@ public class CarMove : MonoBehaviour
         }
         else
         {
-            // Outside the pre test scene these hits destroy the player only in Run.
+            // Outside the pre (formal) scene these hits destroy the player only in Run.
             if (state == CarState.Run)
             {
                 if (other.tag == "hammer" || other.transform.tag == "SideBob" || other.transform.tag == "MissileBarrier")

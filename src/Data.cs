@@ -1,4 +1,3 @@
-using SimpleJSON;
 using UnityEngine;
 
 /// <summary>
@@ -100,12 +99,14 @@ public struct LevelModle
     public int color;
 }
 
+#if false // duplicates enum LevelType in GameManager.cs (that copy is built)
 public enum LevelType
 {
     CommonLv,
     Endless,
     SuperLevel
 }
+#endif
 
 public enum SceneID
 {
@@ -246,7 +247,8 @@ public struct TuZiBossModle
 public enum TuZiBossBullet
 {
     Normal,
-    Super
+    Super,
+    Common = Normal, // BossBullet.cs's name for Normal
 }
 
 public struct YuJingBossModle
@@ -517,8 +519,10 @@ public enum DescrbeRefreshType
     Tips,
 }
 
+#if false // duplicates enum Testtype in TestScene.cs (that copy is built)
 public enum Testtype
 {
     Notest,
     test,
 }
+#endif

@@ -2662,7 +2662,7 @@ public class DataCtrl
         List<DropData> ddList = new List<DropData>();
         ddList.Clear();
         CharacterList cl = CharacterLists[id];
-        DropData dd;
+        DropData dd = new DropData();
         if (CharacterLists[id].parm <= GetCharVideoAdsAmount(cl.secondId))
         {
             dd.dropType = DropType.CHARACTER;
@@ -2741,7 +2741,7 @@ public class DataCtrl
             CharacterList cp = CharacterLists[i];
             if (cp.parm > 0 && GetCharacterNewLocked(cp.secondId))
             {
-                DropData dd;
+                DropData dd = new DropData();
                 // cp.id is used as an index into CharacterLists, so ids must match row positions
                 // starting at 0.
                 MeetConditions mc = IsMeetConditions(cp.id);
@@ -3147,7 +3147,7 @@ public class DataCtrl
         // 掉落结果
         if (BoxRewardLists[index].type == 1)
         {
-            DropData dd;       // 奖励
+            DropData dd = new DropData();       // 奖励
             dd.dropType = DropType.COIN;
             dd.id = 1;
             dd.secondId = 1;
@@ -3159,7 +3159,7 @@ public class DataCtrl
         }
         else if (BoxRewardLists[index].type == 2)
         {
-            DropData dd;       // 奖励
+            DropData dd = new DropData();       // 奖励
             dd.dropType = DropType.SCENECHIP;
             dd.id = BoxRewardLists[index].parm;
             // The scene chip is looked up with the reward parm as an index into SceneLists.

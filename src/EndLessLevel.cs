@@ -420,18 +420,18 @@ public class EndLessLevel : MonoBehaviour
 
             UIManager._instance.BtnAgainGame();
 
-        }, failureCB: () =>
+        }, close: () =>
         {
             TTManager.Instance.TTEventAdSend(UIManager._instance.LevelNum, "激励视频",
                 "黑夜模式结算金币钻石翻倍", "黑夜模式", UIManager._instance.LevelNum);
             ADManager.Instance.IsPlayingAD = false;
-        }, startLoadCB: () =>
+        }, show: () =>
         {
             TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频",
                 "黑夜模式结算金币钻石翻倍", "黑夜模式", UIManager._instance.LevelNum);
             DataCtrl.Instance.AddVideoAdsAmount(ADType.DOUBLE);
             ADManager.Instance.IsPlayingAD = true;
-        }, adID: ADID.SettleDouble);
+        }, gameSlotId: ADID.SettleDouble);
     }
 
     private void GetClick()

@@ -307,6 +307,7 @@ public enum SmallLibType
     Large, //宽
     Normal, //窄
     Tall, //高
+    Short = Large, // DeadEffect.cs's name for the wide, low piece
 }
 
 public enum SpecialType
@@ -337,11 +338,13 @@ public enum SpecialType
     FireBombProp,
 }
 
+#if false // duplicates enum WinTitleType in WinTitleAni.cs (that copy is built)
 public enum WinTitleType
 {
     Nomrol,
     Boss
 }
+#endif
 
 public enum effType
 {

@@ -14,6 +14,9 @@ public enum LevelType
     Endless ,
     SuperLevel,
     start,
+    Wall, // wall-type levels (DestroyPassOBJ.cs); no code sets it
+    Common = CommonLv, // LibContorl.cs's name for CommonLv
+    LevelMode = CommonLv, // DestroyGame.cs's name for CommonLv
 }
 
 public class GameManager : MonoBehaviour

@@ -6,6 +6,7 @@ using System.Numerics;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using UnityEngine.UI;
+using Vector2 = UnityEngine.Vector2;
 
 public class MergeBase : MonoBehaviour
 {
@@ -427,7 +428,7 @@ public class MergeBase : MonoBehaviour
             }
             // Only coin purchases deduct the cost and run the callback. Other buy types place the
             // item for free.
-            if (buyType == MergeItemBuyType.BUYMERGEITEMCOINS)
+            if (buyType == MergeItemBuyType.COINS)
             {
                 UtilsCtrl.Instance.AddCoins(-cost, true, true);
                 //TD tt金币使用情况

@@ -2,7 +2,10 @@ using UnityEngine;
 
 public enum Testtype {
     test,
-    formal
+    formal,
+    // CarMove.cs and Car.cs name the formal (real game) mode pre and noramltype
+    pre = formal,
+    noramltype = formal
 }
 /// <summary>
 /// Builds a player by hand only when testtype is test. In formal mode Start does nothing.

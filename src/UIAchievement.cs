@@ -168,7 +168,7 @@ public class UIAchievement : MonoBehaviour
             // Mark the ad as playing when it is shown; DoubleCallback clears the flag when it
             // ends.
             ADManager.Instance.IsPlayingAD=true;
-        },null,adType:ADID.Achievement);
+        },null,gameSlotId:ADID.Achievement);
     }
 
     private void DoubleCallback(){

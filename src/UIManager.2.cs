@@ -6,7 +6,6 @@ using Sirenix.OdinInspector;
 using LitJson;
 using DG.Tweening;
 using Cinemachine;
-using Tayx.Graphy;
 using System.Linq;
 
 public partial class UIManager : MonoBehaviour

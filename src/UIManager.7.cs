@@ -4,8 +4,6 @@ using DG.Tweening;
 using UnityEngine.UI;
 using System;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
-using DG.Tweening.Core.Easing;
 
 public partial class UIManager : MonoBehaviour
 {

@@ -64,7 +64,7 @@ public partial class UIManager : MonoBehaviour
 
         // Rows are bucketed by hard 1 to 3; rows with any other value are ignored. A tier left
         // empty makes Random.Range(0, 0) return 0, and indexing that empty list then throws.
-        foreach (TbRandomLevel randomLevelData in InitData.RandomLevelData.RandomLevelList)
+        foreach (RandomLevelModle randomLevelData in InitData.RandomLevelData.RandomLevelList)
         {
             if (randomLevelData.hard == 1)
                 RandomLibOne.Add(randomLevelData.library_id);

@@ -1,4 +1,3 @@
-using Cython.ECS;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -46,7 +46,7 @@ public class UtilsCtrl : MonoBehaviour
     }
 
     // Coming back from the offline screen at game start moves the UI state back to the menu.
-    if (DataCtrl.Instance.GameState == Enum_GameState.Start &&
+    if (DataCtrl.Instance.GameState == GameStatus.MENU &&
         DataCtrl.Instance.currUIType == UIType.OFFLINE)
     {
       DataCtrl.Instance.currUIType = UIType.MENU;

@@ -291,9 +291,9 @@ public class WingMan : MonoBehaviour
 
             Rigidbody _rigidbody = buttle.GetComponent<Rigidbody>();
 
-            // Speed is only set under the slow-throw type; otherwise the bullet keeps whatever
-            // motion it already had.
-            if (Test._instance.type == TypeList.缓慢扔)
+            // Speed is only set when Test.type is test (the mode the game runs in); otherwise the
+            // bullet keeps whatever motion it already had.
+            if (Test._instance.type == GameType.test)
             {
                 if (transform.name == "body_mod_01 (35)(Clone)")
                 {

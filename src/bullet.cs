@@ -98,9 +98,9 @@ public class bullet : MonoBehaviour
     void Update()
     {
         times += Time.deltaTime;
-        // Lifetime expiry only runs under the DongBian config; under other configs this method
-        // never deactivates the projectile on a timer.
-        if (Test._instance.type == ConfigType.DongBian)
+        // Lifetime expiry only runs when Test.type is test (the mode the game runs in); otherwise
+        // this method never deactivates the projectile on a timer.
+        if (Test._instance.type == GameType.test)
         {
             if (isWingMan)
             {

@@ -11,6 +11,8 @@ namespace DG.Tweening {
             return t is T;
         }
 
+        public static bool IsTweening(this Transform t) => DOTween.IsTweening(t);
+
 
     }
 }

@@ -1,0 +1,37 @@
+// The build's scene list (Unity's scene files are not here): each builder makes the objects and the
+// project's components that scene holds, named as the code finds them. Engine-type fields left empty get
+// blank placeholders when the scene loads (EngineLoop), as a scene file would fill them.
+using UnityEngine;
+
+static class Scenes
+{
+    static GameObject Make(string name, Transform parent = null)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    /// <summary>Scene 0: the splash; SPManager loads scene 1, Loading shows that load's progress.</summary>
+    public static void Splash()
+    {
+        Make("SPManager").AddComponent<SPManager>();
+        Make("Loading").AddComponent<Loading>();
+    }
+
+    /// <summary>Scene 1: boot, privacy consent, sign-in and the start button.</summary>
+    public static void Boot()
+    {
+        GameObject sdk = Make("SdkCtrl");
+        sdk.AddComponent<SdkCtrl>().ShowPrivacyTip = true;
+        Make("CSJSDKManager", sdk.transform).AddComponent<CSJSDKManager>();
+        Make("CSJAIQIYIMsg").AddComponent<CSJAIQIYIMsg>();
+        Make("LibsManager").AddComponent<LibsManager>();
+        Make("UIRewads").AddComponent<UIRewads>();
+    }
+
+    /// <summary>Scene 2: the game.</summary>
+    public static void Game()
+    {
+    }
+}

@@ -1,0 +1,114 @@
+// Stand-in for UnityEngine.Component, Behaviour, MonoBehaviour and ScriptableObject (Unity engine):
+// lookups through the owning GameObject, enabled state, coroutines and Invoke timers run by EngineLoop.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject owner;
+
+        public GameObject gameObject { get { return owner; } }
+
+        public Transform transform { get { return owner.transform; } }
+
+        public override string name
+        {
+            get { return owner != null ? owner.name : base.name; }
+            set { if (owner != null) owner.name = value; else base.name = value; }
+        }
+
+        public string tag
+        {
+            get { return owner.tag; }
+            set { owner.tag = value; }
+        }
+
+        public bool CompareTag(string tag) { return owner.CompareTag(tag); }
+
+        public T GetComponent<T>() { return owner.GetComponent<T>(); }
+
+        public Component GetComponent(Type type) { return owner.GetComponent(type); }
+
+        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+
+        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+
+        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
+
+        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
+
+        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+
+        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
+
+        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledValue = true;
+
+        public bool enabled
+        {
+            get { return enabledValue; }
+            set
+            {
+                if (enabledValue == value) return;
+                enabledValue = value;
+                if (owner != null) EngineLoop.Activate(owner);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return enabledValue && owner != null && owner.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, enabledCalled, started;
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return EngineLoop.StartCoroutine(this, routine, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return StartCoroutine(methodName, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            IEnumerator routine = EngineLoop.CallRoutine(this, methodName, value);
+            return routine == null ? null : EngineLoop.StartCoroutine(this, routine, methodName);
+        }
+
+        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.methodName == methodName); }
+
+        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.Runs(routine)); }
+
+        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
+
+        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
+
+        public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
+
+        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
+
+        public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
+
+        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T)); }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Debug (Unity engine): the console is standard output.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message) { Console.WriteLine(message); }
+
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+
+        public static void LogException(Exception exception) { EngineLoop.Report(exception); }
+    }
+}
