@@ -49,8 +49,61 @@ public static class GameHost
                 return "";
             case "screen":
                 return Screen();
+            case "touch":
+                Touch(words[1], words[2], words.Length > 3 ? words[3] : null);
+                return "";
+            case "mouse":
+                Vector3 at = words.Length > 3 ? new Vector3(Number(words[2]), Number(words[3]), 0f) : Input.mousePosition;
+                Input.SetMouse(at, words[1] == "move" ? Input.GetMouseButton(0) : words[1] == "down");
+                return "";
+            case "pointer":
+                Pointer(words[1], words[2], new Vector2(Number(words[3]), Number(words[4])));
+                return "";
             default:
                 return "unknown command: " + words[0] + "\n";
+        }
+    }
+
+    static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
+
+    static GameObject Named(string name)
+    {
+        GameObject found = GameObject.Find(name);
+        if (found == null) Console.WriteLine("no active object " + name);
+        return found;
+    }
+
+    /// <summary>The physics engine's part: OnTriggerEnter and OnCollisionEnter to both objects.</summary>
+    static void Touch(string name, string otherName, string tag)
+    {
+        GameObject a = Named(name), b = Named(otherName);
+        if (a == null || b == null) return;
+        if (tag != null) b.tag = tag;
+        foreach (GameObject[] pair in new[] { new[] { a, b }, new[] { b, a } })
+        {
+            Collider other = pair[1].GetComponent<Collider>() ?? pair[1].AddComponent<BoxCollider>();
+            EngineLoop.Message(pair[0], "OnTriggerEnter", other);
+            if (!pair[0].activeInHierarchy || !pair[1].activeInHierarchy) continue;
+            EngineLoop.Message(pair[0], "OnCollisionEnter", new Collision(pair[1]));
+        }
+    }
+
+    /// <summary>The EventSystem's part: a pointer or drag event (down, up, begin, end) to the object's handlers.</summary>
+    static void Pointer(string kind, string name, Vector2 position)
+    {
+        GameObject go = Named(name);
+        if (go == null) return;
+        UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData(null) { position = position };
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            try
+            {
+                if (kind == "down" && c is UnityEngine.EventSystems.IPointerDownHandler down) down.OnPointerDown(data);
+                if (kind == "up" && c is UnityEngine.EventSystems.IPointerUpHandler up) up.OnPointerUp(data);
+                if (kind == "begin" && c is UnityEngine.EventSystems.IBeginDragHandler begin) begin.OnBeginDrag(data);
+                if (kind == "end" && c is UnityEngine.EventSystems.IEndDragHandler end) end.OnEndDrag(data);
+            }
+            catch (Exception e) { EngineLoop.Report(e); }
         }
     }
 

@@ -27,7 +27,17 @@ static class Scenes
         Make("CSJSDKManager", sdk.transform).AddComponent<CSJSDKManager>();
         Make("CSJAIQIYIMsg").AddComponent<CSJAIQIYIMsg>();
         Make("LibsManager").AddComponent<LibsManager>();
-        Make("UIRewads").AddComponent<UIRewads>();
+        Rewards(Make("UIRewads"));
+    }
+
+    /// <summary>UIRewads with its level-editor configs, each built from its text in Resources.</summary>
+    static UIRewads Rewards(GameObject go)
+    {
+        UIRewads rewards = go.AddComponent<UIRewads>();
+        LevelEditorConfig config = ScriptableObject.CreateInstance<LevelEditorConfig>();
+        config.txt = Resources.Load<TextAsset>("LevelEditor/LevelEditorConfig1");
+        rewards.levelEditorConfigs = new[] { config };
+        return rewards;
     }
 
     /// <summary>Scene 2: the game.</summary>

@@ -27,3 +27,84 @@ public class BootTests
         Play.Clean();
     }
 }
+
+public class PrivacyPageTests
+{
+    [Fact]
+    public void ThePolicyOpensInTheWebViewAndCloses()
+    {
+        Play.Fresh();
+        Play.Run("wait 3", "tap SdkCtrl.PrivacyCheck", "wait 1");
+        SdkCtrl sdk = (SdkCtrl)GameHost.Find("SdkCtrl");
+        WebViewObject view = GameObject.Find("WebViewObject").GetComponent<WebViewObject>();
+        Assert.True(view.Visibility);
+        Assert.StartsWith("http://privacy.example/", view.Url);
+        Assert.True(sdk.WebViewUIButton.activeSelf);
+        Play.Run("tap SdkCtrl.WebViewBack", "tap SdkCtrl.WebViewClose", "wait 1");
+        Assert.Null(GameObject.Find("WebViewObject"));
+        Assert.False(sdk.WebViewUIButton.activeSelf);
+        Assert.Equal(1, SceneManager.ActiveSceneIndex);
+        Play.Clean();
+    }
+}
+
+public class LoginDateTests
+{
+    static void StartOn(string folder, int day)
+    {
+        GameServer.ClockOffset = System.TimeSpan.FromDays(day);
+        GameHost.Start(folder);
+        Play.Run("wait 3");
+    }
+
+    [Fact]
+    public void TheServerDateKeepsTheLoginStreakAndTheDaysSinceRegistering()
+    {
+        string folder = Play.Fresh();
+        try
+        {
+            StartOn(folder, 0);
+            string today = DataCtrl.Instance.DateNow;
+            Assert.Equal(today, DataCtrl.Instance.RegisterDate);
+            Assert.Equal(today, PlayerPrefs.GetString(DataObject.LASTSIGNINTIME));
+            Assert.Equal(0, DataCtrl.Instance.ContinuousLoginDays);
+            Assert.True(DataCtrl.Instance.IsGotTime);
+
+            StartOn(folder, 1);
+            Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CONTINUOUSLOGINDAYS));
+            Assert.Equal(2, PlayerPrefs.GetInt(DataObject.LOGINDAYS));
+            StartOn(folder, 1);
+            Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CONTINUOUSLOGINDAYS));
+
+            StartOn(folder, 4);
+            Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CONTINUOUSLOGINDAYS));
+            Assert.Equal(5, PlayerPrefs.GetInt(DataObject.LOGINDAYS));
+            Assert.Equal(today, DataCtrl.Instance.RegisterDate);
+            Assert.Equal(DataCtrl.Instance.DateNow, PlayerPrefs.GetString(DataObject.LASTLOGINTIME));
+            Play.Clean();
+        }
+        finally { GameServer.ClockOffset = System.TimeSpan.Zero; }
+    }
+}
+
+public class DataLoaderTests
+{
+    [Fact]
+    public void TablesSkipTheirHeaderAndGroupAchievementsByAdjacentType()
+    {
+        Play.Fresh();
+        Play.Run("wait 2");
+        DataCtrl data = DataCtrl.Instance;
+        Assert.Equal(7, data.SignAwards.Count);
+        Assert.Equal(8, data.AchievementLists.Count);
+        foreach (var track in data.AchievementLists)
+            Assert.All(track, a => Assert.Equal(track[0].conditionType, a.conditionType));
+        Assert.Equal(6, data.DailyTasks.Count);
+        for (int i = 0; i < data.CharacterLists.Count; i++) Assert.Equal(i, data.CharacterLists[i].id);
+        Assert.Equal(0, data.SelectedCharacter);
+        Assert.False(data.GetCharacterNewLocked(data.CharacterLists[0].secondId));
+        Assert.True(data.GetCharacterNewLocked(data.CharacterLists[1].secondId));
+        Assert.Single(data.HandLevelDatas);
+        Play.Clean();
+    }
+}

@@ -369,6 +369,13 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Sends a message to each MonoBehaviour of the object that has that method (no error if none does).</summary>
+        public static void Message(GameObject go, string name, object value)
+        {
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour mb && !mb.destroyed && mb.enabledValue) CallByName(mb, name, value);
+        }
+
         internal static IEnumerator CallRoutine(MonoBehaviour mb, string name, object value)
         {
             MethodInfo m = FindMethod(mb.GetType(), name, 1);
