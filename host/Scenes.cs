@@ -2,8 +2,9 @@
 // project's components that scene holds, named as the code finds them. Engine-type fields left empty get
 // blank placeholders when the scene loads (EngineLoop), as a scene file would fill them.
 using UnityEngine;
+using UnityEngine.UI;
 
-static class Scenes
+static partial class Scenes
 {
     static GameObject Make(string name, Transform parent = null)
     {
@@ -38,10 +39,5 @@ static class Scenes
         config.txt = Resources.Load<TextAsset>("LevelEditor/LevelEditorConfig1");
         rewards.levelEditorConfigs = new[] { config };
         return rewards;
-    }
-
-    /// <summary>Scene 2: the game.</summary>
-    public static void Game()
-    {
     }
 }

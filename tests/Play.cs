@@ -16,6 +16,20 @@ static class Play
         return folder;
     }
 
+    /// <summary>A fresh start through boot, privacy accepted, into scene 2.</summary>
+    public static string Enter()
+    {
+        string folder = Fresh();
+        Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3");
+        Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.ActiveSceneIndex);
+        return folder;
+    }
+
+    public static T Find<T>() where T : Component
+    {
+        return (T)GameHost.Find(typeof(T).Name);
+    }
+
     public static void Run(params string[] commands)
     {
         foreach (string c in commands) GameHost.Run(c);

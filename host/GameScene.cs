@@ -1,0 +1,270 @@
+// Scene 2, the game: menu, merge board and every run mode. Each part makes the objects and components
+// the code finds, and gives inspector arrays and children as many elements as the code and data imply.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+static partial class Scenes
+{
+    static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        return Make(name, parent).AddComponent<T>();
+    }
+
+    /// <summary>An object with these components, and one child per entry of kids holding that component.</summary>
+    static GameObject Ui(string name, Type component = null, Transform parent = null, params Type[] kids)
+    {
+        GameObject go = Make(name, parent);
+        if (component != null) go.AddComponent(component);
+        for (int i = 0; i < kids.Length; i++)
+        {
+            GameObject kid = Make(name + "_" + i, go.transform);
+            if (kids[i] != null) kid.AddComponent(kids[i]);
+        }
+        return go;
+    }
+
+    /// <summary>A prefab (not in the scene) with these components, for an inspector prefab field.</summary>
+    static GameObject Prefab(string name, params Type[] components)
+    {
+        return EngineLoop.BuildAsset(() =>
+        {
+            GameObject go = new GameObject(name);
+            foreach (Type t in components) go.AddComponent(t);
+            return go;
+        });
+    }
+
+    static T[] Many<T>(int count, Func<int, T> make)
+    {
+        T[] items = new T[count];
+        for (int i = 0; i < count; i++) items[i] = make(i);
+        return items;
+    }
+
+    static int Count<TEnum>() where TEnum : Enum
+    {
+        return Enum.GetValues(typeof(TEnum)).Cast<int>().Max() + 1;
+    }
+
+    /// <summary>Rows of the character table: one model, sprite and skill holder per character.</summary>
+    const int Characters = 12;
+
+    /// <summary>Boss kinds that BossTypeNum walks through.</summary>
+    const int Bosses = 7;
+
+    /// <summary>Scene 2: the game: menu, merge board and every run mode.</summary>
+    public static void Game()
+    {
+        World();
+        Player();
+        GameManager game = Managers();
+        Audio();
+        Menu();
+        Merge();
+        Runs(game);
+        Wire();
+    }
+
+    static T One<T>() where T : Object
+    {
+        return Object.FindObjectOfType<T>();
+    }
+
+    /// <summary>Inspector references from one part of the scene to another.</summary>
+    static void Wire()
+    {
+        UtilsCtrl utils = One<UtilsCtrl>();
+        utils.dropObject = One<UIDrops>().transform;
+        utils.chestObject = One<UIChest>().gameObject;
+        utils.moneyObject = One<UIMoney>().gameObject;
+        utils.trialObj = One<UITrial>().gameObject;
+        utils.uiMenuObj = One<UIMenu>().gameObject;
+        utils.offlineObj = One<UIOffline>().gameObject;
+        utils.coinsParticle = Ui("coinsParticle", typeof(ParticleSystem));
+        MergeBase board = One<MergeBase>();
+        board.newMaxLevelObj = One<MergeNewLevel>().gameObject;
+        board.noMoreCoinsObj = One<MergeNoMoreCoins>().gameObject;
+        board.itemPoolObj = One<MergeItemPool>().gameObject;
+        board.storeObj = One<MergeStore>().gameObject;
+        board.ufoObj = One<MergeUFO>().gameObject;
+        board.speedUpObj = One<MergeSpeedup>().gameObject;
+        board.bigDropObj = One<MergeDrop>().gameObject;
+        One<MergeUFO>().ufoObj = One<MergeUFODrop>().gameObject;
+        GameObject ammoAttr = One<AmmoAttr>().gameObject;
+        One<MergeNoMoreCoins>().ammoAttrObj = ammoAttr;
+        One<MergeNewLevel>().ammoAttrObj = ammoAttr;
+        One<MergeDrop>().ammoAttrObj = ammoAttr;
+        One<GameManager>().DialObj = One<Dial>().gameObject;
+    }
+
+    static void World()
+    {
+        Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+        Make("Directional Light").AddComponent<Light>();
+        GameObject canvas = Make("Canvas");
+        Make("SpownText", Make("AllUIspecial", canvas.transform).transform).AddComponent<Text>();
+        foreach (string name in new[] { "AllRoad", "LibParents", "SceneNamePos", "OBJCamera", "SceneNameParent", "AllEffPool" }) Make(name);
+    }
+
+    static void Player()
+    {
+        GameObject player = Make("PLayerNow(Clone)");
+        player.tag = "PlayerReal";
+        player.AddComponent<Car>();
+        GameObject car = Make("PlayerCar", player.transform);
+        car.tag = "PlayerChild";
+        car.AddComponent<BoxCollider>();
+        car.AddComponent<CarMove>();
+        Make("Body", car.transform);
+        Ui("Effects", null, car.transform, typeof(Transform));
+    }
+
+    static GameManager Managers()
+    {
+        GameObject manager = Make("GameManager");
+        UIManager ui = manager.AddComponent<UIManager>();
+        ui.LevelNum = 1;
+        ui.PlanebossBumo_road = Ui("PlanebossBumo_road", typeof(MeshRenderer));
+        ui.Bumo_road = Ui("Bumo_road", typeof(MeshRenderer));
+        ui.mound = Ui("mound", typeof(MeshRenderer));
+        GameManager game = manager.AddComponent<GameManager>();
+        game.AllMan = Make("AllMan");
+        for (int i = 0; i < Characters; i++) Add<PlayerSkill>("Man" + i, game.AllMan.transform);
+        game.FirstBoad = Ui("FirstBoad", typeof(MeshRenderer));
+        manager.AddComponent<UIGuideLevel>();
+
+        Make("TestScene").AddComponent<TestScene>().testtype = Testtype.formal;
+        Make("Test").AddComponent<Test>().type = GameType.test;
+        Make("LibsManager").AddComponent<LibsManager>();
+        UIRewads rewards = Rewards(Make("UIRewads"));
+        rewards.CharSelectSprites = new Sprite[Characters];
+        rewards.characterSprites = new Sprite[Characters];
+        rewards.GameCharSprites = new Sprite[Characters];
+        rewards.materials = new Material[Characters];
+        rewards.ammoSprites = new Sprite[Characters];
+        rewards.runtimeAnimatorControllers = new RuntimeAnimatorController[1];
+        rewards.PrizeWheelSprites = new Sprite[4];
+        rewards.levelBgSmall = new Sprite[2];
+        rewards.leveSpecialBg = new Sprite[3];
+        rewards.levelProgressBg = new Sprite[3];
+        rewards.levelBossIcon = new Sprite[Bosses];
+        rewards.GameBossIcon = new Sprite[Bosses];
+
+        Add<HpManager>("HpManager");
+        CommonEndManager end = Add<CommonEndManager>("CommonEndManager");
+        end.AllPingJia = new Sprite[6];
+        Add<UILanguage>("UILanguage");
+        Add<UtilsCtrl>("UtilsCtrl").charObject = Many(Characters, i => Ui("Character" + i, typeof(Animator)));
+        Add<Msg>("Msg").gameObject.AddComponent<Animator>();
+        Add<BulletManager>("BulletManager");
+        Add<RewardManager>("RewardManager");
+        Add<WingWanManager>("WingWanManager").CurrentMan = new Image[2];
+        Add<CoinAddScirpt>("CoinAddScirpt");
+        return game;
+    }
+
+    static void Audio()
+    {
+        AudioCtrl audio = Add<AudioCtrl>("AudioCtrl");
+        audio.BGM = Make("BGM");
+        // DataCtrl.GetRandomBGM draws from the sources past the 38 effect tracks: 40 in all.
+        for (int i = 0; i < 40; i++) audio.BGM.AddComponent<AudioSource>();
+        audio.SFX = Make("SFX");
+        for (int i = 0; i < Count<AudioSFXType>(); i++) audio.SFX.AddComponent<AudioSource>();
+    }
+
+    static void Menu()
+    {
+        UIMenu menu = Add<UIMenu>("UIMenu");
+        menu.modeBtns = Many(5, i => Ui("ModeButton" + i, typeof(Button), null, null, typeof(Text)));
+        menu.logos = new GameObject[2];
+        Add<UIDrops>("UIDrops").UseButton = Ui("UseButton", typeof(Button), null, typeof(Text));
+        Add<UIChest>("UIChest");
+        Add<UIMoney>("UIMoney");
+        Add<UITrial>("UITrial");
+        Add<UIOffline>("UIOffline");
+        UILevelInfo info = Add<UILevelInfo>("UILevelInfo");
+        info.normalLevels = Many(5, i => Ui("Level" + i, typeof(Image), null, typeof(Text)).AddComponent<Animator>().GetComponent<Image>());
+        info.specialLevels = Many(5, i => Ui("Special" + i, null, null, typeof(Image), typeof(Image), null));
+        foreach (GameObject special in info.specialLevels) Add<Text>("Label", special.transform.GetChild(2));
+        info.specialDesc = new Text[5];
+        UISettings settings = Add<UISettings>("UISettings");
+        settings.stateSprites = new Sprite[2];
+        settings.soundOn = Ui("soundOn", typeof(Image));
+        settings.sfxOn = Ui("sfxOn", typeof(Image));
+        settings.vibrateOn = Ui("vibrateOn", typeof(Image));
+        GameObject daily = Make("UIDailyAchTaskControl");
+        UIDailyAchTaskControl tabs = daily.AddComponent<UIDailyAchTaskControl>();
+        tabs.dailyTaskButton = Ui("dailyTaskButton", typeof(Button), null, null, typeof(Text)).GetComponent<Button>();
+        tabs.signButton = Ui("signButton", typeof(Button), null, null, typeof(Text)).GetComponent<Button>();
+        tabs.achButton = Ui("achButton", typeof(Button), null, null, typeof(Text)).GetComponent<Button>();
+        daily.AddComponent<UIDaily>();
+        UIDailyTask tasks = daily.AddComponent<UIDailyTask>();
+        tasks.tasks = new GameObject[6];
+        tasks.taskLocal = new Text[6];
+        tasks.progressLocal = new Image[6];
+        tasks.progressTextLocal = new Text[6];
+        tasks.taskRewardTextLocal = new Text[6];
+        tasks.getButtonLocal = new Button[6];
+        tasks.goButtonLocal = new Button[6];
+        tasks.getIconLocal = new Image[6];
+        tasks.getButtonTextLocal = new Text[6];
+        tasks.goButtonTextLocal = new Text[6];
+        daily.AddComponent<UIAchievement>();
+        AmmoMod ammo = Add<AmmoMod>("AmmoMod");
+        ammo.weapons = Ui("Weapons", null, null, Many(Characters, i => typeof(Transform))).transform;
+        Add<OpenNewUserContent>("OpenNewUserContent");
+        Add<RedDotTips>("RedDotTips");
+        Add<UserGuideCtrl>("UserGuideCtrl");
+        Add<SuperMode>("SuperMode");
+        Add<Dial>("Dial");
+        Add<DropBoxTicKet>("DropBoxTicKet");
+        Add<UICharacterList>("UICharacterList");
+        Add<CleanScreen>("CleanScreen");
+    }
+
+    static void Merge()
+    {
+        MergeBase board = Add<MergeBase>("MergeBase");
+        board.mergePositions = Many(12, i => Make("MergePos" + i).transform);
+        board.mergePosObjs = Many(12, i => Ui("MergePosObj" + i, typeof(Image), null, typeof(Image)));
+        foreach (GameObject slot in board.mergePosObjs) Add<Text>("Level", slot.transform.GetChild(0));
+        board.mergerParticleObjs = new GameObject[12];
+        Add<MergeUtils>("MergeUtils").mergeBaseObj = board.gameObject;
+        Add<MergeDataCtrl>("MergeDataCtrl");
+        MergeItemPool pool = Add<MergeItemPool>("MergeItemPool");
+        pool.mergeItem = Prefab("MergeItem", typeof(MergeItem), typeof(Animator));
+        pool.mergeSmallBoxItem = Prefab("MergeSmallBoxItem", typeof(MergeDropItem), typeof(Animator));
+        pool.mergeBigBoxItem = Prefab("MergeBigBoxItem", typeof(MergeDropItem), typeof(Animator));
+        Add<MergeIdle>("MergeIdle");
+        Add<MergeNewLevel>("MergeNewLevel");
+        Add<MergeNoMoreCoins>("MergeNoMoreCoins");
+        Add<MergeDrop>("MergeDrop");
+        Add<MergeStore>("MergeStore");
+        Add<MergeUFO>("MergeUFO");
+        Add<MergeSpeedup>("MergeSpeedup");
+        Add<MergeAuto>("MergeAuto");
+        Add<MergeUFODrop>("MergeUFODrop");
+        AmmoAttr attr = Add<AmmoAttr>("AmmoAttr");
+        attr.attrDescs = new Text[4];
+        attr.attrBars = new Image[4];
+        attr.attrValues = new Text[4];
+    }
+
+    static void Runs(GameManager game)
+    {
+        GameObject endless = Make("EndLessLevelGameManger");
+        endless.tag = "EndLessLevelControl";
+        // One landscape per scene environment (SceneEnvData ids 1 to 11), laid end to end by mesh length.
+        endless.AddComponent<EndLessLevel>().LandScapePrefabs = Many(GameDefaultDataManager.Instance.SceneEnvData.Length, i => Prefab("LandScape" + i, typeof(MeshRenderer)));
+        endless.AddComponent<UIGuideEndless>();
+        SuperUIMsg super = Add<SuperUIMsg>("SuperManager");
+        super.landScapePrefab = Prefab("SuperLandScape", typeof(MeshRenderer));
+        game.EndLessManager = endless;
+        game.SuperManager = super.gameObject;
+        super.AllSpcialImg = Many(5, i => Ui("SpecialImg" + i, typeof(Image), null, null, null, typeof(Text)));
+    }
+}

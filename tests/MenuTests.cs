@@ -1,0 +1,79 @@
+using System.Numerics;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests
+{
+    [Fact]
+    public void TheMenuComesUpWithItsTextsAndRunsAMinute()
+    {
+        Play.Enter();
+        Play.Run("wait 60");
+        string screen = GameHost.Run("screen");
+        Assert.Contains(DataCtrl.Instance.LocalizationData.modeLevel, screen);
+        Assert.Contains(DataCtrl.Instance.LocalizationData.dailyTask, screen);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void ChoosingAModeSwitchesTheRunManagerAndItsButton()
+    {
+        Play.Enter();
+        GameManager game = Play.Find<GameManager>();
+        Assert.False(game.EndLessManager.activeSelf);
+        Play.Run("tap UIMenu.BtnMode 1", "wait 1");
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CURRENTMODE));
+        Assert.True(game.EndLessManager.activeSelf);
+        Assert.True(Play.Find<UIMenu>().modeBtns[4].activeSelf);
+        Play.Run("tap UIMenu.BtnMode 2", "wait 1");
+        Assert.True(game.SuperManager.activeSelf);
+        Assert.False(game.EndLessManager.activeSelf);
+        Assert.True(Play.Find<UIMenu>().modeBtns[3].activeSelf);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void TheRoadmapShowsTheNextLevelsAndTheNextCoinLevel()
+    {
+        Play.Enter();
+        UILevelInfo info = Play.Find<UILevelInfo>();
+        Assert.Equal("1", info.normalLevels[0].transform.GetChild(0).GetComponent<Text>().text);
+        Assert.Equal("5", info.normalLevels[4].transform.GetChild(0).GetComponent<Text>().text);
+        GameObject coinLevel = info.specialLevels[info.specialLevels.Length - 1];
+        Assert.Equal("第3关", coinLevel.transform.GetChild(2).GetChild(0).GetComponent<Text>().text);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void TheFirstLaunchGiftComesOnce()
+    {
+        string folder = Play.Enter();
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.FirstGameGift));
+        Assert.Equal(1, DataCtrl.Instance.CleanScreenAmount);
+        Play.Run("tap UIDrops.BtnGet", "wait 1");
+        Assert.Equal(1, DataCtrl.Instance.LifeAmount);
+
+        GameHost.Start(folder);
+        Play.Run("wait 3", "tap SdkCtrl.StartGameButton", "wait 3");
+        Assert.Equal(1, DataCtrl.Instance.CleanScreenAmount);
+        Assert.Equal(1, DataCtrl.Instance.LifeAmount);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void WeaponsOnTheBoardEarnCoins()
+    {
+        Play.Enter();
+        Play.Run("tap UIDrops.BtnGet", "wait 10");
+        BigInteger start = DataCtrl.Instance.CoinsAmount;
+        Play.Run("tap MergeBase.OnBtnQuickBuy", "wait 1");
+        BigInteger afterBuy = DataCtrl.Instance.CoinsAmount;
+        Assert.True(afterBuy < start + 10);
+        Assert.Single(DataCtrl.Instance.MergePosObjLists.FindAll(level => level > 0));
+        Play.Run("wait 30");
+        Assert.True(DataCtrl.Instance.CoinsAmount > afterBuy);
+        Assert.Equal(DataCtrl.Instance.CoinsAmount.ToString(), PlayerPrefs.GetString("coinsAmountMerge"));
+        Play.Clean();
+    }
+}
