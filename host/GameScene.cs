@@ -66,7 +66,21 @@ static partial class Scenes
         Merge();
         Runs(game);
         Wire();
+        MenuJobs();
+        CharacterJobs();
+        MergeJobs();
+        RunJobs();
+        EndlessSuperJobs();
+        GuideJobs();
     }
+
+    // What each group of jobs adds to the scene (one file each: Scene2Menu.cs, Scene2Characters.cs, ...).
+    static partial void MenuJobs();
+    static partial void CharacterJobs();
+    static partial void MergeJobs();
+    static partial void RunJobs();
+    static partial void EndlessSuperJobs();
+    static partial void GuideJobs();
 
     static T One<T>() where T : Object
     {
