@@ -144,6 +144,7 @@ static partial class Scenes
         ui.PlanebossBumo_road = Ui("PlanebossBumo_road", typeof(MeshRenderer));
         ui.Bumo_road = Ui("Bumo_road", typeof(MeshRenderer));
         ui.mound = Ui("mound", typeof(MeshRenderer));
+        ui.SceneNamePos = GameObject.Find("SceneNamePos");
         GameManager game = manager.AddComponent<GameManager>();
         game.AllMan = Make("AllMan");
         for (int i = 0; i < Characters; i++) Add<PlayerSkill>("Man" + i, game.AllMan.transform);
@@ -167,7 +168,9 @@ static partial class Scenes
         rewards.levelBossIcon = new Sprite[Bosses];
         rewards.GameBossIcon = new Sprite[Bosses];
 
-        Add<HpManager>("HpManager");
+        HpManager hp = Add<HpManager>("HpManager");
+        hp.PLayerHpImage = Ui("PLayerHpImage", typeof(Image), null, typeof(Image));
+        Add<Image>("Gradient", hp.PLayerHpImage.transform.GetChild(0));
         CommonEndManager end = Add<CommonEndManager>("CommonEndManager");
         end.AllPingJia = new Sprite[6];
         Add<UILanguage>("UILanguage");
