@@ -145,6 +145,11 @@ static partial class Scenes
         ui.Bumo_road = Ui("Bumo_road", typeof(MeshRenderer));
         ui.mound = Ui("mound", typeof(MeshRenderer));
         ui.SceneNamePos = GameObject.Find("SceneNamePos");
+        // Six track libraries (ids 1 to 6 in the layouts), each with its length in AllLibraryNum.
+        ui.AllGameobject = Make("AllGameobject");
+        ui.AllGameobject.AddComponent<AllLibraryNum>().num.AddRange(Many(6, i => 20f));
+        ui.MoneyLV = new GameObject[3];
+        ui.RoadSurface = Ui("RoadSurface", typeof(GoldBox));
         GameManager game = manager.AddComponent<GameManager>();
         game.AllMan = Make("AllMan");
         for (int i = 0; i < Characters; i++) Add<PlayerSkill>("Man" + i, game.AllMan.transform);
@@ -155,6 +160,7 @@ static partial class Scenes
         Make("Test").AddComponent<Test>().type = GameType.test;
         Make("LibsManager").AddComponent<LibsManager>();
         UIRewads rewards = Rewards(Make("UIRewads"));
+        rewards.Libs = new GameObject[6];
         rewards.CharSelectSprites = new Sprite[Characters];
         rewards.characterSprites = new Sprite[Characters];
         rewards.GameCharSprites = new Sprite[Characters];

@@ -11,6 +11,18 @@ static class Prefabs
 
     public static void Register()
     {
+        // Track pieces (libraries): the code reads each one's PrefabLib and lays it by its children's z.
+        for (int n = 0; n < 40; n++)
+            Add("CreatPrefab/Library/NewLibrary/" + n, () =>
+            {
+                GameObject lib = new GameObject("Library");
+                lib.AddComponent<PrefabLib>();
+                new GameObject("Front").transform.SetParent(lib.transform, false);
+                GameObject back = new GameObject("Back");
+                back.transform.SetParent(lib.transform, false);
+                back.transform.localPosition = new Vector3(0, 0, 20);
+                return lib;
+            });
         // Ground pieces: the track lays them end to end by their mesh length.
         foreach (SceneEnvironment env in GameDefaultDataManager.Instance.SceneEnvData)
             Add("Prefabs/AllPLayerPrefabs/AllGround/Scenario_" + env.ID, () =>

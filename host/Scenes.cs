@@ -28,7 +28,7 @@ static partial class Scenes
         Make("CSJSDKManager", sdk.transform).AddComponent<CSJSDKManager>();
         Make("CSJAIQIYIMsg").AddComponent<CSJAIQIYIMsg>();
         Make("LibsManager").AddComponent<LibsManager>();
-        Rewards(Make("UIRewads"));
+        Rewards(Make("UIRewads")).Libs = new GameObject[6];
     }
 
     /// <summary>UIRewads with its level-editor configs, each built from its text in Resources.</summary>
