@@ -11,6 +11,7 @@ using UnityEngine.UI;
 public static class GameHost
 {
     static string serverUrl;
+    static GameObject pressed;
 
     /// <summary>Starts the game afresh: a new world, scene 0 loaded; prefsFolder (if given) holds the save.</summary>
     public static void Start(string prefsFolder = null)
@@ -56,6 +57,9 @@ public static class GameHost
                 Vector3 at = words.Length > 3 ? new Vector3(Number(words[2]), Number(words[3]), 0f) : Input.mousePosition;
                 Input.SetMouse(at, words[1] == "move" ? Input.GetMouseButton(0) : words[1] == "down");
                 return "";
+            case "click":
+                Click(words[1], words.Length > 2 ? int.Parse(words[2], CultureInfo.InvariantCulture) : 0);
+                return "";
             case "pointer":
                 Pointer(words[1], words[2], new Vector2(Number(words[3]), Number(words[4])));
                 return "";
@@ -88,11 +92,45 @@ public static class GameHost
         }
     }
 
+    /// <summary>A click on a button the game made at run time: the n-th active button of that name.</summary>
+    static void Click(string name, int index)
+    {
+        foreach (GameObject go in EngineLoop.SceneObjects())
+        {
+            Button button = go.GetComponent<Button>();
+            if (!go.activeInHierarchy || go.name != name || button == null || index-- > 0) continue;
+            try { button.onClick.Invoke(); }
+            catch (Exception e) { EngineLoop.Report(e); }
+            return;
+        }
+        Console.WriteLine("no active button " + name);
+    }
+
+    /// <summary>Of the active objects of that name, the one whose rectangle holds the point (else the first).</summary>
+    static GameObject UnderPoint(string name, Vector2 position)
+    {
+        GameObject first = null;
+        foreach (GameObject go in EngineLoop.SceneObjects())
+        {
+            if (!go.activeInHierarchy || go.name != name) continue;
+            if (RectTransformUtility.RectangleContainsScreenPoint((RectTransform)go.transform, position, null)) return go;
+            if (first == null) first = go;
+        }
+        return first;
+    }
+
     /// <summary>The EventSystem's part: a pointer or drag event (down, up, begin, end) to the object's handlers.</summary>
     static void Pointer(string kind, string name, Vector2 position)
     {
-        GameObject go = Named(name);
-        if (go == null) return;
+        // As the EventSystem: a press goes to the object of that name under the point; its release and
+        // its drag's end go to the object that was pressed.
+        GameObject go = (kind == "up" || kind == "end") && pressed != null && pressed.activeInHierarchy && pressed.name == name ? pressed : UnderPoint(name, position);
+        if (go == null)
+        {
+            Console.WriteLine("no active object " + name);
+            return;
+        }
+        if (kind == "down" || kind == "begin") pressed = go;
         UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData(null) { position = position };
         foreach (Component c in go.GetComponents<Component>())
         {

@@ -781,6 +781,7 @@ public class UICharacterList : MonoBehaviour
         skillImageMax.DOFillAmount(tmp_skill_max / DataCtrl.Instance.SkillMax, 0.5f);
         generationImageMax.DOFillAmount(tmp_generation_max / DataCtrl.Instance.GenerationMax, 0.5f);
         speedNumImageMax.DOFillAmount(tmp_speed_max / DataCtrl.Instance.SpeedMax, 0.5f);
+        ShowUpgradeBtn();
     }
 
     private string GetName(int id)

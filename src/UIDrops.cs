@@ -104,7 +104,7 @@ public class UIDrops : MonoBehaviour
                 // Coins are granted as soon as the drop is shown. The double path in
                 // DoubleCallback then adds twice the amount again, so a doubled coin drop totals
                 // three times the amount.
-                UtilsCtrl.Instance.AddCoins(dropData.amount, true, true);
+                UtilsCtrl.Instance.AddCoins(dropData.Amount, true, true);
                 canRotate = true;
                 break;
             // A character drop is granted on display: it is marked as newly unlocked and taken off
