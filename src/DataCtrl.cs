@@ -1415,6 +1415,8 @@ public class DataCtrl
         StatisticsBossLvDie = PlayerPrefs.GetInt(DataObject.StatisticsBossLvDie, 0);
         IsBossLvPLayDie = PlayerPrefs.GetInt(DataObject.IsBossLvPLayDie, 0);
 
+        // A new day resets the daily counters and claims before they are read.
+        GetTicket();
         GetDailyTaskData();
 
         // This counter starts at 15 on a fresh install.
@@ -3151,7 +3153,7 @@ public class DataCtrl
             dd.dropType = DropType.COIN;
             dd.id = 1;
             dd.secondId = 1;
-            dd.amount = BoxRewardLists[index].parm;
+            dd.Amount = BoxRewardLists[index].parm;
             dd.DropPosition = "宝箱掉落";
             dd.CallBack = null;
             ddList.Add(dd);

@@ -191,7 +191,7 @@ public class UIAchievement : MonoBehaviour
 
         for(var i=0 ; i< scrollParent.childCount; i++){
             List<AchievementList> items = DataCtrl.Instance.AchievementLists[i];
-            if(scrollParent.GetChild(i).GetChild(5).gameObject.activeInHierarchy){
+            if(scrollParent.GetChild(i).GetChild(6).gameObject.activeInHierarchy){
                 // Add this goal's reward before clearing it, for the same reason as the single
                 // collect.
                 data.amount+=items[DataCtrl.Instance.GetAchievementCleared(i)].rewardParm;
