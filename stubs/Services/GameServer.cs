@@ -43,20 +43,6 @@ public static class GameServer
         }
     }
 
-    /// <summary>The base URL of the running server, or null.</summary>
-    public static string BaseUrl => baseUrl;
-
-    public static void Stop()
-    {
-        lock (gate)
-        {
-            if (listener == null) return;
-            try { listener.Close(); } catch { }
-            listener = null;
-            baseUrl = null;
-        }
-    }
-
     static int FreePort()
     {
         var t = new TcpListener(IPAddress.Loopback, 0);
