@@ -25,27 +25,12 @@ namespace UnityEngine
             set { owner.tag = value; }
         }
 
-        public bool CompareTag(string tag) { return owner.CompareTag(tag); }
-
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
 
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-
-        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
-
-        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -63,7 +48,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return enabledValue && owner != null && owner.activeInHierarchy; } }
+        internal bool isActiveAndEnabled { get { return enabledValue && owner != null && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -77,12 +62,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = EngineLoop.CallRoutine(this, methodName, value);
+            IEnumerator routine = EngineLoop.CallRoutine(this, methodName);
             return routine == null ? null : EngineLoop.StartCoroutine(this, routine, methodName);
         }
 
@@ -94,15 +74,9 @@ namespace UnityEngine
 
         public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
 
-        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal readonly string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done, waitEndOfFrame;
-        internal float waitUntil, waitRealUntil;
+        internal float waitUntil;
         internal int frame;
         internal AsyncOperation waitOperation;
         internal Coroutine waitCoroutine;
@@ -35,13 +35,6 @@ namespace UnityEngine
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSecondsRealtime(float time) { seconds = time; }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction

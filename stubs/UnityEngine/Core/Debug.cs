@@ -10,7 +10,5 @@ namespace UnityEngine
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-
-        public static void LogException(Exception exception) { EngineLoop.Report(exception); }
     }
 }

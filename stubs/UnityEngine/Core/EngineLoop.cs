@@ -376,15 +376,15 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && !mb.destroyed && mb.enabledValue) CallByName(mb, name, value);
         }
 
-        internal static IEnumerator CallRoutine(MonoBehaviour mb, string name, object value)
+        internal static IEnumerator CallRoutine(MonoBehaviour mb, string name)
         {
-            MethodInfo m = FindMethod(mb.GetType(), name, 1);
+            MethodInfo m = FindMethod(mb.GetType(), name, 0);
             if (m == null)
             {
                 Debug.LogError("Coroutine '" + name + "' couldn't be started!");
                 return null;
             }
-            try { return m.Invoke(mb, m.GetParameters().Length == 0 ? null : new object[] { value }) as IEnumerator; }
+            try { return m.Invoke(mb, null) as IEnumerator; }
             catch (Exception e) { Report(e); return null; }
         }
 
@@ -435,7 +435,6 @@ namespace UnityEngine
                 if (co.done || co.waitEndOfFrame != endOfFrame) continue;
                 if (co.frame == Time.frameCount && !endOfFrame) continue;
                 if (co.waitUntil > Time.time) continue;
-                if (co.waitRealUntil > Time.unscaledTime) continue;
                 if (co.waitOperation != null && !co.waitOperation.isDone) continue;
                 if (co.waitCoroutine != null && !co.waitCoroutine.done) continue;
                 Advance(co);
@@ -444,7 +443,7 @@ namespace UnityEngine
 
         static void Advance(Coroutine co)
         {
-            co.waitUntil = co.waitRealUntil = 0f;
+            co.waitUntil = 0f;
             co.waitOperation = null;
             co.waitCoroutine = null;
             co.waitEndOfFrame = false;
@@ -469,7 +468,6 @@ namespace UnityEngine
                 }
                 object current = top.Current;
                 if (current is WaitForSeconds wait) co.waitUntil = Time.time + wait.seconds;
-                else if (current is WaitForSecondsRealtime real) co.waitRealUntil = Time.unscaledTime + real.seconds;
                 else if (current is WaitForEndOfFrame) co.waitEndOfFrame = true;
                 else if (current is AsyncOperation op) co.waitOperation = op;
                 else if (current is Coroutine other) co.waitCoroutine = other;
@@ -504,12 +502,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {
-            invokes.RemoveAll(i => i.owner == mb && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invokes.Exists(i => i.owner == mb && i.method == method);
+            invokes.RemoveAll(i => i.owner == mb && i.method == method);
         }
 
         static void RunInvokes()

@@ -73,12 +73,6 @@ namespace UnityEngine
             dirty |= Values.Remove(key);
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            dirty = true;
-        }
-
         static void Set(string key, string value)
         {
             Values[key] = value;

@@ -10,9 +10,7 @@ namespace UnityEngine
 
         public static float time { get; private set; }
 
-        public static float unscaledTime { get; private set; }
-
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
+        internal static float unscaledTime { get; private set; }
 
         public static int frameCount { get; private set; }
 
