@@ -99,6 +99,8 @@ public static class GameHost
         {
             Button button = go.GetComponent<Button>();
             if (!go.activeInHierarchy || go.name != name || button == null || index-- > 0) continue;
+            // The input module selects what it presses before the click.
+            UnityEngine.EventSystems.EventSystem.current?.SetSelectedGameObject(go);
             try { button.onClick.Invoke(); }
             catch (Exception e) { EngineLoop.Report(e); }
             return;

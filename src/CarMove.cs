@@ -3272,12 +3272,13 @@ public class CarMove : MonoBehaviour
                         UIManager._instance.LittleHeart.SetActive(false);
                         UIManager._instance.BtnResurgence.onClick.AddListener(UIManager._instance.LookTVPLayerResurgence);
                         // The forced ad pops 0.5 s after the ad button if isOpenCoerce is 1.
+                        // The player is hidden by now, so the timer runs on UIManager.
                         if (cor1 != null)
                         {
-                            StopCoroutine("showCor1");
+                            UIManager._instance.StopCoroutine(cor1);
                         }
 
-                        cor1 = StartCoroutine("showCor1");
+                        cor1 = UIManager._instance.StartCoroutine(showCor1());
                     }
 
                     DiedAndSuccessPlayerSkill();

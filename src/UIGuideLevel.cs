@@ -107,9 +107,7 @@ public class UIGuideLevel : MonoBehaviour
                     TipsSprites[DataCtrl.Instance.LevelGuideCount] == null)
                 {
                     DataCtrl.Instance.LevelGuideCount +=1;
-                    // The value written to local data is LevelGuide, not the LevelGuideCount that
-                    // was just incremented.
-                    DataCtrl.Instance.WriteUserLocalIntData(DataObject.LEVELGUIDECOUNT, DataCtrl.Instance.LevelGuide);
+                    DataCtrl.Instance.WriteUserLocalIntData(DataObject.LEVELGUIDECOUNT, DataCtrl.Instance.LevelGuideCount);
                 }
 
 
@@ -166,7 +164,7 @@ public class UIGuideLevel : MonoBehaviour
         if (currStep >= steps.Length)
         {
             DataCtrl.Instance.LevelGuideCount +=1;
-            DataCtrl.Instance.WriteUserLocalIntData(DataObject.LEVELGUIDECOUNT, DataCtrl.Instance.LevelGuide);
+            DataCtrl.Instance.WriteUserLocalIntData(DataObject.LEVELGUIDECOUNT, DataCtrl.Instance.LevelGuideCount);
             guide.SetActive(false);
             UIManager._instance.isCommonLvGuideOver = true;
             // At level 5 or below with the guide finished, this runs the callback, and the block

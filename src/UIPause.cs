@@ -43,13 +43,14 @@ public class UIPause : MonoBehaviour,ICanvasRaycastFilter
 
     public void GamePause()
     {
+        isPause = true;
+        pauseTime = Time.time;
     }
 
 
     private void Update()
     {
-        // isPause is never set in this class, so the fade runs only if something else sets it
-        // along with pauseTime.
+        // GamePause sets isPause and pauseTime; the mask fades in, then the panel shows.
         if (isPause)
         {
             // After 0.85 seconds the pause panel shows and timeScale 0 freezes time-scaled play;

@@ -84,6 +84,8 @@ public class UserUIManager : MonoBehaviour
         //未领取收益数
         OnLineMoneyNum = PlayerPrefs.GetInt(AllKeyCtrl.User_BtnEarnNum_Key);
         BtnEarnText.text = OnLineMoneyNum.ToString();
+        OnLineCtrl._instance = new OnLineCtrl();
+        StartCoroutine(OnLineCtrl._instance.AddMony());
 
         //当前关卡
         if (PlayerPrefs.GetInt(AllKeyCtrl.User_Level_Key) == 0)

@@ -1,0 +1,195 @@
+// The guides, the legacy panels and the admin panel (jobs J55-J60): the new-player tutorial, the mode
+// intro tips, the skill tutorial on level 2, the legacy achievement panel, the legacy online earnings and
+// the admin panel behind its tap code, each driven from its entry on the host.
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class GuideTests
+{
+    /// <summary>A fresh start into scene 2 with these saved values (a returning player's save).</summary>
+    static void Enter(params (string key, int value)[] saved)
+    {
+        Play.Fresh();
+        foreach ((string key, int value) in saved) PlayerPrefs.SetInt(key, value);
+        Play.Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3");
+        Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.ActiveSceneIndex);
+    }
+
+    /// <summary>Level 1 passed: the player's save as the first win leaves it.</summary>
+    static readonly (string, int)[] Level2 = { ("currentLevel", 2), ("LevelNum_Key", 2), ("levelGuideCount", 1) };
+
+    static string At(Vector3 p)
+    {
+        return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Drags the weapon the pointer finds first onto the other weapon's slot.</summary>
+    static void MergeTheTwo()
+    {
+        MergeBase board = Play.Find<MergeBase>();
+        int from = MergeUtils.Instance.mergeItemLists.IndexOf(GameObject.Find("MergeItem(Clone)"));
+        int to = from == 1 ? 2 : 1;
+        string start = At(board.mergePositions[from].position), end = At(board.mergePositions[to].position);
+        Play.Run("mouse down " + start, "pointer down MergeItem(Clone) " + start, "wait 0.1",
+            "mouse move " + end, "pointer up MergeItem(Clone) " + end, "mouse up " + end, "wait 0.1");
+    }
+
+    static int Step()
+    {
+        return PlayerPrefs.GetInt("UserGuideStep", -1);
+    }
+
+    [Fact]
+    public void TheNewPlayerTutorialLeadsFromTheFirstRunThroughTheBoardAndPanelsToTheSecondRun()
+    {
+        Enter();
+        UserGuideCtrl tutorial = Play.Find<UserGuideCtrl>();
+        Assert.Equal(tutorial.transform, tutorial.Play.parent);
+        // Level 1: play (the intro tips first), win and take the reward.
+        Play.Run("tap GameManager.GameStart", "wait 1");
+        Assert.Equal(0, Step());
+        Play.Run("tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "wait 5",
+            "touch PlayerCar End(Clone)", "wait 10", "tap UIManager.GetMoney", "wait 3");
+        Assert.Equal(2, PlayerPrefs.GetInt("currentLevel"));
+        tutorial = Play.Find<UserGuideCtrl>();
+        // Back on the board: buy twice, merge, claim the new weapon.
+        Play.Run("tap MergeBase.OnBtnQuickBuy", "wait 0.1", "tap MergeBase.OnBtnQuickBuy", "wait 0.1");
+        Assert.Equal(2, Step());
+        MergeTheTwo();
+        Assert.Equal(3, Step());
+        Assert.Equal(2, DataCtrl.Instance.MergeMaxLevel);
+        Play.Run("tap MergeNewLevel.OnBtnDouble", "wait 0.5");
+        Assert.Equal(4, Step());
+        // The store: open, pick the second character through the guide button, back.
+        Play.Run("tap UICharacterList.OnBtnList", "wait 1");
+        Assert.True(tutorial.btnGuideStep.gameObject.activeSelf);
+        Play.Run("click btnGuideStep", "wait 0.5");
+        Assert.Equal(6, Step());
+        Assert.False(tutorial.btnGuideStep.gameObject.activeSelf);
+        Play.Run("tap UICharacterList.OnBtnClose", "wait 0.5");
+        // The ammo panel: open, pick the new weapon through the guide button, back.
+        Play.Run("tap AmmoSelection.OnBtnList", "wait 1");
+        Assert.True(tutorial.btnAmmoStep.gameObject.activeSelf);
+        Play.Run("click btnAmmoStep", "wait 0.5");
+        Assert.Equal(9, Step());
+        Assert.Equal(1, DataCtrl.Instance.SelectedAmmo);
+        Play.Run("tap AmmoSelection.OnBtnClose", "wait 0.5");
+        Assert.Equal(10, Step());
+        Assert.Equal(tutorial.transform, tutorial.Play.parent);
+        // Play: the tutorial ends.
+        Play.Run("tap GameManager.GameStart", "wait 1");
+        Assert.Equal(11, Step());
+        Assert.Equal(1, PlayerPrefs.GetInt("UserGuideDone"));
+        Assert.False(tutorial.maskObj.activeSelf);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void TheLevelAndNightIntrosShowTheirStepsOnceAndAreSaved()
+    {
+        Enter();
+        UIGuideLevel level = Play.Find<UIGuideLevel>();
+        Play.Run("tap GameManager.GameStart", "wait 1");
+        Assert.True(level.guide.activeSelf);
+        Assert.Equal(DataCtrl.Instance.LocalizationData.levelStep1, level.step1Text.text);
+        Assert.Same(level.TipsSprites[0], level.androidObj[0].GetComponent<UnityEngine.UI.Image>().sprite);
+        Play.Run("tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "wait 1");
+        Assert.False(level.guide.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("levelGuideCount"));
+        Play.Clean();
+
+        Enter();
+        Play.Run("tap UIMenu.BtnMode 1", "wait 1", "tap GameManager.GameStart", "wait 1");
+        UIGuideEndless night = Play.Find<UIGuideEndless>();
+        Assert.True(night.guide.activeSelf);
+        Assert.True(night.steps[0].activeSelf);
+        Play.Run("tap UIGuideEndless.OnBtnNext", "tap UIGuideEndless.OnBtnNext", "tap UIGuideEndless.OnBtnNext", "wait 1");
+        Assert.False(night.guide.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("endlessGuide"));
+        Play.Clean();
+    }
+
+    [Fact]
+    public void TheSkillTutorialOnLevelTwoPausesTheRunUntilTheSkillIsReleased()
+    {
+        Enter(Level2);
+        GameManager game = Play.Find<GameManager>();
+        Play.Run("tap GameManager.GameStart", "wait 1",
+            "tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "wait 2");
+        Assert.True(game.OneBtn.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Play.Run("tap GameManager.CloseGuideOne", "wait 0.5");
+        Assert.True(game.HintTwo.activeSelf);
+        Assert.Equal(0.01f, Time.timeScale);
+        Play.Run("mouse down 540 900", "wait 0.1", "mouse up 540 900", "wait 0.1", "mouse down 540 900", "wait 0.1", "mouse up 540 900", "wait 0.5");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(game.SkillGuideBG.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("PassSkillGuide"));
+        Play.Clean();
+    }
+
+    [Fact]
+    public void TheLegacyAchievementPanelShowsItsTracksAndPaysAReachedTier()
+    {
+        // Nothing in the game counts the tracks: the save holds a count, as an older version left it.
+        Enter(("Finish_LevelNum_Key", 5));
+        TaskUIManager tasks = Play.Find<TaskUIManager>();
+        Play.Run("click ToTask", "wait 0.1");
+        Assert.True(tasks.TaskBG.activeSelf);
+        Transform cleared = tasks.AllTaskPrefabs[0].transform;
+        Assert.Equal("100", cleared.GetChild(4).GetComponent<UnityEngine.UI.Text>().text);
+        Assert.True(cleared.GetChild(5).gameObject.activeSelf);
+        Assert.All(tasks.AllTaskPrefabs.Skip(1), row => Assert.False(row.transform.GetChild(5).gameObject.activeSelf));
+        EventSystem.current.SetSelectedGameObject(cleared.GetChild(5).gameObject);
+        Play.Run("click Task0_5", "wait 0.1");
+        Assert.Equal(100, PlayerPrefs.GetInt("User_MoneyNum_Key"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Finish_Level_ClassNow_Key"));
+        Assert.Equal("5/10", cleared.GetChild(2).GetComponent<UnityEngine.UI.Text>().text);
+        Play.Run("click BtnCloseTask", "wait 0.1");
+        Assert.False(tasks.TaskBG.activeSelf);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void OnlineEarningsAccrueOnTheMenuAndPayThreefold()
+    {
+        Enter();
+        UserUIManager earnings = Play.Find<UserUIManager>();
+        Assert.Equal(10, PlayerPrefs.GetInt("User_BtnEarnNum_Key"));
+        Play.Run("click BtnNowEarnings", "wait 0.1");
+        Assert.True(earnings.EarningsImg.activeSelf);
+        Assert.Equal("10", earnings.EarningsText.text);
+        Play.Run("click BtnGet_3", "wait 0.1");
+        Assert.Equal(30, PlayerPrefs.GetInt("User_MoneyNum_Key"));
+        Assert.Equal(0, PlayerPrefs.GetInt("User_BtnEarnNum_Key"));
+        Assert.False(earnings.EarningsImg.activeSelf);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void TheAdminPanelOpensOnlyWithItsTapCodeAndSetsTheNextRun()
+    {
+        Enter();
+        SuperMode admin = Play.Find<SuperMode>();
+        Assert.False(admin.LevelSelect.activeSelf);
+        int[] code = { 9, 7, 6, 3, 5, 8 };
+        for (int button = 0; button < 6; button++)
+            for (int tap = 0; tap < code[button]; tap++) Play.Run("tap SuperMode.ButtonClick " + button);
+        Assert.True(admin.LevelSelect.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("characterStateNew59"));
+        Assert.True(Play.Find<OpenNewUserContent>().TaskButton.gameObject.activeSelf);
+        Play.Run("tap SuperMode.wudiClick");
+        Assert.Equal(-1, admin.Invinicible);
+        Assert.Equal("无敌不死关", admin.WudiText.text);
+        admin.ABENDLESS.text = "1";
+        Play.Run("tap SuperMode.SaveABConfig");
+        Assert.Equal(1, PlayerPrefs.GetInt("adabversion"));
+        Play.Find<UIMenu>().DebugLevel.text = "3";
+        Play.Run("tap GameManager.GameStart", "wait 1");
+        Assert.Equal(3, Play.Find<UIManager>().LevelNum);
+        Play.Clean();
+    }
+}

@@ -1,0 +1,291 @@
+// The normal and boss runs (jobs J38-J48): start a level from the mode's button, play its track (auto-fire,
+// steering, pickups, skill, wingman, clean-screen bomb), win or fight its boss, take the reward, revive
+// or give up; each driven on the host from its entry. Then the rules: the level layouts, the boss
+// put-off after repeated deaths and the reward arithmetic.
+using System.Linq;
+using System.Numerics;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Vector3 = UnityEngine.Vector3;
+
+static class RunPlay
+{
+    /// <summary>A fresh start into scene 2 with these saved values (a returning player's save).</summary>
+    public static void Enter(params (string key, int value)[] saved)
+    {
+        Play.Fresh();
+        foreach ((string key, int value) in saved) PlayerPrefs.SetInt(key, value);
+        Play.Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3");
+        Assert.Equal(2, SceneManager.ActiveSceneIndex);
+    }
+
+    /// <summary>A returning player at this level.</summary>
+    public static void EnterAt(int level, params (string key, int value)[] saved)
+    {
+        Enter(saved.Append((DataObject.LevelNum_Key, level)).ToArray());
+    }
+
+    /// <summary>The level's start button; the level's intro tip, if it shows, is tapped away.</summary>
+    public static void Start()
+    {
+        Play.Run("tap GameManager.GameStart", "wait 0.5");
+        if (Play.Find<UIGuideLevel>().guide.activeSelf) Play.Run("tap UIGuideLevel.OnBtnNext");
+        Play.Run("wait 1");
+    }
+
+    public static Transform Player => GameObject.Find("PLayerNow(Clone)").transform;
+
+    /// <summary>Runs frames until the player has passed the object.</summary>
+    public static void RunTo(string name)
+    {
+        float z = GameObject.Find(name).transform.position.z;
+        for (int i = 0; i < 200 && Player.position.z < z; i++) Play.Run("wait 0.2");
+        Assert.True(Player.position.z >= z, "the player did not reach " + name);
+    }
+
+    /// <summary>The player runs into a block of the track.</summary>
+    public static void Crash()
+    {
+        Play.Run("touch PlayerCar Front CubeBarrier", "wait 1");
+        Assert.True(Play.Find<UIManager>().isGameOver);
+    }
+
+    /// <summary>The player reaches the end of the track and the win sequence plays out.</summary>
+    public static void Win()
+    {
+        RunTo("End(Clone)");
+        Play.Run("touch PlayerCar End(Clone)", "wait 8");
+    }
+
+    /// <summary>Bullets hit the first coin pig until it breaks (ten hits).</summary>
+    public static void BreakCoinPig()
+    {
+        for (int i = 0; i < 10; i++) Play.Run("touch Green0(Clone) pig");
+    }
+
+    /// <summary>An animation reaches its event (the stand-in animator plays no clips): the message
+    /// to the animated object, as Unity sends it.</summary>
+    public static void AnimationEvent(GameObject animated, string method)
+    {
+        animated.SendMessage(method);
+    }
+}
+
+public class RunLevelTests
+{
+    [Fact]
+    public void AFreshPlayerPlaysTheFirstLevelThroughToTheNextLevel()
+    {
+        Play.Enter();
+        RunPlay.Start();
+        // The track: one library per row of the level's layout, the end marker past the last one.
+        Assert.Equal(InitData.levelData.bumpgostagelist.Count, GameObject.Find("LibParents").transform.childCount);
+        Assert.NotNull(GameObject.Find("End(Clone)"));
+        Assert.Equal(CarState.Run, CarMove._instance.state);
+        // Auto-fire, and steering with the drag.
+        Assert.NotNull(GameObject.Find("Green0(Clone)"));
+        Transform car = CarMove._instance.transform;
+        Play.Run("mouse down 540 900", "wait 0.2", "mouse move 800 900", "wait 0.3", "mouse up 800 900");
+        Assert.True(car.localPosition.x > 1f);
+        // A block knocked off the track scores.
+        Play.Run("touch DestroyGame Front Enemy");
+        Assert.Equal(1, Play.Find<UIManager>().DropEnemyCount);
+
+        RunPlay.Win();
+        Assert.Equal(CarState.Win, CarMove._instance.state);
+        Assert.Equal(2, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
+        Assert.Equal(2, PlayerPrefs.GetInt(DataObject.CURRENTLEVEL));
+        Assert.True(PlayerPrefs.GetInt(DataObject.PassLVrecord) > 0);
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.DAYTHROUGHLEVEL));
+        Assert.True(Play.Find<CommonEndManager>().AllBtn[0].activeSelf);
+        Play.Clean();
+    }
+}
+
+public class RunSkillTests
+{
+    [Fact]
+    public void BreakingCoinPigsChargesTheSkillAndReleasingItPowersTheBullets()
+    {
+        RunPlay.EnterAt(4);
+        RunPlay.Start();
+        PlayerSkill skill = GameManager._instance.playerskill;
+        Assert.Equal(SkillType.BulletLargen, skill.CurrentSkill);
+        RunPlay.BreakCoinPig();
+        RunPlay.BreakCoinPig();
+        Assert.Equal(1f, Play.Find<UIManager>().Skill_bar.fillAmount);
+        // Released with a tap.
+        Play.Run("mouse down 540 900", "wait 0.1", "mouse up 540 900", "wait 0.1");
+        Assert.True(skill.IsFull);
+        Assert.True(skill.isRapidBulletEff);
+        Assert.Equal((int)(Test._instance.BulletAttack * InitData.SkillValueData.SkillValueList[0].BossAttack), GameManager._instance.UseSkillReduceBossHp());
+        // The skill's banner starts its timer; the bullets return to normal after it.
+        RunPlay.AnimationEvent(GameObject.Find("SkillHint(Clone)"), "OnSkill");
+        Play.Run("wait " + (Test._instance.BulletlargenTime + 1).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        Assert.False(skill.isRapidBulletEff);
+        Play.Clean();
+    }
+}
+
+public class RunWingmanTests
+{
+    [Fact]
+    public void FromLevelSixAWingmanJoinsAfterTheVideo()
+    {
+        RunPlay.EnterAt(6);
+        Play.Run("tap GameManager.GameStart", "wait 0.5");
+        Assert.True(WingWanManager._instance.WingManUI.activeSelf);
+        Assert.Equal(CarState.stay, CarMove._instance.state);
+        Play.Run("tap UIGuideLevel.BtnUse_left", "wait 3");
+        Assert.False(WingWanManager._instance.WingManUI.activeSelf);
+        GameObject wingman = GameManager._instance.LJman_One;
+        Assert.NotNull(wingman);
+        Assert.Equal(RunPlay.Player, wingman.transform.parent);
+        Assert.NotNull(GameManager._instance.LJman_Two);
+        Assert.Equal(CarState.Run, CarMove._instance.state);
+        Play.Clean();
+    }
+}
+
+public class RunPickupTests
+{
+    [Fact]
+    public void TheRoadGoldBoxDropsTheTicketOfTheBoxSequenceAndPropsArePickedUp()
+    {
+        // A returning player whose box sequence stands at its third entry (the trial ticket).
+        RunPlay.EnterAt(6, (DataObject.HypocrisyBoxNum, 2));
+        Play.Run("tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        GameObject box = GameObject.Find("RoadSurface(Clone)");
+        Play.Run("touch Green0(Clone) RoadSurface(Clone)", "wait 1");
+        Assert.False(box.activeSelf);
+        Assert.Equal("BoxShiYong(Clone)", GameManager._instance.GoldBoxTarget.name);
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.BoxDropShiYong));
+        // A shield prop on the road.
+        Play.Run("touch PlayerCar Front InvincibleProp");
+        Assert.Equal(CarState.Invincible, CarMove._instance.state);
+        Assert.True(CarMove._instance.ShieldEffect.activeSelf);
+        // The sequence moves on with the level.
+        RunPlay.Win();
+        Assert.Equal(3, PlayerPrefs.GetInt(DataObject.HypocrisyBoxNum));
+        Play.Clean();
+    }
+}
+
+public class RunCleanScreenTests
+{
+    [Fact]
+    public void TheBombClearsTheRoadAheadAndIsSpent()
+    {
+        RunPlay.EnterAt(4);
+        RunPlay.Start();
+        int bombs = DataCtrl.Instance.CleanScreenAmount;
+        Assert.True(bombs > 0);
+        GameObject buttonObject = GameManager._instance.CleanScreenButtonNormal;
+        Assert.True(buttonObject.activeSelf);
+        int pigs = Pigs();
+        // The run's bomb button.
+        buttonObject.GetComponent<CleanScreenButton>().GameClick();
+        Assert.Equal(CarState.Invincible, CarMove._instance.state);
+        Play.Run("wait 1.5");
+        Assert.Equal(bombs - 1, PlayerPrefs.GetInt(DataObject.CLEANSCREENAMOUNT));
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.BROKENBOOMS));
+        // The coin pigs in reach are collected, 3 coins each.
+        int collected = pigs - Pigs();
+        Assert.True(collected > 0);
+        Assert.Equal(3 * collected, Play.Find<UIManager>().DropCubeNum);
+        Play.Clean();
+    }
+
+    static int Pigs()
+    {
+        return Object.FindObjectsOfType<MoneyLib>().Length;
+    }
+}
+
+public class RunRewardTests
+{
+    [Fact]
+    public void TheLevelRewardPaysGemsAndTheCoinsKnockedDown()
+    {
+        RunPlay.EnterAt(2);
+        RunPlay.Start();
+        RunPlay.BreakCoinPig();
+        BigInteger coins = DataCtrl.Instance.CoinsAmount, income = DataCtrl.Instance.GetMergeCoinIncome();
+        int stones = DataCtrl.Instance.StonesAmount;
+        RunPlay.Win();
+        UIManager run = Play.Find<UIManager>();
+        Assert.Equal("1", run.DropMoneyText.text);
+        Play.Run("tap UIManager.GetMoney", "wait 1");
+        // A clean run (no more than 50 blocks missed) pays 3 gems.
+        Assert.Equal(stones + 3, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
+        Assert.Equal((coins + income).ToString(), PlayerPrefs.GetString("coinsAmountMerge"));
+        // Scene 2 is loaded afresh.
+        Assert.True(run == null);
+        Play.Clean();
+    }
+}
+
+public class RunReviveTests
+{
+    [Fact]
+    public void ALifeRevivesThePlayer()
+    {
+        RunPlay.EnterAt(2, (DataObject.LIFEAMOUNT, 1));
+        RunPlay.Start();
+        RunPlay.Crash();
+        Assert.True(Play.Find<UIManager>().LittleHeart.activeSelf);
+        Play.Run("tap UIManager.PLayerResurgence", "wait 4");
+        Assert.Equal(0, PlayerPrefs.GetInt(DataObject.LIFEAMOUNT));
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.REVIVETIMES));
+        Assert.False(Play.Find<UIManager>().isGameOver);
+        Assert.True(RunPlay.Player.gameObject.activeSelf);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void AVideoRevivesThePlayerWithoutALife()
+    {
+        RunPlay.EnterAt(2);
+        RunPlay.Start();
+        RunPlay.Crash();
+        Assert.True(Play.Find<UIManager>().LookTvUI.activeSelf);
+        Play.Run("tap UIManager.LookTVPLayerResurgence", "wait 4");
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.VIDEOADSAMOUNT));
+        Assert.True(PlayerPrefs.GetInt(DataObject.REVIVETIMES) > 0);
+        Assert.False(Play.Find<UIManager>().isGameOver);
+        Assert.True(RunPlay.Player.gameObject.activeSelf);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void GivingUpEndsTheRunAndReturnsToTheMenu()
+    {
+        RunPlay.EnterAt(2, (DataObject.ContinuousPassLV, 3));
+        RunPlay.Start();
+        RunPlay.Crash();
+        UIManager run = Play.Find<UIManager>();
+        Play.Run("wait 3", "tap UIManager.FHtoGameOver", "wait 1");
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.LEVELLOSEPASS));
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.LEVELFAILEDTIMES));
+        Assert.Equal(0, PlayerPrefs.GetInt(DataObject.ContinuousPassLV));
+        Assert.Equal(2, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
+        // Back to the menu: scene 2 is loaded afresh.
+        Assert.True(run == null);
+        Assert.Equal(CarState.stay, CarMove._instance.state);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void AVideoSkipsTheFailedLevel()
+    {
+        RunPlay.EnterAt(2);
+        RunPlay.Start();
+        RunPlay.Crash();
+        Play.Run("tap UIManager.BtnOnclickLookMVPassLevel", "wait 1");
+        Assert.Equal(3, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
+        Assert.Equal(3, PlayerPrefs.GetInt(DataObject.CURRENTLEVEL));
+        Assert.True(Play.Find<UIManager>().GameSuccess.activeSelf);
+        Play.Clean();
+    }
+}
