@@ -57,6 +57,11 @@ public static class GameHost
                 Vector3 at = words.Length > 3 ? new Vector3(Number(words[2]), Number(words[3]), 0f) : Input.mousePosition;
                 Input.SetMouse(at, words[1] == "move" ? Input.GetMouseButton(0) : words[1] == "down");
                 return "";
+            case "event":
+                // An animation event: the clip calls that method on the object's scripts.
+                GameObject target = Named(words[1]);
+                if (target != null) EngineLoop.Message(target, words[2], null);
+                return "";
             case "click":
                 Click(words[1], words.Length > 2 ? int.Parse(words[2], CultureInfo.InvariantCulture) : 0);
                 return "";

@@ -18,31 +18,27 @@ static partial class Scenes
 
     static partial void RunJobs()
     {
+        // The camera looks at the start of the track from behind the player (the steering drag
+        // is measured at the player's depth from it).
+        Camera.main.transform.position = new Vector3(0, 21.2f, -25f);
+        Camera.main.transform.eulerAngles = new Vector3(20f, 0f, 0f);
+
         // The player: the root moves along the track (PLayerModle), its first child is the car
         // (CarMoveObj, a physics body), and the car's first child holds the character models
         // (AllMan): the menu's models, one per character, each with its skill, animator and
         // model kind; the run shows a model's third child (the skill charge picture).
         GameManager game = One<GameManager>();
-        // The camera looks at the start of the track from behind the player (the steering drag
-        // is measured at the player's depth from it).
-        Camera.main.transform.position = new Vector3(0, 21.2f, -25f);
-        Camera.main.transform.eulerAngles = new Vector3(20f, 0f, 0f);
         UtilsCtrl utils = One<UtilsCtrl>();
         CarMove car = One<CarMove>();
         car.gameObject.AddComponent<Rigidbody>();
         car.gameObject.AddComponent<Animator>();
         game.PLayerModle = car.transform.parent.gameObject;
         game.CarMoveObj = car.gameObject;
-        // The wingmen the player picks before the run.
-        game.LJman_One = None();
-        game.LJman_Two = None();
         Object.DestroyImmediate(car.transform.GetChild(0).gameObject);
         foreach (Transform blank in game.AllMan.transform.Cast<Transform>().ToArray()) Object.DestroyImmediate(blank.gameObject);
         game.AllMan.transform.SetParent(car.transform, false);
         game.AllMan.transform.SetSiblingIndex(0);
         utils.charParent = game.AllMan.transform;
-        // The car's effects past the trails (child 1): the run ends hide children 18 to 26.
-        for (int i = car.transform.childCount; i <= 26; i++) Make("CarEffect" + i, car.transform);
         foreach (GameObject model in utils.charObject)
         {
             model.AddComponent<PlayerSkill>();
@@ -50,10 +46,16 @@ static partial class Scenes
             model.transform.SetParent(game.AllMan.transform, false);
             while (model.transform.childCount < 3) Make(model.name + "_" + model.transform.childCount, model.transform);
         }
+        // The car's effects past the trails (child 1): the run ends hide children 18 to 26.
+        for (int i = car.transform.childCount; i <= 26; i++) Make("CarEffect" + i, car.transform);
+        // The wingmen the player picks before the run.
+        game.LJman_One = None();
+        game.LJman_Two = None();
 
-        // The level's end marker, found by its name and hit by its tag.
         UIManager ui = One<UIManager>();
+        // The player the revive hides and shows again.
         ui.ParentObj = game.PLayerModle;
+        // The level's end marker, found by its name and hit by its tag.
         ui.EndOBJ = Prefab("End");
         ui.EndOBJ.tag = "EndSuccess";
         // The three coin piles laid along the track, each a coin pig that the bullets break.
@@ -89,6 +91,9 @@ static partial class Scenes
 
         // The claim button's pictures: ×3, ×5 and ×10.
         One<UIRewads>().claimSprites = new Sprite[3];
+        // The bosses' icons, indexed by BossTypeNum (0 to 7: the seven bosses' numbers).
+        One<UIRewads>().levelBossIcon = new Sprite[8];
+        One<UIRewads>().GameBossIcon = new Sprite[8];
 
         // The road's gold box: a bullet opens it (it animates) and it drops the ticket of the
         // box sequence's entry: coins, gems, ×10, night, super or trial (the entry's ID - 1).
@@ -132,8 +137,22 @@ static partial class Scenes
         // The boss's motto banner (its text on child 0).
         car.BossCoupletText = Ui("BossCoupletText", null, null, typeof(Text));
         car.BossCoupletText.SetActive(false);
+        // The bosses in turn, as their ends write the next one: tank (0), plane (3), monkey (4),
+        // fish (7), tank again; the pig (1) and the rabbits (2, 5) keep coming once reached.
+        car.MonkeyBossNum = 4;
         car.TankBoss = TankBoss();
         car.PLaneBoss = PlaneBoss();
+        car.PigBoss = PigBoss();
+        car.MonkeyBoss = MonkeyBoss();
+        car.boss = RabbitBoss<boss>("BOSS_TuZ");
+        car.superTuZiBoss = RabbitBoss<SuperBossTuZi>("BOSS_TuZSuper");
+        car.YuJingBoss = FishBoss();
+        // The road boards: each has a fence (child 0) that rises for the rabbits' arena.
+        Make("Fence", ui.Bumo_road.transform).SetActive(false);
+        // The rabbits' shield bar (its fill on child 0).
+        ui.BossShield = Ui("BossShield", null, null, typeof(Image));
+        // The gem a rabbit leaves at the end of its fight (hidden as the level ends).
+        Make("BossZuanShi");
         // The plane's bouncing balls, pooled from Prefabs/BossJumpBoll.
         Resources.Prefabs["Prefabs/BossJumpBoll"] = () =>
         {
@@ -163,7 +182,7 @@ static partial class Scenes
         {
             GameObject man = new GameObject("WingMan" + i);
             man.AddComponent<WingMan>();
-            GameObject body = Ui("Body", typeof(WingManRotate), man.transform, null, null);
+            Ui("Body", typeof(WingManRotate), man.transform, null, null);
             return man;
         }));
         wing.AllManSprite = new Sprite[Characters];
@@ -260,6 +279,133 @@ static partial class Scenes
             plane.ThridLibs = new[] { lib };
             plane.JumpBollMaterial = new Material[4];
             plane.BollYinYing = Prefab("BollYinYing", typeof(BollYinYing));
+            return root;
+        });
+    }
+
+    /// <summary>A boss that keeps its distance through its parent (the root): the boss itself, tagged
+    /// BossTank as the clean-screen bomb finds it, with its body mesh on child 0.</summary>
+    static T GroundBoss<T>(string name, out GameObject root) where T : Component
+    {
+        root = new GameObject(name);
+        GameObject bossObject = Ui(name + "Body", typeof(Animator), root.transform, typeof(MeshRenderer));
+        bossObject.tag = "BossTank";
+        bossObject.AddComponent<BoxCollider>();
+        return bossObject.AddComponent<T>();
+    }
+
+    /// <summary>The gold pig (timed, it runs away): the coin pigs it throws and their hit effects,
+    /// its two behaviours (wait, throw).</summary>
+    static GameObject PigBoss()
+    {
+        return EngineLoop.BuildAsset(() =>
+        {
+            BossPig pig = GroundBoss<BossPig>("PigBoss", out GameObject root);
+            pig.animator = pig.GetComponent<Animator>();
+            pig.BehavioursPro = new[] { 0.5f, 0.5f };
+            pig.BossPigBulletPrefab = EngineLoop.BuildAsset(() => Ui("PigBullet", typeof(MeshRenderer)).AddComponent<BossPigBullet>().gameObject);
+            pig.HitEffectPrefab = EngineLoop.BuildAsset(() => Ui("PigHit", typeof(ParticleSystem)).AddComponent<BossPigHitEffect>().gameObject);
+            return root;
+        });
+    }
+
+    /// <summary>The monkey: the bananas it throws, the buckets (a mesh on child 0) and banana road
+    /// it drops, its five behaviours (wait, throw, buckets, drop, eat) at full and at low health.</summary>
+    static GameObject MonkeyBoss()
+    {
+        return EngineLoop.BuildAsset(() =>
+        {
+            BossMonkey monkey = GroundBoss<BossMonkey>("MonkeyBoss", out GameObject root);
+            monkey.animator = monkey.GetComponent<Animator>();
+            monkey.BehavioursPro = new[] { 0.2f, 0.2f, 0.2f, 0.2f, 0.2f };
+            monkey.LowBloodBehavioursPro = new[] { 0.2f, 0.2f, 0.2f, 0.2f, 0.2f };
+            monkey.BulletPrefab = Prefab("Banana", typeof(BossMonkeyBullet));
+            monkey.BucketPrefab = EngineLoop.BuildAsset(() => Ui("Bucket", typeof(BossMonkeyBucket), null, typeof(MeshRenderer)));
+            monkey.BananaLibPrefab = Prefab("BananaLib", typeof(BossMonkeyBananaLib));
+            return root;
+        });
+    }
+
+    /// <summary>A rabbit (tagged Boss, hit by bullets): its dizzy effect (child 0), shield (1) and the
+    /// shield's top (2), its skin that flashes when hit, holding the two pieces that fly off when it
+    /// dies; its bullets, the row of orbs and the last rain (tagged as the player's collisions read
+    /// them), seven materials it colours; the super rabbit's hat-riding numbers and jump traps.</summary>
+    static GameObject RabbitBoss<T>(string name) where T : Component
+    {
+        return EngineLoop.BuildAsset(() =>
+        {
+            GameObject root = Ui(name, typeof(Animator), null, null, null, null);
+            root.tag = "Boss";
+            root.AddComponent<BoxCollider>();
+            T rabbit = root.AddComponent<T>();
+            GameObject skin = Ui("Skin", typeof(SkinnedMeshRenderer), root.transform);
+            Transform deadBody = Add<DeadEffect>("DeadBody", skin.transform).transform;
+            Transform deadHand = Add<DeadEffect>("DeadHand", skin.transform).transform;
+            GameObject bullet = RabbitBullet("BossBullet", "BossBullet");
+            GameObject rain = RabbitBullet("BossEndBullet", "bossEndBullet");
+            rain.GetComponent<BossBullet>().isBossEndBullet = true;
+            if (rabbit is boss plain)
+            {
+                plain.BOSS_bulletColor = skin;
+                plain.deadBody = deadBody;
+                plain.deadHand = deadHand;
+                plain.bossMaterialSelf = new Material[7];
+                plain.BOSS_bullet = bullet;
+                plain.BOSS_bulletEndFire = rain;
+                plain.RowBossBullet = EngineLoop.BuildAsset(() =>
+                {
+                    GameObject row = new GameObject("RowBossBullet");
+                    for (int i = 0; i < 5; i++) RabbitBullet("BossBullet", "BossBullet").transform.SetParent(row.transform, false);
+                    return row;
+                });
+            }
+            else if (rabbit is SuperBossTuZi super)
+            {
+                super.BOSS_bulletColor = skin;
+                super.deadBody = deadBody;
+                super.deadHand = deadHand;
+                super.bossMaterialSelf = new Material[7];
+                super.BOSS_bullet = bullet;
+                super.BOSS_bulletEndFire = rain;
+                super.BOSS_bullet_Rig = RabbitBullet("BossBulletRig", "BossSuperTuZibulletRig");
+                // The health number that follows its hats, and the traps its jumps drop.
+                super.FollowText = Prefab("FollowText", typeof(TEXTfOLLOW));
+                super.AllNarrowLibs = new[] { Prefab("NarrowLib") };
+                super.AllDropLibs = new[] { Prefab("DropLib") };
+            }
+            return root;
+        });
+    }
+
+    static GameObject RabbitBullet(string name, string tag)
+    {
+        return EngineLoop.BuildAsset(() =>
+        {
+            GameObject shot = new GameObject(name) { tag = tag };
+            shot.AddComponent<SphereCollider>();
+            shot.AddComponent<Rigidbody>();
+            BossBullet bossBullet = shot.AddComponent<BossBullet>();
+            // The boss it belongs to is set when the super rabbit fires its rain.
+            bossBullet.Boss = None();
+            // Its health, shown on the two sides of the shot.
+            bossBullet.TitleHptext = Add<TextMesh>("HpText", shot.transform);
+            bossBullet.TitleHptext_2 = Add<TextMesh>("HpText2", shot.transform);
+            return shot;
+        });
+    }
+
+    /// <summary>The fish (tagged BossYuJing, hit by bullets): its model's animator on child 0, the
+    /// part that flashes when hit, the bullets it fires and the lucky bag it leaves.</summary>
+    static GameObject FishBoss()
+    {
+        return EngineLoop.BuildAsset(() =>
+        {
+            GameObject root = Ui("YuJingBoss", typeof(BoxCollider), null, typeof(Animator));
+            root.tag = "BossYuJing";
+            YuJingBoss fish = root.AddComponent<YuJingBoss>();
+            fish.BeHitMan = Ui("BeHitMan", typeof(MeshRenderer), root.transform);
+            fish.BossBullet = Prefab("YuJingBullet", typeof(YuJingBullet));
+            fish.FuDaiitem = Prefab("FuDai");
             return root;
         });
     }

@@ -3578,7 +3578,7 @@ public class CarMove : MonoBehaviour
         // BossCome sets gravity to zero for the YuJing fight. Every boss end sets it to -60.
         Physics.gravity = new Vector3(0, -60, 0);
         DataCtrl.Instance.IsBossLvPLayDie = 0;
-        DataCtrl.Instance.WriteUserLocalIntData(DataObject.StatisticsBossLvDie, DataCtrl.Instance.StatisticsBossLvDie);
+        DataCtrl.Instance.WriteUserLocalIntData(DataObject.IsBossLvPLayDie, DataCtrl.Instance.IsBossLvPLayDie);
         DataCtrl.Instance.StatisticsBossLvDie = 0;
         DataCtrl.Instance.WriteUserLocalIntData(DataObject.StatisticsBossLvDie, DataCtrl.Instance.StatisticsBossLvDie);
         if (UIManager._instance.LevelNum >= 5)

@@ -154,9 +154,10 @@ public class LibContorl : MonoBehaviour
                                     {
 
                                         // Even in random mode, every fifth level still reuses
-                                        // editor segments. For example, level 140 reuses and level
-                                        // 141 is random.
-                                        if (UIManager._instance.LevelNum % 5 == 0)
+                                        // editor segments (unless its start laid the random course
+                                        // after repeated deaths). For example, level 140 reuses and
+                                        // level 141 is random.
+                                        if (UIManager._instance.LevelNum % 5 == 0 && !UIManager._instance.isRanWanZun)
                                         {
                                             UIManager._instance.dynamicCreateLib();
                                         }
@@ -180,7 +181,7 @@ public class LibContorl : MonoBehaviour
                                        || DataCtrl.Instance.CurrentLVPLayerDiedCount >= 2    // 当玩家当关关卡死亡次数大于等于2时，随机。
                                        || InitData.stageData.StageList[UIManager._instance.LevelNum].stage_type == 3)    // 当下一关为假随机关时，无限障碍物不从经典关读取。
                                     {
-                                        if (UIManager._instance.LevelNum % 5 == 0)
+                                        if (UIManager._instance.LevelNum % 5 == 0 && !UIManager._instance.isRanWanZun)
                                         {
                                             UIManager._instance.dynamicCreateLib();
                                         }
@@ -204,7 +205,7 @@ public class LibContorl : MonoBehaviour
                                        || InitData.stageData.StageList[UIManager._instance.LevelNum].stage_type == 3)    // 当下一关为假随机关时，无限障碍物不从经典关读取。
                                     {
 
-                                        if (UIManager._instance.LevelNum % 5 == 0)
+                                        if (UIManager._instance.LevelNum % 5 == 0 && !UIManager._instance.isRanWanZun)
                                         {
                                             UIManager._instance.dynamicCreateLib();
                                         }
@@ -228,7 +229,7 @@ public class LibContorl : MonoBehaviour
                                         || InitData.stageData.StageList[UIManager._instance.LevelNum].stage_type == 3)    // 当下一关为假随机关时，无限障碍物不从经典关读取。
                                     {
 
-                                        if (UIManager._instance.LevelNum % 5 == 0)
+                                        if (UIManager._instance.LevelNum % 5 == 0 && !UIManager._instance.isRanWanZun)
                                         {
                                             UIManager._instance.dynamicCreateLib();
                                         }

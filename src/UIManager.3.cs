@@ -203,7 +203,7 @@ public partial class UIManager : MonoBehaviour
                     if (DataCtrl.Instance.PLayerDiedCount==3 || DataCtrl.Instance.CurrentLVPLayerDiedCount==2)
                     {
                         DataCtrl.Instance.IsBossLvPLayDie++;
-                        DataCtrl.Instance.WriteUserLocalIntData(DataObject.StatisticsBossLvDie,DataCtrl.Instance.StatisticsBossLvDie);
+                        DataCtrl.Instance.WriteUserLocalIntData(DataObject.IsBossLvPLayDie,DataCtrl.Instance.IsBossLvPLayDie);
                     }
                 }
             }

@@ -478,9 +478,7 @@ public partial class UIManager : MonoBehaviour
 
             }
             DataCtrl.Instance.IsBossLvPLayDie = 0;
-            // Writes StatisticsBossLvDie under its own key; IsBossLvPLayDie is reset in memory
-            // here but not written to storage.
-            DataCtrl.Instance.WriteUserLocalIntData(DataObject.StatisticsBossLvDie, DataCtrl.Instance.StatisticsBossLvDie);
+            DataCtrl.Instance.WriteUserLocalIntData(DataObject.IsBossLvPLayDie, DataCtrl.Instance.IsBossLvPLayDie);
         }
     }
 

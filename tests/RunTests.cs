@@ -7,7 +7,6 @@ using System.Numerics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Vector3 = UnityEngine.Vector3;
 
 static class RunPlay
 {
@@ -203,6 +202,60 @@ public class RunCleanScreenTests
     }
 }
 
+public class RunBossTests
+{
+    /// <summary>A boss: its BossTypeNum, the object bullets hit, when it is down, the animation event
+    /// that ends its fall (if any), the defeat counter it raises and the boss that comes next.</summary>
+    record Boss(int Type, string Body, System.Func<GameObject, bool> Down, string DeathEvent, string Counter, int Next);
+
+    static bool ColliderOff(GameObject body) { return !body.GetComponent<BoxCollider>().enabled; }
+
+    static readonly Boss[] Bosses =
+    {
+        new Boss(0, "Tank", b => b.GetComponent<BossTank>().CurrentBlood <= 0, "DieCallBack", DataObject.TanksBossdefeatCount, 3),
+        new Boss(1, "PigBossBody", b => b.GetComponent<BossPig>().CurrentBlood <= 0, "DieCallBack", DataObject.PigBossdefeatCount, 1),
+        new Boss(2, "BOSS_TuZ(Clone)", ColliderOff, null, DataObject.TuZiBossdefeatCount, 2),
+        new Boss(3, "PLaneBoss(Clone)", ColliderOff, null, DataObject.PLaneBossdefeatCount, 4),
+        new Boss(5, "BOSS_TuZSuper(Clone)", ColliderOff, null, DataObject.TuZiSuperdefeatCount, 5),
+        new Boss(4, "MonkeyBossBody", b => b.GetComponent<BossMonkey>().CurrentBlood <= 0, "FailedRun", DataObject.MonkeyBossdefeatCount, 7),
+        new Boss(7, "YuJingBoss(Clone)", b => b.GetComponent<YuJingBoss>().isDie, null, DataObject.YuJingdefeatCount, 0),
+    };
+
+    [Fact]
+    public void EachOfTheSevenBossesIsFoughtToItsEndAndTheNextBossIsSaved()
+    {
+        foreach (Boss boss in Bosses)
+        {
+            // A returning player at the first boss level, with this boss due.
+            RunPlay.EnterAt(5, (DataObject.BossTypeNum, boss.Type));
+            RunPlay.Start();
+            RunPlay.RunTo("BossEnchantment(Clone)");
+            Play.Run("touch PlayerCar BossEnchantment(Clone)", "wait 1");
+            Assert.True(CarMove._instance.BossComeWarming.activeSelf);
+            RunPlay.AnimationEvent(CarMove._instance.BossComeWarming, "BossInstance");
+            Assert.True(CarMove._instance.isBossBired);
+            // The player's bullets hit the boss until it is down.
+            GameObject body = null;
+            for (int i = 0; i < 600 && (body == null || !boss.Down(body)); i++)
+            {
+                body = GameObject.Find(boss.Body);
+                if (body == null || GameObject.Find("Green0(Clone)") == null) Play.Run("wait 0.05");
+                else Play.Run("touch " + boss.Body + " Green0(Clone)", "wait 0.05");
+            }
+            Assert.True(body != null && boss.Down(body), "boss " + boss.Type + " is not down");
+            if (boss.DeathEvent != null) Play.Run("wait 0.5");
+            if (boss.DeathEvent != null) RunPlay.AnimationEvent(body, boss.DeathEvent);
+            Play.Run("wait 14");
+            Assert.Equal(CarState.Win, CarMove._instance.state);
+            Assert.True(Play.Find<UIManager>().GameSuccess.activeSelf);
+            Assert.Equal(6, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
+            Assert.Equal(1, PlayerPrefs.GetInt(boss.Counter));
+            Assert.Equal(boss.Next, PlayerPrefs.GetInt(DataObject.BossTypeNum));
+            Play.Clean();
+        }
+    }
+}
+
 public class RunRewardTests
 {
     [Fact]
@@ -286,6 +339,106 @@ public class RunReviveTests
         Assert.Equal(3, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
         Assert.Equal(3, PlayerPrefs.GetInt(DataObject.CURRENTLEVEL));
         Assert.True(Play.Find<UIManager>().GameSuccess.activeSelf);
+        Play.Clean();
+    }
+}
+
+public class RunRuleTests
+{
+    static LevelEditorConfig Layout(string row)
+    {
+        LevelEditorConfig config = ScriptableObject.CreateInstance<LevelEditorConfig>();
+        config.txt = new TextAsset("row,c1,c2,c3,c4,c5,c6,c7,c8,c9,c10,c11\n" + row);
+        return config;
+    }
+
+    [Fact]
+    public void AHandMadeLayoutCellReadsAsLibraryScaleCountMaterialAndType()
+    {
+        // id-scale#count!material*type; a bare id takes the defaults; "b" marks a boss piece (id + 40);
+        // an empty cell or separators alone are no piece.
+        System.Collections.Generic.List<float>[,] cells = Layout("1,5-2#3!1*0,,7,3b,-#,,,,,,").ReadTxt();
+        Assert.Equal(new float[] { 5, 2, 3, 1, 0 }, cells[0, 0]);
+        Assert.Equal(new float[] { -1, -1, -1, -1, -1 }, cells[0, 1]);
+        Assert.Equal(new float[] { 7, 1, 1, -1, 1 }, cells[0, 2]);
+        Assert.Equal(new float[] { 43, 1, 1, -1, 1 }, cells[0, 3]);
+        Assert.Equal(new float[] { -1, -1, -1, -1, -1 }, cells[0, 4]);
+        Assert.Equal(11, cells.GetLength(1));
+    }
+
+    [Fact]
+    public void EachStageTypeBuildsItsOwnTrack()
+    {
+        // A normal level (type 1): one library per row of its layout, coin piles along it.
+        RunPlay.EnterAt(1);
+        Play.Run("tap GameManager.GameStart", "wait 0.5");
+        Assert.Equal(1, InitData.stageData.StageList[0].type);
+        Assert.Equal(InitData.levelData.bumpgostagelist.Count, GameObject.Find("LibParents").transform.childCount);
+        Assert.NotEmpty(Object.FindObjectsOfType<MoneyLib>());
+        Assert.Null(GameObject.Find("BossEnchantment(Clone)"));
+        // A coin level (type 2): no coin piles; failing it skips it.
+        RunPlay.EnterAt(3);
+        RunPlay.Start();
+        Assert.Equal(2, InitData.stageData.StageList[2].type);
+        Assert.Empty(Object.FindObjectsOfType<MoneyLib>());
+        RunPlay.Crash();
+        Play.Run("tap UIManager.FHtoGameOver", "wait 1");
+        Assert.Equal(4, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
+        // A boss level (type 4): the boss gate stands on the library at 40% of the layout.
+        RunPlay.EnterAt(5);
+        Play.Run("tap GameManager.GameStart", "wait 0.5");
+        Assert.Equal(4, InitData.stageData.StageList[4].type);
+        Assert.NotNull(GameObject.Find("BossEnchantment(Clone)"));
+        Play.Clean();
+    }
+
+    [Fact]
+    public void AfterRepeatedDeathsAtABossTheBossIsPutOffForARandomCourse()
+    {
+        // The player died three times, the last at the tank.
+        RunPlay.EnterAt(5, (DataObject.PLayerDiedCount, 3), (DataObject.IsBossLvPLayDie, 1), (DataObject.BossTypeNum, 0));
+        Play.Run("tap GameManager.GameStart", "wait 0.5");
+        Assert.True(Play.Find<UIManager>().isRanWanZun);
+        Assert.Null(GameObject.Find("BossEnchantment(Clone)"));
+        Assert.True(GameObject.Find("LibParents").transform.childCount > 0);
+        // The tank is skipped: the plane is next.
+        Assert.Equal(3, PlayerPrefs.GetInt(DataObject.BossTypeNum));
+        Assert.Equal(0, PlayerPrefs.GetInt(DataObject.IsBossLvPLayDie));
+        Play.Clean();
+    }
+
+    [Fact]
+    public void TheVideoMultipliesTheGemsOfTheRunButNotItsCoins()
+    {
+        Play.Enter();
+        BigInteger income = DataCtrl.Instance.GetMergeCoinIncome();
+        // (ticket for gems, clean run, boss down, boss gems, multiplier) -> gems added.
+        (int gemTicket, bool perfect, bool boss, int bossGems, int multiple, int gems)[] cases =
+        {
+            (0, false, false, 0, 3, 2 * 3),
+            (1, false, false, 0, 5, 7 * 5),
+            (1, true, false, 0, 10, 8 * 10),
+            (0, true, false, 0, 3, 3 * 3),
+            (1, false, true, 4, 3, (4 + 2 + 5) * 2),
+            (0, false, true, 4, 3, (4 + 2) * 2),
+        };
+        foreach (var c in cases)
+        {
+            UIManager ui = Play.Find<UIManager>();
+            GameManager._instance.ZuanShiTicket = c.gemTicket;
+            CarMove._instance.isPerfect = c.perfect;
+            CarMove._instance.isBossBired = c.boss;
+            CarMove._instance.BossDiamondNum = c.bossGems;
+            ui.multipleNums = c.multiple;
+            ui.DropMoneyText.text = "4";
+            int stones = DataCtrl.Instance.StonesAmount;
+            BigInteger coins = DataCtrl.Instance.CoinsAmount;
+            ui.DoubleMoneyLV();
+            Assert.Equal(stones + c.gems, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
+            Assert.Equal(coins + income * 4, DataCtrl.Instance.CoinsAmount);
+            // Scene 2 is loaded afresh and settles.
+            Play.Run("wait 3");
+        }
         Play.Clean();
     }
 }
