@@ -179,7 +179,7 @@ public class MergeTests
         Assert.Equal("100", first.btnCoins.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
         Play.Run("tap MergeStoreItem.BtnBuy", "wait 0.1");
         Assert.Equal(new BigInteger(1900), DataCtrl.Instance.CoinsAmount);
-        Assert.Single(Board().Where(level => level == 1));
+        Assert.Single(Board(), level => level == 1);
         Assert.Equal(1, PlayerPrefs.GetInt("MergeBuyTimes1"));
         Assert.Equal("107", first.btnCoins.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
         Play.Clean();
