@@ -132,7 +132,7 @@ static partial class Scenes
         car.tag = "PlayerChild";
         car.AddComponent<BoxCollider>();
         car.AddComponent<CarMove>();
-        Make("Body", car.transform);
+        Make("AllMan", car.transform);
         Ui("Effects", null, car.transform, typeof(Transform));
     }
 
@@ -148,11 +148,9 @@ static partial class Scenes
         // Six track libraries (ids 1 to 6 in the layouts), each with its length in AllLibraryNum.
         ui.AllGameobject = Make("AllGameobject");
         ui.AllGameobject.AddComponent<AllLibraryNum>().num.AddRange(Many(6, i => 20f));
-        ui.MoneyLV = new GameObject[3];
-        ui.RoadSurface = Ui("RoadSurface", typeof(GoldBox));
         GameManager game = manager.AddComponent<GameManager>();
-        game.AllMan = Make("AllMan");
-        for (int i = 0; i < Characters; i++) Add<PlayerSkill>("Man" + i, game.AllMan.transform);
+        // The character models, one per character row, each with its skill: the car's first child.
+        game.AllMan = One<CarMove>().transform.GetChild(0).gameObject;
         game.FirstBoad = Ui("FirstBoad", typeof(MeshRenderer));
         manager.AddComponent<UIGuideLevel>();
 
@@ -180,7 +178,10 @@ static partial class Scenes
         CommonEndManager end = Add<CommonEndManager>("CommonEndManager");
         end.AllPingJia = new Sprite[6];
         Add<UILanguage>("UILanguage");
-        Add<UtilsCtrl>("UtilsCtrl").charObject = Many(Characters, i => Ui("Character" + i, typeof(Animator)));
+        UtilsCtrl utils = Add<UtilsCtrl>("UtilsCtrl");
+        utils.charParent = game.AllMan.transform;
+        utils.charObject = Many(Characters, i => Ui("Character" + i, typeof(Animator), game.AllMan.transform));
+        foreach (GameObject model in utils.charObject) model.AddComponent<PlayerSkill>();
         Add<Msg>("Msg").gameObject.AddComponent<Animator>();
         Add<BulletManager>("BulletManager");
         Add<RewardManager>("RewardManager");

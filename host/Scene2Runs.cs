@@ -1,7 +1,6 @@
 // Scene 2, the normal and boss runs' jobs (start and play a level, skill, wingman, pickups, clean-screen
 // bomb, bosses, reward, revive, game over, skip): the shapes the run reads of the character models,
 // wingmen, bullets and boss prefabs, and the scene values the revive reads.
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -34,16 +33,9 @@ static partial class Scenes
         car.gameObject.AddComponent<Animator>();
         game.PLayerModle = car.transform.parent.gameObject;
         game.CarMoveObj = car.gameObject;
-        Object.DestroyImmediate(car.transform.GetChild(0).gameObject);
-        foreach (Transform blank in game.AllMan.transform.Cast<Transform>().ToArray()) Object.DestroyImmediate(blank.gameObject);
-        game.AllMan.transform.SetParent(car.transform, false);
-        game.AllMan.transform.SetSiblingIndex(0);
-        utils.charParent = game.AllMan.transform;
         foreach (GameObject model in utils.charObject)
         {
-            model.AddComponent<PlayerSkill>();
             model.AddComponent<PLayerModleAnimator>().modletype = ModleType.Ohter;
-            model.transform.SetParent(game.AllMan.transform, false);
             while (model.transform.childCount < 3) Make(model.name + "_" + model.transform.childCount, model.transform);
         }
         // The car's effects past the trails (child 1): the run ends hide children 18 to 26.
@@ -97,7 +89,6 @@ static partial class Scenes
 
         // The road's gold box: a bullet opens it (it animates) and it drops the ticket of the
         // box sequence's entry: coins, gems, ×10, night, super or trial (the entry's ID - 1).
-        Object.DestroyImmediate(ui.RoadSurface);
         string[] tickets = { "BoxJinBi", "BoxZuanShi", "TenMustipleTicket", "BoxHeiYe", "BoxChaoJi", "BoxShiYong" };
         ui.RoadSurface = EngineLoop.BuildAsset(() =>
         {
