@@ -52,8 +52,8 @@ static partial class Scenes
     /// <summary>Rows of the character table: one model, sprite and skill holder per character.</summary>
     const int Characters = 12;
 
-    /// <summary>Boss kinds that BossTypeNum walks through.</summary>
-    const int Bosses = 7;
+    /// <summary>The numbers BossTypeNum takes: 0 to 7, the seven bosses' numbers.</summary>
+    const int Bosses = 8;
 
     /// <summary>Scene 2: the game: menu, merge board and every run mode.</summary>
     public static void Game()
@@ -256,7 +256,6 @@ static partial class Scenes
         board.mergePositions = Many(12, i => Make("MergePos" + i).transform);
         board.mergePosObjs = Many(12, i => Ui("MergePosObj" + i, typeof(Image), null, typeof(Image)));
         foreach (GameObject slot in board.mergePosObjs) Add<Text>("Level", slot.transform.GetChild(0));
-        board.mergerParticleObjs = new GameObject[12];
         Add<MergeUtils>("MergeUtils").mergeBaseObj = board.gameObject;
         Add<MergeDataCtrl>("MergeDataCtrl");
         MergeItemPool pool = Add<MergeItemPool>("MergeItemPool");

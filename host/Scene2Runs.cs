@@ -83,9 +83,6 @@ static partial class Scenes
 
         // The claim button's pictures: ×3, ×5 and ×10.
         One<UIRewads>().claimSprites = new Sprite[3];
-        // The bosses' icons, indexed by BossTypeNum (0 to 7: the seven bosses' numbers).
-        One<UIRewads>().levelBossIcon = new Sprite[8];
-        One<UIRewads>().GameBossIcon = new Sprite[8];
 
         // The road's gold box: a bullet opens it (it animates) and it drops the ticket of the
         // box sequence's entry: coins, gems, ×10, night, super or trial (the entry's ID - 1).
