@@ -27,7 +27,6 @@ static partial class Scenes
         // show a copy of the model prefab, and the skill icon has one sprite per skill the table uses.
         foreach (GameObject model in One<UtilsCtrl>().charObject) Add<SkinnedMeshRenderer>("Body", model.transform);
         One<UIRewads>().characters = Many(Characters, i => Prefab("CharacterModel" + i, typeof(Animator)));
-        One<UIManager>().AllSkillSprite = new Sprite[9];
 
         // The store: one scroll view per tab, and the item prefab's children 0 to 8 (selected mark,
         // lock, portrait, video button with its count, red dot, two unread, trial mark, level).
