@@ -88,10 +88,13 @@ public static class GameHost
         GameObject a = Named(name), b = Named(otherName);
         if (a == null || b == null) return;
         if (tag != null) b.tag = tag;
+        Collider colliderA = a.GetComponent<Collider>() ?? a.AddComponent<BoxCollider>();
+        Collider colliderB = b.GetComponent<Collider>() ?? b.AddComponent<BoxCollider>();
+        // A disabled collider touches nothing.
+        if (!colliderA.enabled || !colliderB.enabled) return;
         foreach (GameObject[] pair in new[] { new[] { a, b }, new[] { b, a } })
         {
-            Collider other = pair[1].GetComponent<Collider>() ?? pair[1].AddComponent<BoxCollider>();
-            EngineLoop.Message(pair[0], "OnTriggerEnter", other);
+            EngineLoop.Message(pair[0], "OnTriggerEnter", pair[1] == a ? colliderA : colliderB);
             if (!pair[0].activeInHierarchy || !pair[1].activeInHierarchy) continue;
             EngineLoop.Message(pair[0], "OnCollisionEnter", new Collision(pair[1]));
         }
