@@ -68,6 +68,11 @@ public static class GameHost
             case "pointer":
                 Pointer(words[1], words[2], new Vector2(Number(words[3]), Number(words[4])));
                 return "";
+            case "app":
+                // The phone sends the game to the background (pause) or brings it back (resume).
+                foreach (GameObject go in AllObjects())
+                    if (go.activeInHierarchy) EngineLoop.Message(go, "OnApplicationPause", words[1] == "pause");
+                return "";
             default:
                 return "unknown command: " + words[0] + "\n";
         }
@@ -181,9 +186,10 @@ public static class GameHost
     {
         int dot = target.LastIndexOf('.');
         Component c = Find(target.Substring(0, dot));
-        if (c == null)
+        // Like a finger, a tap reaches only what is on screen.
+        if (c == null || !c.gameObject.activeInHierarchy)
         {
-            Console.WriteLine("tap: no " + target.Substring(0, dot) + " in the scene");
+            Console.WriteLine("tap: no active " + target.Substring(0, dot) + " in the scene");
             return;
         }
         string methodName = target.Substring(dot + 1);
@@ -199,7 +205,7 @@ public static class GameHost
         Console.WriteLine("tap: no method " + target);
     }
 
-    /// <summary>The renderer's view: the active objects and the text of each active Text.</summary>
+    /// <summary>The renderer's view: the active objects, the text of each active Text and the sprite of each Image.</summary>
     static string Screen()
     {
         StringBuilder sb = new StringBuilder();
@@ -217,6 +223,8 @@ public static class GameHost
         sb.Append(' ', depth * 2).Append(t.name);
         Text text = t.GetComponent<Text>();
         if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.Append(": ").Append(text.text.Replace("\n", " "));
+        Image image = t.GetComponent<Image>();
+        if (image != null && image.enabled && image.sprite != null) sb.Append(" [").Append(image.sprite.name).Append(']');
         sb.Append('\n');
         foreach (Transform child in t) Print(sb, child, depth + 1);
     }

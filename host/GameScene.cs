@@ -82,9 +82,10 @@ static partial class Scenes
     static partial void EndlessSuperJobs();
     static partial void GuideJobs();
 
-    static T One<T>() where T : Object
+    /// <summary>The scene's component of that type, on an active or a hidden object.</summary>
+    static T One<T>() where T : Component
     {
-        return Object.FindObjectOfType<T>();
+        return EngineLoop.SceneObjects().Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
 
     /// <summary>Inspector references from one part of the scene to another.</summary>
@@ -205,7 +206,8 @@ static partial class Scenes
         UIMenu menu = Add<UIMenu>("UIMenu");
         menu.modeBtns = Many(5, i => Ui("ModeButton" + i, typeof(Button), null, null, typeof(Text)));
         menu.logos = new GameObject[2];
-        Add<UIDrops>("UIDrops").UseButton = Ui("UseButton", typeof(Button), null, typeof(Text));
+        UIDrops drops = Add<UIDrops>("UIDrops");
+        drops.UseButton = Ui("UseButton", typeof(Button), drops.transform, typeof(Text));
         Add<UIChest>("UIChest");
         Add<UIMoney>("UIMoney");
         Add<UITrial>("UITrial");
@@ -217,14 +219,14 @@ static partial class Scenes
         info.specialDesc = new Text[5];
         UISettings settings = Add<UISettings>("UISettings");
         settings.stateSprites = new Sprite[2];
-        settings.soundOn = Ui("soundOn", typeof(Image));
-        settings.sfxOn = Ui("sfxOn", typeof(Image));
-        settings.vibrateOn = Ui("vibrateOn", typeof(Image));
+        settings.soundOn = Ui("soundOn", typeof(Image), settings.transform);
+        settings.sfxOn = Ui("sfxOn", typeof(Image), settings.transform);
+        settings.vibrateOn = Ui("vibrateOn", typeof(Image), settings.transform);
         GameObject daily = Make("UIDailyAchTaskControl");
         UIDailyAchTaskControl tabs = daily.AddComponent<UIDailyAchTaskControl>();
-        tabs.dailyTaskButton = Ui("dailyTaskButton", typeof(Button), null, null, typeof(Text)).GetComponent<Button>();
-        tabs.signButton = Ui("signButton", typeof(Button), null, null, typeof(Text)).GetComponent<Button>();
-        tabs.achButton = Ui("achButton", typeof(Button), null, null, typeof(Text)).GetComponent<Button>();
+        tabs.dailyTaskButton = Ui("dailyTaskButton", typeof(Button), daily.transform, null, typeof(Text)).GetComponent<Button>();
+        tabs.signButton = Ui("signButton", typeof(Button), daily.transform, null, typeof(Text)).GetComponent<Button>();
+        tabs.achButton = Ui("achButton", typeof(Button), daily.transform, null, typeof(Text)).GetComponent<Button>();
         daily.AddComponent<UIDaily>();
         UIDailyTask tasks = daily.AddComponent<UIDailyTask>();
         tasks.tasks = new GameObject[6];

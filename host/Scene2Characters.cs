@@ -61,6 +61,7 @@ static partial class Scenes
         ammo.ammoAttrObj = One<AmmoAttr>().gameObject;
         ammo.ammoItem = EngineLoop.BuildAsset(() => Ui("AmmoItem", typeof(Button), null, null, null, null).AddComponent<Image>().gameObject);
         ammo.gameObject.SetActive(false);
+        MenuButton("AmmoButton", ammo.OnBtnList);
 
         // The car carousel: two pictures to step between.
         Add<ChoseCarUI>("ChoseCarUI").AllCarSpr = new Sprite[2];

@@ -39,9 +39,34 @@ static partial class Scenes
         super.PropBG = new Sprite[3];
         super.PropNameImg = new Sprite[props.Length];
         super.EnglishPropNameImg = new Sprite[props.Length];
-        foreach (GameObject icon in super.AllSpcialImg) icon.transform.GetChild(1).gameObject.AddComponent<Image>();
+        foreach (GameObject icon in super.AllSpcialImg)
+        {
+            icon.transform.GetChild(1).gameObject.AddComponent<Image>();
+            icon.SetActive(false);
+        }
+        // A prop adds 10 to the score. Sprint: speed 60 for 5 s, slowing down over its last second,
+        // then 2 s more invincible; big bullets, the shrink (to half size), the shield and the fire
+        // bombs last 5 s each.
+        super.PropNum = 10;
+        CarMove car = One<CarMove>();
+        car.SprintCarMoveSpeed = 60f;
+        car.SprintCarMoveSpeedTime = 5f;
+        car.SprintdecreaseTime = 1f;
+        car.SprintInvionMoveTime = 2f;
+        car.BulletlargenTime = 5f;
+        car.PLayerShrinkMultiple = 2f;
+        car.PLayerShrinkMultipleTime = 5f;
+        car.PLayerInvincibleTime = 5f;
+        car.BulletBoomTime = 5f;
+        // The fire bombs, pooled from Prefabs/BulletBoom and fired by their physics body.
+        Resources.Prefabs["Prefabs/BulletBoom"] = () =>
+        {
+            GameObject shot = new GameObject("BulletBoom");
+            shot.AddComponent<Rigidbody>();
+            return shot;
+        };
         // The shrink prop narrows the trail under each of the car's effects.
-        foreach (Transform effect in One<CarMove>().transform.Find("Effects")) Make("Trail", effect).AddComponent<TrailRenderer>();
+        foreach (Transform effect in car.transform.Find("Effects")) Make("Trail", effect).AddComponent<TrailRenderer>();
         // The super run lays copies of the scene's road piece end to end by its mesh length.
         super.Bumo_road = One<UIManager>().Bumo_road;
         // Its result panel, as the night run's.

@@ -8,12 +8,6 @@ using UnityEngine.UI;
 
 static partial class Scenes
 {
-    /// <summary>The scene's component of that type, on an active or a hidden object.</summary>
-    static T Held<T>() where T : Component
-    {
-        return EngineLoop.SceneObjects().Select(go => go.GetComponent<T>()).First(c => c != null);
-    }
-
     /// <summary>An object that starts hidden.</summary>
     static GameObject Hidden(string name, Transform parent = null, System.Type component = null)
     {
@@ -39,10 +33,15 @@ static partial class Scenes
         UserGuideCtrl tutorial = One<UserGuideCtrl>();
         Button charStep = Hidden("btnGuideStep", null, typeof(Button)).GetComponent<Button>();
         Button ammoStep = Hidden("btnAmmoStep", null, typeof(Button)).GetComponent<Button>();
-        Held<UICharacterList>().btnGuideStep = charStep;
-        Held<AmmoSelection>().btnGuideStep = ammoStep;
+        One<UICharacterList>().btnGuideStep = charStep;
+        One<AmmoSelection>().btnGuideStep = ammoStep;
         tutorial.btnGuideStep = charStep.transform;
         tutorial.btnAmmoStep = ammoStep.transform;
+        // It lifts the menu's store and ammo buttons above its mask, and puts them back.
+        GameObject menuUI = One<UIManager>().MenuUI;
+        tutorial.Exchange = menuUI.transform.Find("CharacterStoreButton");
+        tutorial.ExchangeAmmo = menuUI.transform.Find("AmmoButton");
+        tutorial.ExchangeParent = tutorial.ExchangeAmmoParent = menuUI.transform;
 
         // The level intro: three steps (steer, shoot, reach the end), each with the level's tip picture
         // (levels 1 and 2: the skill tutorial follows level 2's tip).
@@ -56,7 +55,7 @@ static partial class Scenes
         level.TipsSprites = new Sprite[2];
 
         // The night intro: three steps (batteries, big batteries, empty light).
-        UIGuideEndless night = Held<UIGuideEndless>();
+        UIGuideEndless night = One<UIGuideEndless>();
         night.steps = GuideSteps("EndlessGuide", night.transform, out night.guide, out Text[] nightTexts);
         night.step1Text = nightTexts[0];
         night.step2Text = nightTexts[1];
@@ -66,8 +65,8 @@ static partial class Scenes
         GameManager game = One<GameManager>();
         game.SkillGuideBG = Hidden("SkillGuideBG");
         game.HintOne = Hidden("HintOne");
-        game.HintTwo = Hidden("HintTwo");
-        game.FagerUIAni = Hidden("FagerUIAni");
+        game.HintTwo = Hidden("HintTwo", game.SkillGuideBG.transform);
+        game.FagerUIAni = Hidden("FagerUIAni", game.SkillGuideBG.transform);
         game.OneBtn = Hidden("OneBtn");
         game.LittleHint = Ui("LittleHint", typeof(Text), game.SkillGuideBG.transform);
         // Releasing the skill at the end of the tutorial plays the release effect.

@@ -52,18 +52,26 @@ static partial class Scenes
             item.btnCoins = Ui("btnCoins", typeof(Button), row.transform, typeof(Text));
             item.btnStones = Ui("btnStones", typeof(Button), row.transform, typeof(Text));
             item.btnAds = Ui("btnAds", typeof(Button), row.transform, typeof(Text));
+            // Each of the row's buttons buys through its own row.
+            foreach (GameObject button in new[] { item.btnCoins, item.btnStones, item.btnAds })
+                button.GetComponent<Button>().onClick.AddPersistentListener(item.BtnBuy);
             return row;
         });
         store.storeBuffItem = EngineLoop.BuildAsset(() =>
         {
             GameObject card = new GameObject("MergeStoreBuffItem");
-            card.AddComponent<MergeStoreBuffItem>().btnCoins = Ui("btnCoins", typeof(Button), card.transform, typeof(Text));
+            MergeStoreBuffItem buff = card.AddComponent<MergeStoreBuffItem>();
+            buff.btnCoins = Ui("btnCoins", typeof(Button), card.transform, typeof(Text));
+            buff.btnCoins.GetComponent<Button>().onClick.AddPersistentListener(buff.BtnBuy);
             return card;
         });
+        // The rows sit in the shop's two scroll lists.
+        store.scrollCharParent = Make("scrollCharParent", store.transform).transform;
+        store.scrollBuffParent = Make("scrollBuffParent", store.transform).transform;
 
         // The flyer and the popups are hidden until the board shows them.
         foreach (GameObject hidden in new[] { board.ufoObj, board.noMoreCoinsObj, board.bigDropObj, board.storeObj, board.speedUpObj,
-            One<MergeUFODrop>().gameObject, One<MergeAuto>().gameObject })
+            board.newMaxLevelObj, One<MergeUFODrop>().gameObject, One<MergeAuto>().gameObject })
             hidden.SetActive(false);
     }
 }

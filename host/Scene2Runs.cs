@@ -59,6 +59,12 @@ static partial class Scenes
         }));
         // Revives are offered (0; with 1 every death is final).
         ui.ResurgenceCount = 0;
+        // The revive panel, shown a moment after a death: its button, marked with a life or a video.
+        ui.gameover = Hidden("gameover");
+        ui.BtnResurgence = Add<Button>("BtnResurgence", ui.gameover.transform);
+        ui.LittleHeart = Hidden("LittleHeart", ui.BtnResurgence.transform);
+        ui.LookTvUI = Hidden("LookTvUI", ui.BtnResurgence.transform);
+        ui.GameOverLosePassBG = Hidden("GameOverLosePassBG");
         // The end-of-level camera rigs.
         ui.GameOverCamera = Prefab("GameOverCamera", typeof(GameOverCamera));
         ui.PerfectGameOverCamera = Prefab("PerfectGameOverCamera", typeof(GameOverCamera));

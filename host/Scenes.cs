@@ -24,7 +24,13 @@ static partial class Scenes
     public static void Boot()
     {
         GameObject sdk = Make("SdkCtrl");
-        sdk.AddComponent<SdkCtrl>().ShowPrivacyTip = true;
+        SdkCtrl ctrl = sdk.AddComponent<SdkCtrl>();
+        ctrl.ShowPrivacyTip = true;
+        // The loading screen (its text and a tip) shows once the player starts the game.
+        ctrl.LoadingUI = Make("LoadingUI", sdk.transform);
+        ctrl.loadingLocal = Make("loadingLocal", ctrl.LoadingUI.transform).AddComponent<Text>();
+        ctrl.tipsText = Make("tipsText", ctrl.LoadingUI.transform).AddComponent<Text>();
+        ctrl.LoadingUI.SetActive(false);
         Make("CSJSDKManager", sdk.transform).AddComponent<CSJSDKManager>();
         Make("CSJAIQIYIMsg").AddComponent<CSJAIQIYIMsg>();
         Make("LibsManager").AddComponent<LibsManager>();

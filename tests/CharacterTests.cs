@@ -17,6 +17,14 @@ public class CharacterTests
         Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.ActiveSceneIndex);
     }
 
+    /// <summary>A returning player who owns a second character, so the menu shows the store's button,
+    /// with these saved values; the store opened from that button.</summary>
+    static void Store(params (string key, int value)[] saved)
+    {
+        Enter(saved.Append(("characterStateNew2", 1)).ToArray());
+        Play.Run("click CharacterStoreButton", "wait 1");
+    }
+
     static DataCtrl Data => DataCtrl.Instance;
 
     /// <summary>The store's items in one tab, in table order.</summary>
@@ -37,9 +45,8 @@ public class CharacterTests
     [Fact]
     public void TheStoreListsEveryCharacterInItsTabAndCloses()
     {
-        Enter();
+        Store();
         UICharacterList list = Play.Find<UICharacterList>();
-        Play.Run("tap UICharacterList.OnBtnList", "wait 1");
         Assert.True(list.gameObject.activeSelf);
         Assert.Equal(new[] { 3, 7, 1, 1 }, new[] { list.scrollViewStone, list.scrollViewAchi, list.scrollViewWheel, list.scrollViewDaily }.Select(t => Items(t).Length));
         Play.Run("tap UICharacterList.OnBtnType 1");
@@ -53,9 +60,8 @@ public class CharacterTests
     [Fact]
     public void EquippingAnOwnedCharacterBringsItsModelMusicAndSkill()
     {
-        Enter((Rocky, 1));
+        Store((Rocky, 1));
         UICharacterList list = Play.Find<UICharacterList>();
-        Play.Run("tap UICharacterList.OnBtnList", "wait 1");
         Click(Items(list.scrollViewStone)[1]);
         Assert.Equal(3, PlayerPrefs.GetInt(DataObject.SELECTEDCHARACTERID));
         GameObject[] models = UtilsCtrl.Instance.charObject;
@@ -71,9 +77,9 @@ public class CharacterTests
     [Fact]
     public void ThreeVideosUnlockTheVideoCharacter()
     {
-        Enter();
+        Store();
         UICharacterList list = Play.Find<UICharacterList>();
-        Play.Run("tap UICharacterList.OnBtnList", "wait 1", "tap UICharacterList.OnBtnType 1");
+        Play.Run("tap UICharacterList.OnBtnType 1");
         Transform item = Items(list.scrollViewAchi).Single(i => i.GetChild(3).gameObject.activeSelf);
         Click(item.GetChild(3));
         Assert.Equal("X2", item.GetChild(3).GetChild(0).GetComponent<Text>().text);
@@ -89,8 +95,8 @@ public class CharacterTests
     [Fact]
     public void ARandomBuySpendsGemsUnlocksAGemCharacterAndDoublesThePrice()
     {
-        Enter((DataObject.STONESAMOUNT, 150));
-        Play.Run("tap UICharacterList.OnBtnList", "wait 1", "tap UICharacterList.OnBtnRandom", "wait 1");
+        Store((DataObject.STONESAMOUNT, 150));
+        Play.Run("tap UICharacterList.OnBtnRandom", "wait 1");
         Assert.Equal(50, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         int bought = PlayerPrefs.GetInt(DataObject.SELECTEDCHARACTERID);
         Assert.Contains(bought, new[] { 3, 4 });
@@ -105,8 +111,8 @@ public class CharacterTests
     [Fact]
     public void UpgradingWithGemsAndWithAVideoRaisesTheLevel()
     {
-        Enter((DataObject.STONESAMOUNT, 60));
-        Play.Run("tap UICharacterList.OnBtnList", "wait 1", "tap UICharacterList.OnBtnUpgrade", "wait 1");
+        Store((DataObject.STONESAMOUNT, 60));
+        Play.Run("tap UICharacterList.OnBtnUpgrade", "wait 1");
         Assert.Equal(0, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CHARACTERLVUP + 1));
         Play.Run("tap UICharacterList.OnBtnUpgradeAD", "wait 1");
@@ -153,7 +159,7 @@ public class CharacterTests
     {
         Enter(("ammoState2", 1));
         AmmoSelection ammo = Play.Find<AmmoSelection>();
-        Play.Run("tap AmmoSelection.OnBtnList", "wait 1");
+        Play.Run("click AmmoButton", "wait 1");
         Transform[] items = ammo.ammoScrollParent.Cast<Transform>().ToArray();
         Assert.Equal(Data.AmmoLists.Count, items.Length);
         Click(items[2]);
@@ -204,9 +210,8 @@ public class CharacterTests
     [Fact]
     public void TheUpgradePriceGrowsTenGemsALevelAndUpgradesStopAtLevelMax()
     {
-        Enter((DataObject.CHARACTERLVUP + 1, 9), (DataObject.STONESAMOUNT, 149));
+        Store((DataObject.CHARACTERLVUP + 1, 9), (DataObject.STONESAMOUNT, 149));
         UICharacterList list = Play.Find<UICharacterList>();
-        Play.Run("tap UICharacterList.OnBtnList", "wait 1");
         Assert.Equal("X150", list.btnUpgrade.transform.GetChild(1).GetChild(0).GetComponent<Text>().text);
         Play.Run("tap UICharacterList.OnBtnUpgrade", "wait 1");
         Assert.Equal(9, Data.GetCharacterLvUp(1));

@@ -99,8 +99,8 @@ public class EndlessSuperTests
         Assert.NotNull(prop);
         Play.Run("touch PlayerCar " + prop, "wait 5");
         Assert.Equal(1, super.PropCount);
-        // The score is the whole metres driven, read by the car a frame ago.
-        Assert.InRange(super.CurrentScore, (int)PlayerZ() - 2, PlayerZ());
+        // The score is the whole metres driven, read by the car a frame ago, and the prop's points.
+        Assert.InRange(super.CurrentScore - super.PropNum, (int)PlayerZ() - 2, PlayerZ());
         Assert.Equal((int)(((int)super.CurrentScore + (int)super.TJtime + 1) * Mathf.Pow(1.2f, DataCtrl.Instance.ContinuousPassLV)), super.AllScoreNum);
         Assert.True(super.MaxScore > 100);
         Assert.Equal((int)super.MaxScore, PlayerPrefs.GetInt(DataObject.BESTDISTANCESUPER));

@@ -64,14 +64,15 @@ public class GuideTests
         Play.Run("tap MergeNewLevel.OnBtnDouble", "wait 0.5");
         Assert.Equal(4, Step());
         // The store: open, pick the second character through the guide button, back.
-        Play.Run("tap UICharacterList.OnBtnList", "wait 1");
+        Play.Find<UICharacterList>().OnBtnList();
+        Play.Run("wait 1");
         Assert.True(tutorial.btnGuideStep.gameObject.activeSelf);
         Play.Run("click btnGuideStep", "wait 0.5");
         Assert.Equal(6, Step());
         Assert.False(tutorial.btnGuideStep.gameObject.activeSelf);
         Play.Run("tap UICharacterList.OnBtnClose", "wait 0.5");
         // The ammo panel: open, pick the new weapon through the guide button, back.
-        Play.Run("tap AmmoSelection.OnBtnList", "wait 1");
+        Play.Run("click AmmoButton", "wait 1");
         Assert.True(tutorial.btnAmmoStep.gameObject.activeSelf);
         Play.Run("click btnAmmoStep", "wait 0.5");
         Assert.Equal(9, Step());

@@ -10,11 +10,12 @@ using Xunit;
 
 public class MenuJobTests
 {
-    /// <summary>A fresh game in the menu with the first-launch gift collected.</summary>
-    static string Menu()
+    /// <summary>A fresh game in the menu at that level, with the first-launch gift collected.</summary>
+    static string Menu(int level = 1)
     {
-        string folder = Play.Enter();
-        Play.Run("tap UIDrops.BtnGet", "wait 1");
+        string folder = Play.Fresh();
+        PlayerPrefs.SetInt(DataObject.LevelNum_Key, level);
+        Play.Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3", "tap UIDrops.BtnGet", "wait 1");
         return folder;
     }
 
@@ -98,7 +99,7 @@ public class MenuJobTests
         string folder = Menu();
         UIDaily daily = Play.Find<UIDaily>();
         int stones = DataCtrl.Instance.StonesAmount;
-        Play.Run("tap UIDailyAchTaskControl.onBtnDAT 1", "tap UIDaily.BtnGet", "wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("click SignInButton", "tap UIDaily.BtnGet", "wait 1", "tap UIDrops.BtnGet", "wait 1");
         int first = DataCtrl.Instance.SignAwards[0].award;
         Assert.Equal(stones + first, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.DAILYREWARD));
@@ -107,7 +108,7 @@ public class MenuJobTests
 
         Restart(folder, TimeSpan.FromDays(1));
         stones = DataCtrl.Instance.StonesAmount;
-        Play.Run("tap UIDailyAchTaskControl.onBtnDAT 1", "tap UIDaily.DoubleBtnGet", "wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("click SignInButton", "tap UIDaily.DoubleBtnGet", "wait 1", "tap UIDrops.BtnGet", "wait 1");
         Assert.Equal(stones + 3 * DataCtrl.Instance.SignAwards[1].award, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(2, PlayerPrefs.GetInt(DataObject.DAILYREWARD));
         Play.Clean();
@@ -116,9 +117,10 @@ public class MenuJobTests
     [Fact]
     public void ADailyTaskCountsClaimsAndResetsOnANewDay()
     {
-        string folder = Menu();
-        for (int i = 0; i < 3; i++) Play.Run("tap CleanScreenButton.MainUIClick", "wait 1");
-        Play.Run("tap UIDailyAchTaskControl.onBtnDAT 2");
+        // From level 10 the menu shows the task button.
+        string folder = Menu(10);
+        for (int i = 0; i < 3; i++) Play.Run("click CleanScreenButton", "wait 1");
+        Play.Run("click TaskButton", "wait 0.1");
         UIDailyTask tasks = Play.Find<UIDailyTask>();
         Assert.Equal("3/3", tasks.progressTextLocal[2].text);
         Assert.True(tasks.getButtonLocal[2].gameObject.activeSelf);
@@ -141,7 +143,7 @@ public class MenuJobTests
     public void AchievementsClaimOneThenAllDoubled()
     {
         Menu();
-        Play.Run("tap UIDailyAchTaskControl.onBtnDAT 3");
+        Play.Run("click SignInButton", "tap UIDailyAchTaskControl.BtnClick 3");
         UIAchievement panel = Play.Find<UIAchievement>();
         Assert.Equal(DataCtrl.Instance.AchievementLists.Count, panel.scrollParent.childCount);
         // Tracks 4 and 6 (tanks broken, expressions unlocked) have no counter: their goals are met at once.
@@ -161,8 +163,9 @@ public class MenuJobTests
     [Fact]
     public void ThePrizeWheelGivesFiveSpinsThenLocksForFourHours()
     {
-        string folder = Menu();
-        Play.Run("tap OpenNewUserContent.DialButtonClick", "tap Dial.ShowDial");
+        // From level 4 the menu shows the wheel's button.
+        string folder = Menu(4);
+        Play.Run("click DialButton");
         Dial dial = Play.Find<Dial>();
         int hero = DataCtrl.Instance.GetRadomDialCharacterMergeMode();
         for (int spin = 1; spin <= 5; spin++)
@@ -176,8 +179,7 @@ public class MenuJobTests
         Assert.NotEqual("", PlayerPrefs.GetString(DataObject.LASTOPENMAINVIEWDIALTIME + "4"));
         Assert.False(Play.Find<OpenNewUserContent>().DialButton.interactable);
 
-        // From level 4, where the menu shows the wheel's button, a spin older than 4 hours is free again.
-        PlayerPrefs.SetInt(DataObject.LevelNum_Key, 4);
+        // A spin older than 4 hours is free again.
         PlayerPrefs.SetString(DataObject.LASTOPENMAINVIEWDIALTIME, DateTime.Now.AddHours(-5).ToString("yyyy-MM-dd HH:mm:ss"));
         Restart(folder, TimeSpan.Zero);
         Assert.Equal(4, DataCtrl.Instance.mainViewOpenDialRotateAmount);
@@ -204,9 +206,10 @@ public class MenuJobTests
     [Fact]
     public void AVideoAddsACleanScreenBomb()
     {
-        Menu();
+        // From level 3 the menu shows the bomb's button.
+        Menu(3);
         int bombs = DataCtrl.Instance.CleanScreenAmount;
-        Play.Run("tap CleanScreenButton.MainUIClick", "wait 1");
+        Play.Run("click CleanScreenButton", "wait 1");
         Assert.Equal(bombs + 1, PlayerPrefs.GetInt(DataObject.CLEANSCREENAMOUNT));
         Assert.Equal((bombs + 1).ToString(), Play.Find<CleanScreenButton>().Amount.text);
         Play.Clean();
@@ -215,8 +218,9 @@ public class MenuJobTests
     [Fact]
     public void TheLeaderboardSaysComingSoonAndScoresPostSignedOut()
     {
-        Menu();
-        Play.Run("tap UIRank.OnBtnRank");
+        // From level 15 the menu shows the leaderboard's button.
+        Menu(15);
+        Play.Run("click SortBoardButton");
         Assert.Equal(DataCtrl.Instance.LocalizationData.comingSoon, Msg.Instance.msgText.text);
         ELVOFENGameManager.Instance.PostEndlessDistanceToLeaderboard(100);
         ELVOFENGameManager.Instance.PostSuperScoreToLeaderboard(100);
@@ -232,7 +236,7 @@ public class MenuJobTests
         AudioCtrl audio = AudioCtrl.Instance;
         AudioSource music = audio.audioBGMSources[(int)DataCtrl.Instance.currBgmType];
         Assert.True(music.isPlaying);
-        Play.Run("tap UISettings.OnBtnSettings", "tap UISettings.BtnSound", "tap UISettings.BtnSfx", "tap UISettings.BtnVibrate");
+        Play.Run("click SettingsButton", "tap UISettings.BtnSound", "tap UISettings.BtnSfx", "tap UISettings.BtnVibrate");
         Assert.False(music.isPlaying);
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.SOUNDOFF));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.SFXOFF));

@@ -9,10 +9,12 @@ public class MenuTests
     public void TheMenuComesUpWithItsTextsAndRunsAMinute()
     {
         Play.Enter();
-        Play.Run("wait 60");
-        string screen = GameHost.Run("screen");
-        Assert.Contains(DataCtrl.Instance.LocalizationData.modeLevel, screen);
-        Assert.Contains(DataCtrl.Instance.LocalizationData.dailyTask, screen);
+        Play.Run("tap UIDrops.BtnGet", "wait 60");
+        string[] screen = GameHost.Run("screen").Split('\n');
+        Assert.Contains("  ModeButton0_1: " + DataCtrl.Instance.LocalizationData.modeLevel, screen);
+        // No popup is up, and of the modes' start buttons only the chosen one shows.
+        foreach (string hidden in new[] { "UIDrops", "UIOffline", "UISettings", "Dial", "UIDailyAchTaskControl", "MergeNewLevel", "ModeButton1" })
+            Assert.DoesNotContain(hidden, screen);
         Play.Clean();
     }
 

@@ -173,11 +173,11 @@ public class MergeTests
     public void TheShopSellsAWeaponForCoins()
     {
         Enter(("MergeMaxLevel", 5), Level2Character);
-        Play.Run("tap MergeStore.OnBtnStore", "wait 1");
+        Play.Run("click ShopButton", "wait 1");
         MergeStoreItem first = Play.Find<MergeStoreItem>();
         Assert.True(first.btnCoins.activeSelf);
         Assert.Equal("100", first.btnCoins.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
-        Play.Run("tap MergeStoreItem.BtnBuy", "wait 0.1");
+        Play.Run("click btnCoins", "wait 0.1");
         Assert.Equal(new BigInteger(1900), DataCtrl.Instance.CoinsAmount);
         Assert.Single(Board(), level => level == 1);
         Assert.Equal(1, PlayerPrefs.GetInt("MergeBuyTimes1"));
@@ -189,7 +189,7 @@ public class MergeTests
     public void AnIncomeCardCostsGemsAndRaisesTheIncomeLevel()
     {
         Enter(("MergeMaxLevel", 5), Level2Character);
-        Play.Run("tap MergeStore.OnBtnStore", "wait 1", "tap MergeStore.OnBtnDiscount", "wait 1", "tap MergeStoreBuffItem.BtnBuy", "wait 0.1");
+        Play.Run("click ShopButton", "wait 1", "tap MergeStore.OnBtnDiscount", "wait 1", "click btnCoins", "wait 0.1");
         Assert.Equal(0, DataCtrl.Instance.StonesAmount);
         Assert.Equal(1, DataCtrl.Instance.MergeBuffIncomeLevel);
         Assert.Equal(1, PlayerPrefs.GetInt("MergeBuffIncomeLevel"));
@@ -207,7 +207,7 @@ public class MergeTests
     public void ASpeedUpCostsGemsAndRunsForTwoMinutes()
     {
         Enter(("MergeMaxLevel", 3), Level2Character, ("stonesAmountMerge", 50));
-        Play.Run("tap MergeSpeedup.OnBtnSpeedUp", "wait 0.1", "tap MergeSpeedup.OnBtnBuy", "wait 0.1");
+        Play.Run("click SpeedEarnButton", "wait 0.1", "tap MergeSpeedup.OnBtnBuy", "wait 0.1");
         Assert.Equal(20, DataCtrl.Instance.StonesAmount);
         Assert.True(MergeDataCtrl.Instance.isSpeedUp);
         Assert.Equal("02:00", Play.Find<MergeBase>().speedUpText.text);
@@ -234,8 +234,9 @@ public class MergeTests
     [Fact]
     public void AutoMergeMergesAndBuysByItself()
     {
-        Enter((Done, 1), ("currentLevel", 11), ("MergePosObj1", 1), ("MergePosObj2", 1));
-        Play.Run("tap MergeAuto.ShowAutoMerge", "wait 0.1", "tap MergeAuto.OnBtnAutoMerge", "wait 3");
+        // From level 11 the menu shows the auto-merge button.
+        Enter((Done, 1), (DataObject.LevelNum_Key, 11), ("currentLevel", 11), ("MergePosObj1", 1), ("MergePosObj2", 1));
+        Play.Run("click AutoMergeButton", "wait 0.1", "tap MergeAuto.OnBtnAutoMerge", "wait 3");
         Assert.True(MergeDataCtrl.Instance.isAutoMerge);
         Assert.Equal(2, DataCtrl.Instance.MergeMaxLevel);
         // The new level pays its gems at once, with no popup.

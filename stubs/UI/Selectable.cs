@@ -21,8 +21,8 @@ namespace UnityEngine.UI
         {
         }
 
-        // Not serialized: each button (and each clone) holds its own runtime listeners.
-        ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        // Saved with the button: a clone gets its own copy of the inspector's calls, and no runtime listeners.
+        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick
         {

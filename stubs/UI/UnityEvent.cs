@@ -9,9 +9,19 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
+        // The calls set in the inspector (Unity's persistent calls): saved with the event, so a clone
+        // of a prefab gets its own, pointed at the clone's own components (Object.Instantiate).
+        internal readonly List<UnityAction> persistentCalls = new List<UnityAction>();
+
         public void AddListener(UnityAction call)
         {
             listeners.Add(call);
+        }
+
+        /// <summary>An inspector call (Unity's editor UnityEventTools.AddPersistentListener): a scene or prefab sets it.</summary>
+        public void AddPersistentListener(UnityAction call)
+        {
+            persistentCalls.Add(call);
         }
 
         public void RemoveAllListeners()
@@ -19,9 +29,11 @@ namespace UnityEngine.Events
             listeners.Clear();
         }
 
-        // Calls the listeners present when the call starts, in the order they were added.
+        // Calls the inspector's calls, then the listeners present when the call starts, in the order they were added.
         public void Invoke()
         {
+            foreach (UnityAction call in persistentCalls.ToArray())
+                call?.Invoke();
             foreach (UnityAction call in listeners.ToArray())
                 call?.Invoke();
         }

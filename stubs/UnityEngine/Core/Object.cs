@@ -188,6 +188,15 @@ namespace UnityEngine
             if (value is Object o)
                 return map != null && map.TryGetValue(o, out Object mapped) ? mapped : o;
             Type type = value.GetType();
+            if (value is Events.UnityEvent e)
+            {
+                // Each inspector call goes to the clone's own copy of its target.
+                Events.UnityEvent copy = (Events.UnityEvent)Activator.CreateInstance(type);
+                foreach (Events.UnityAction call in e.persistentCalls)
+                    copy.persistentCalls.Add(call.Target is Object target && map != null && map.TryGetValue(target, out Object mapped)
+                        ? (Events.UnityAction)Delegate.CreateDelegate(typeof(Events.UnityAction), mapped, call.Method) : call);
+                return copy;
+            }
             if (type.IsArray)
             {
                 Array a = (Array)value;
