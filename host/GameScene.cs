@@ -204,7 +204,9 @@ static partial class Scenes
     static void Menu()
     {
         UIMenu menu = Add<UIMenu>("UIMenu");
-        menu.modeBtns = Many(5, i => Ui("ModeButton" + i, typeof(Button), null, null, typeof(Text)));
+        // The menu that a run hides, with each mode's start button.
+        GameObject menuUI = One<UIManager>().MenuUI = Make("MenuUI");
+        menu.modeBtns = Many(5, i => Ui("ModeButton" + i, typeof(Button), menuUI.transform, null, typeof(Text)));
         menu.logos = new GameObject[2];
         UIDrops drops = Add<UIDrops>("UIDrops");
         drops.UseButton = Ui("UseButton", typeof(Button), drops.transform, typeof(Text));

@@ -55,8 +55,7 @@ static partial class Scenes
         // level (the character store, speed-up, shop, tasks, auto-merge, the wheel and the tip shown
         // while its spins are used up, the clean-screen bomb, where an ad adds a bomb, and the
         // leaderboard), and the sign-in and settings buttons.
-        UIManager ui = One<UIManager>();
-        ui.MenuUI = Make("MenuUI");
+        Transform menuUI = One<UIManager>().MenuUI.transform;
         OpenNewUserContent gates = One<OpenNewUserContent>();
         UIDailyAchTaskControl tasks = One<UIDailyAchTaskControl>();
         gates.CharacterStoreButton = MenuButton("CharacterStoreButton", One<UICharacterList>().OnBtnList);
@@ -67,12 +66,12 @@ static partial class Scenes
         gates.DialButton = MenuButton("DialButton", gates.DialButtonClick, One<Dial>().ShowDial);
         gates.DialTimeText = Add<Text>("DialTimeText", gates.DialButton.transform);
         gates.DialTipButton = MenuButton("DialTipButton", gates.DialCantClickTip);
-        CleanScreenButton bomb = Add<CleanScreenButton>("CleanScreenButton", ui.MenuUI.transform);
+        CleanScreenButton bomb = Add<CleanScreenButton>("CleanScreenButton", menuUI);
         bomb.isMainUI = true;
         bomb.Amount = Add<Text>("Amount", bomb.transform);
         gates.CleanScreenButton = bomb.gameObject.AddComponent<Button>();
         gates.CleanScreenButton.onClick.AddPersistentListener(bomb.MainUIClick);
-        UIRank rank = Add<UIRank>("SortBoardButton", ui.MenuUI.transform);
+        UIRank rank = Add<UIRank>("SortBoardButton", menuUI);
         rank.rankText = Add<Text>("rankText", rank.transform);
         gates.SortBoardButton = rank.gameObject.AddComponent<Button>();
         gates.SortBoardButton.onClick.AddPersistentListener(rank.OnBtnRank);

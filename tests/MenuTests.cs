@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Numerics;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,8 +11,8 @@ public class MenuTests
     {
         Play.Enter();
         Play.Run("tap UIDrops.BtnGet", "wait 60");
-        string[] screen = GameHost.Run("screen").Split('\n');
-        Assert.Contains("  ModeButton0_1: " + DataCtrl.Instance.LocalizationData.modeLevel, screen);
+        string[] screen = GameHost.Run("screen").Split('\n').Select(line => line.Trim()).ToArray();
+        Assert.Contains("ModeButton0_1: " + DataCtrl.Instance.LocalizationData.modeLevel, screen);
         // No popup is up, and of the modes' start buttons only the chosen one shows.
         foreach (string hidden in new[] { "UIDrops", "UIOffline", "UISettings", "Dial", "UIDailyAchTaskControl", "MergeNewLevel", "ModeButton1" })
             Assert.DoesNotContain(hidden, screen);

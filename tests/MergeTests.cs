@@ -170,9 +170,9 @@ public class MergeTests
     }
 
     [Fact]
-    public void TheShopSellsAWeaponForCoins()
+    public void TheShopSellsAWeaponForCoinsGemsOrAVideo()
     {
-        Enter(("MergeMaxLevel", 5), Level2Character);
+        Enter(("MergeMaxLevel", 5), Level2Character, ("stonesAmountMerge", 40));
         Play.Run("click ShopButton", "wait 1");
         MergeStoreItem first = Play.Find<MergeStoreItem>();
         Assert.True(first.btnCoins.activeSelf);
@@ -182,6 +182,11 @@ public class MergeTests
         Assert.Single(Board(), level => level == 1);
         Assert.Equal(1, PlayerPrefs.GetInt("MergeBuyTimes1"));
         Assert.Equal("107", first.btnCoins.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
+        // Level 4 sells for its 40 gems, level 2 for a video, each from its own row.
+        Play.Run("click btnStones", "wait 0.1", "click btnAds", "wait 1");
+        Assert.Equal(0, PlayerPrefs.GetInt("stonesAmountMerge"));
+        Assert.Contains(4, Board());
+        Assert.Contains(2, Board());
         Play.Clean();
     }
 

@@ -183,8 +183,8 @@ public class RunCleanScreenTests
         GameObject buttonObject = GameManager._instance.CleanScreenButtonNormal;
         Assert.True(buttonObject.activeSelf);
         int pigs = Pigs();
-        // The run's bomb button.
-        buttonObject.GetComponent<CleanScreenButton>().GameClick();
+        // The run's bomb button (the menu's is hidden with the menu).
+        Play.Run("tap CleanScreenButton.GameClick");
         Assert.Equal(CarState.Invincible, CarMove._instance.state);
         Play.Run("wait 1.5");
         Assert.Equal(bombs - 1, PlayerPrefs.GetInt(DataObject.CLEANSCREENAMOUNT));
@@ -287,8 +287,8 @@ public class RunReviveTests
         RunPlay.EnterAt(2, (DataObject.LIFEAMOUNT, 1));
         RunPlay.Start();
         RunPlay.Crash();
-        Assert.True(Play.Find<UIManager>().LittleHeart.activeSelf);
-        Play.Run("tap UIManager.PLayerResurgence", "wait 4");
+        Assert.True(Play.Find<UIManager>().LittleHeart.activeInHierarchy);
+        Play.Run("click BtnResurgence", "wait 4");
         Assert.Equal(0, PlayerPrefs.GetInt(DataObject.LIFEAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.REVIVETIMES));
         Assert.False(Play.Find<UIManager>().isGameOver);
@@ -302,8 +302,8 @@ public class RunReviveTests
         RunPlay.EnterAt(2);
         RunPlay.Start();
         RunPlay.Crash();
-        Assert.True(Play.Find<UIManager>().LookTvUI.activeSelf);
-        Play.Run("tap UIManager.LookTVPLayerResurgence", "wait 4");
+        Assert.True(Play.Find<UIManager>().LookTvUI.activeInHierarchy);
+        Play.Run("click BtnResurgence", "wait 4");
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.VIDEOADSAMOUNT));
         Assert.True(PlayerPrefs.GetInt(DataObject.REVIVETIMES) > 0);
         Assert.False(Play.Find<UIManager>().isGameOver);
