@@ -490,7 +490,7 @@ public partial class UIManager : MonoBehaviour
        
 
         // LevelNum is 1-based, so StageList[LevelNum - 1] is the current stage. The check of
-        // StageList[LevelNum] at 465 reads the next stage and throws on the last one.
+        // StageList[LevelNum] below reads the next stage.
         if (InitData.stageData.StageList[LevelNum - 1].stage_type == 4)
         {
             // Three total deaths or two on this level switch to the random course and mark

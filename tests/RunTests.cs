@@ -6,6 +6,7 @@ using System.Linq;
 using System.Numerics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 static class RunPlay
@@ -98,6 +99,32 @@ public class RunLevelTests
         Assert.True(PlayerPrefs.GetInt(DataObject.PassLVrecord) > 0);
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.DAYTHROUGHLEVEL));
         Assert.True(Play.Find<CommonEndManager>().AllBtn[0].activeSelf);
+        Play.Clean();
+    }
+
+    [Fact]
+    public void APlayerAtLevel24SeesTheRoadmapAndPlaysOnPastTheBossAtLevel25()
+    {
+        RunPlay.EnterAt(24, (DataObject.CURRENTLEVEL, 24));
+        // The roadmap reads four levels ahead: 24 to 28, the boss at 25 in view, so the last slot
+        // names the next coin level.
+        UILevelInfo info = Play.Find<UILevelInfo>();
+        Assert.Equal("27", info.normalLevels[3].transform.GetChild(0).GetComponent<Text>().text);
+        Assert.Equal("第28关", info.specialLevels[info.specialLevels.Length - 1].transform.GetChild(2).GetChild(0).GetComponent<Text>().text);
+        Play.Run("tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        RunPlay.Win();
+        Assert.Equal(25, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
+        // Level 25, the boss level: its track and boss gate; the video skips it.
+        Play.Run("tap UIManager.GetMoney", "wait 3", "tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        Assert.NotNull(GameObject.Find("BossEnchantment(Clone)"));
+        RunPlay.Crash();
+        Play.Run("tap UIManager.BtnOnclickLookMVPassLevel", "wait 1");
+        Assert.Equal(26, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
+        // Level 26 reuses the first level's layout.
+        Play.Run("tap UIManager.GetMoney", "wait 3", "tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        Assert.Equal(1, InitData.levelData.bumpgostagelist[0].level_id);
+        Assert.Equal(InitData.levelData.bumpgostagelist.Count, GameObject.Find("LibParents").transform.childCount);
+        Assert.Equal(CarState.Run, CarMove._instance.state);
         Play.Clean();
     }
 }
