@@ -54,11 +54,21 @@ public class UIPause : MonoBehaviour,ICanvasRaycastFilter
         if (isPause)
         {
             // After 0.85 seconds the pause panel shows and timeScale 0 freezes time-scaled play;
-            // Time.time keeps advancing, so this branch repeats each frame.
+            // Time.time stops with it, so this branch repeats each frame. The panel lets clicks
+            // through (the raycast filter), so a tap anywhere hides it and its mask and resumes.
             if (Time.time - pauseTime >= 0.85f)
             {
                 pauseObj.SetActive(true);
                 Time.timeScale = 0f;
+                if (Input.GetMouseButtonDown(0))
+                {
+                    isPause = false;
+                    pauseObj.SetActive(false);
+                    Color c = pauseMask.color;
+                    c.a = 0f;
+                    pauseMask.color = c;
+                    Time.timeScale = 1f;
+                }
             }
             else
             {

@@ -138,7 +138,7 @@ public class EndlessSuperTests
     }
 
     [Fact]
-    public void PauseFadesInItsPanelAndStopsTheRun()
+    public void PauseStopsTheRunAndATapOnTheScreenResumesIt()
     {
         Play.Enter();
         StartEndless();
@@ -151,6 +151,11 @@ public class EndlessSuperTests
         float z = PlayerZ();
         Play.Run("wait 2");
         Assert.Equal(z, PlayerZ());
+        // "Tap to continue": the panel lets the tap through, anywhere on the screen.
+        Play.Run("mouse down 540 900", "wait 0.1", "mouse up 540 900", "wait 2");
+        Assert.False(pause.pauseObj.activeSelf);
+        Assert.Equal(0f, pause.pauseMask.color.a);
+        Assert.True(PlayerZ() > z + 10f);
         Play.Clean();
     }
 
