@@ -284,6 +284,7 @@ public partial class UIManager : MonoBehaviour
             TTManager.Instance.TTEventEndPlay(_instance.LevelNum, "超级模式", _instance.LevelNum, "失败", (int)SuperUIMsg._instance.MaxScore, UtilsCtrl.Instance.RecordGameTimeEnd(), 0, "未通关");
             
             var amount = DataCtrl.Instance.GetSuperRewardCoins((int)SuperUIMsg._instance.CurrentScore);
+            UtilsCtrl.Instance.ShowChest((int)SuperUIMsg._instance.CurrentScore);
             TTManager.Instance.CrazyStart((int)_instance.MoveDicZ, amount, (int)SuperUIMsg._instance.CurrentScore);
             
             SuperUIMsg._instance.GameOverMoneyText.text = "+"+SuperUIMsg._instance.GetSuperBatteryCoins().ToString();

@@ -414,6 +414,7 @@ public partial class UIManager : MonoBehaviour
             SuperUIMsg._instance.isStartSuperGame = false;
 
             var Rewardcoins = DataCtrl.Instance.GetSuperRewardCoins((int)SuperUIMsg._instance.CurrentScore);
+            UtilsCtrl.Instance.ShowChest((int)SuperUIMsg._instance.CurrentScore);
             SuperUIMsg._instance.GameOverMoneyText.text = SuperUIMsg._instance.GetSuperBatteryCoins().ToString();
             TTManager.Instance.CrazyStart((int)_instance.MoveDicZ, Rewardcoins, (int)SuperUIMsg._instance.CurrentScore);
             if (SuperUIMsg._instance.MaxScore < SuperUIMsg._instance.CurrentScore)

@@ -124,9 +124,14 @@ public class EndlessSuperTests
         Assert.Equal(stones + gems, DataCtrl.Instance.StonesAmount);
         Assert.NotSame(super, SuperUIMsg._instance);
 
+        // A run past the top chest tier: the chest is offered over the result, and skipped.
         super = StartSuper();
-        Play.Run("wait 30");
+        Play.Run("wait 36");
         Crash();
+        GameObject chestPanel = Play.Find<UIChest>().transform.parent.gameObject;
+        Assert.True(chestPanel.activeSelf);
+        Play.Run("tap UIChest.OnBtnSkip");
+        Assert.False(chestPanel.activeSelf);
         int tripled = 3 * Gems(super.TJtime);
         Assert.True(tripled > 3 * 5);
         stones = DataCtrl.Instance.StonesAmount;
@@ -160,24 +165,24 @@ public class EndlessSuperTests
     }
 
     [Fact]
-    public void TheChestOpensByVideoAndGrantsItsCoinsOrIsSkipped()
+    public void ASuperRunPastTheTopChestTierOffersTheChestAndItsVideoOpensItForCoins()
     {
         Play.Enter();
+        SuperUIMsg super = StartSuper();
+        Play.Run("wait 36");
+        Crash();
+        Assert.True(super.CurrentScore >= DataCtrl.Instance.CommonData.superRewardChest3[0]);
         UIChest chest = Play.Find<UIChest>();
-        Play.Run("tap UtilsCtrl.ShowChest 1000");
         Assert.True(chest.transform.parent.gameObject.activeSelf);
         BigInteger coins = DataCtrl.Instance.CoinsAmount;
         Play.Run("tap UIChest.OnBtnChestOpen", "wait 1");
         Assert.False(chest.openBtn.activeSelf);
         Assert.False(chest.skipBtn.activeSelf);
         // The opening animation's event.
-        Play.Run("tap UIChest.ChestOpen", "wait 1");
+        Play.Run("event UIChest ChestOpen", "wait 1");
         Assert.False(chest.transform.parent.gameObject.activeSelf);
         int[] parms = DataCtrl.Instance.BoxRewardLists.Select(r => r.parm).ToArray();
         Assert.Contains((int)(DataCtrl.Instance.CoinsAmount - coins), parms);
-
-        Play.Run("tap UtilsCtrl.ShowChest 1000", "tap UIChest.OnBtnSkip");
-        Assert.False(chest.transform.parent.gameObject.activeSelf);
         Play.Clean();
     }
 }
