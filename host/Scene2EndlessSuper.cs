@@ -77,9 +77,10 @@ static partial class Scenes
         super.GetBtn = super.BtnGet.gameObject;
         super.GetBtn.SetActive(false);
 
-        // The pause panel: its mask fades in, then the panel shows.
+        // The pause panel: its mask, clear until a pause, fades in, then the panel shows.
         UIPause pause = Add<UIPause>("UIPause");
         pause.pauseMask = Ui("pauseMask", typeof(Image)).GetComponent<Image>();
+        pause.pauseMask.color = new Color(0f, 0f, 0f, 0f);
         pause.pauseObj = Make("pauseObj");
         pause.pauseObj.SetActive(false);
 
