@@ -2936,15 +2936,14 @@ public class DataCtrl
         // Length > 2 rejects the "-" placeholder that stands for an unset time.
         if (IsGotTime && LoginTime.Length > 2 && TimeNow.Length > 2)
         {
-            // TimeSpan.Hours leaves out whole days, so 26 hours away gives Hours = 2. Slots 0 to 4
-            // all use this wrapped value.
+            // Slot 0 counts the whole hours, days included, so 26 hours away gives 26.
             TimeSpan ts = Convert.ToDateTime(TimeNow) - Convert.ToDateTime(LoginTime);
-            timeCount[0] = ts.Hours;
+            timeCount[0] = (int)ts.TotalHours;
             timeCount[1] = ts.Minutes;
             timeCount[2] = ts.Seconds;
             // Minutes already spent in the running game are taken off the gap. With 1 h 30 min
             // away and 600 passed seconds, that is 90 - 10 = 80.
-            offlineMinutes = ts.Hours * 60 + ts.Minutes - (int)(MergeDataCtrl.Instance.gamePassedSeconds / 60.0f);
+            offlineMinutes = (int)ts.TotalMinutes - (int)(MergeDataCtrl.Instance.gamePassedSeconds / 60.0f);
             // Offline minutes are capped by the common config. Slot 4 is not capped.
             if (offlineMinutes > CommonData.offlineTimeCountMax)
             {

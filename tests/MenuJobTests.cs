@@ -37,11 +37,13 @@ public class MenuJobTests
         string folder = Menu();
         Play.Run("tap MergeBase.OnBtnQuickBuy", "wait 1");
         PlayerPrefs.SetInt(DataObject.USERGUIDEDONE, 1);
-        Restart(folder, TimeSpan.FromMinutes(30));
+        // Away a day and half an hour: the whole time is shown, and the capped minutes are paid.
+        Restart(folder, TimeSpan.FromMinutes(24 * 60 + 30));
 
         UIOffline offline = Play.Find<UIOffline>();
         Assert.True(offline.gameObject.activeSelf);
-        BigInteger earned = DataCtrl.Instance.GetOfflineCoins(30);
+        Assert.Equal(UtilsCtrl.Instance.GetLocalizeData(DataCtrl.Instance.LocalizationData.offlineTime, 24, 30), offline.offlineTimeText.text);
+        BigInteger earned = DataCtrl.Instance.GetOfflineCoins(DataCtrl.Instance.CommonData.offlineTimeCountMax);
         Assert.True(earned > 0);
         Assert.Equal("X" + MergeUtils.Instance.ConvertBigIntToString(earned), offline.coinsText.text);
         BigInteger before = DataCtrl.Instance.CoinsAmount;
