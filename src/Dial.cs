@@ -322,12 +322,7 @@ public class Dial : MonoBehaviour {
                 UtilsCtrl.Instance.ShowDrop(GetLifeDropData(callBack), false);
                 break;
             case PrizeWheelRewardType.mode:
-                // The mode prize drops nothing, but callBack still has to run so the caller can
-                // restore the skip button and count the spin.
-                if (callBack != null)
-                {
-                    callBack();
-                }
+                UtilsCtrl.Instance.ShowDrop(GetModeDropData(callBack), false);
                 break;
             case PrizeWheelRewardType.bigCoins:
                 UtilsCtrl.Instance.ShowDrop(GetBigCoinsDropData(callBack), false);

@@ -125,8 +125,8 @@ public class UIDrops : MonoBehaviour
                 TTManager.Instance.SkinUnlock(dropData.secondId);
                 TTManager.Instance.TTEventGetItems(UIManager._instance.LevelNum, "获得人物皮肤", dropData.secondId.ToString(), dropData.DropPosition, dropData.secondId);
                 break;
-            // Big coins are not added here; the amount is only shown and reported. Granting
-            // happens in BtnGet through CoinAddScirpt.Show or in the double path.
+            // Big coins are not added here; the amount is only shown and reported. BtnGet adds
+            // them, and the double path adds twice the amount before it.
             case DropType.BIGCOINS:
                 child = new GameObject();
                 child.AddComponent<Image>();
@@ -263,6 +263,7 @@ public class UIDrops : MonoBehaviour
             AudioCtrl.Instance.PlaySfx(AudioSFXType.COINSCOLLECT);
             UtilsCtrl.Instance.ShowCoinsParticle();
             CoinAddScirpt.Instance.Show(drops[0].Amount);
+            if (drops[0].dropType == DropType.BIGCOINS) UtilsCtrl.Instance.AddCoins(drops[0].Amount, true, true);
             templateWord = drops[0].DropPosition + " 金币";
         }
         else if (drops[0].dropType == DropType.LIFE)

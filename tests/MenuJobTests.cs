@@ -307,6 +307,28 @@ public class MenuJobTests
     }
 
     [Fact]
+    public void TheWheelsBigCoinsAndTicketArePaidOnGet()
+    {
+        Menu();
+        Play.Run("tap OpenNewUserContent.DialButtonClick", "tap Dial.ShowDial");
+        MethodInfo show = typeof(Dial).GetMethod("ShowReward", BindingFlags.Instance | BindingFlags.NonPublic);
+        UIDrops drops = Play.Find<UIDrops>();
+        DataCtrl data = DataCtrl.Instance;
+        BigInteger coins = data.CoinsAmount;
+        BigInteger big = BigInteger.Max(2000, data.GetMergeCoinIncome() * data.PrizeWheelLists[4].num);
+        show.Invoke(Play.Find<Dial>(), new object[] { (int)PrizeWheelRewardType.bigCoins, null });
+        Assert.Equal("X" + MergeUtils.Instance.ConvertBigIntToString(big), drops.rewardAmount.text);
+        Play.Run("tap UIDrops.BtnGet", "wait 1");
+        Assert.Equal(coins + big, data.CoinsAmount);
+        int endless = data.EndlessAddedTimes, super = data.SuperAddedTimes;
+        show.Invoke(Play.Find<Dial>(), new object[] { (int)PrizeWheelRewardType.mode, null });
+        Play.Run("tap UIDrops.BtnGet", "wait 1");
+        Assert.Equal(endless + 1, PlayerPrefs.GetInt(DataObject.ENDLESSADDEDTIMES));
+        Assert.Equal(super + 1, PlayerPrefs.GetInt(DataObject.SUPERADDEDTIMES));
+        Play.Clean();
+    }
+
+    [Fact]
     public void AchievementProgressShowsCountOverGoalUntilMet()
     {
         Play.Enter();
