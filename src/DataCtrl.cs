@@ -3592,7 +3592,7 @@ public class DataCtrl
         noUnlockList = new List<int>();
         for (int i = 0; i < 57; i++)
         {
-            if (GetCharacterNewLocked(i) == false)
+            if (GetCharacterNewLocked(i))
             {
                 noUnlockList.Add(i);
             }

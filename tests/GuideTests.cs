@@ -37,6 +37,13 @@ public class GuideTests
             "mouse move " + end, "pointer up MergeItem(Clone) " + end, "mouse up " + end, "wait 0.1");
     }
 
+    /// <summary>The admin panel's tap code: each of its six hidden buttons tapped so many times.</summary>
+    static void TapCode(params int[] code)
+    {
+        for (int button = 0; button < 6; button++)
+            for (int tap = 0; tap < code[button]; tap++) Play.Run("tap SuperMode.ButtonClick " + button);
+    }
+
     static int Step()
     {
         return PlayerPrefs.GetInt("UserGuideStep", -1);
@@ -175,9 +182,8 @@ public class GuideTests
         Enter();
         SuperMode admin = Play.Find<SuperMode>();
         Assert.False(admin.LevelSelect.activeSelf);
-        int[] code = { 9, 7, 6, 3, 5, 8 };
-        for (int button = 0; button < 6; button++)
-            for (int tap = 0; tap < code[button]; tap++) Play.Run("tap SuperMode.ButtonClick " + button);
+        var owned = DataCtrl.Instance.CharacterLists.Select(c => DataCtrl.Instance.GetCharacterNewLocked(c.secondId)).ToList();
+        TapCode(9, 7, 6, 3, 5, 8);
         Assert.True(admin.LevelSelect.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("characterStateNew59"));
         Assert.True(Play.Find<OpenNewUserContent>().TaskButton.gameObject.activeSelf);
@@ -187,6 +193,10 @@ public class GuideTests
         admin.ABENDLESS.text = "1";
         Play.Run("tap SuperMode.SaveABConfig");
         Assert.Equal(1, PlayerPrefs.GetInt("adabversion"));
+        // Hidden again: the characters owned before, and no others.
+        TapCode(8, 5, 3, 6, 7, 9);
+        Assert.False(admin.LevelSelect.activeSelf);
+        Assert.Equal(owned, DataCtrl.Instance.CharacterLists.Select(c => DataCtrl.Instance.GetCharacterNewLocked(c.secondId)).ToList());
         Play.Find<UIMenu>().DebugLevel.text = "3";
         Play.Run("tap GameManager.GameStart", "wait 1");
         Assert.Equal(3, Play.Find<UIManager>().LevelNum);
