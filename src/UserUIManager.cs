@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -85,7 +86,7 @@ public class UserUIManager : MonoBehaviour
         OnLineMoneyNum = PlayerPrefs.GetInt(AllKeyCtrl.User_BtnEarnNum_Key);
         BtnEarnText.text = OnLineMoneyNum.ToString();
         OnLineCtrl._instance = new OnLineCtrl();
-        StartCoroutine(OnLineCtrl._instance.AddMony());
+        StartCoroutine(AddMonyOnLine());
 
         //当前关卡
         if (PlayerPrefs.GetInt(AllKeyCtrl.User_Level_Key) == 0)
@@ -95,6 +96,17 @@ public class UserUIManager : MonoBehaviour
         else
         {
             CurrentLevel.text = PlayerPrefs.GetInt(AllKeyCtrl.User_Level_Key).ToString();
+        }
+    }
+
+    /// <summary>
+    /// AddMony adds once and then waits 5 s, so it is run again each time it ends while the menu is up.
+    /// </summary>
+    IEnumerator AddMonyOnLine()
+    {
+        while (true)
+        {
+            yield return StartCoroutine(OnLineCtrl._instance.AddMony());
         }
     }
 

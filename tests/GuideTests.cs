@@ -166,11 +166,13 @@ public class GuideTests
         Enter();
         UserUIManager earnings = Play.Find<UserUIManager>();
         Assert.Equal(10, PlayerPrefs.GetInt("User_BtnEarnNum_Key"));
+        Play.Run("wait 5");
+        Assert.Equal(20, PlayerPrefs.GetInt("User_BtnEarnNum_Key"));
         Play.Run("click BtnNowEarnings", "wait 0.1");
         Assert.True(earnings.EarningsImg.activeSelf);
-        Assert.Equal("10", earnings.EarningsText.text);
+        Assert.Equal("20", earnings.EarningsText.text);
         Play.Run("click BtnGet_3", "wait 0.1");
-        Assert.Equal(30, PlayerPrefs.GetInt("User_MoneyNum_Key"));
+        Assert.Equal(60, PlayerPrefs.GetInt("User_MoneyNum_Key"));
         Assert.Equal(0, PlayerPrefs.GetInt("User_BtnEarnNum_Key"));
         Assert.False(earnings.EarningsImg.activeSelf);
         Play.Clean();
