@@ -49,8 +49,8 @@ static partial class Scenes
         return Enum.GetValues(typeof(TEnum)).Cast<int>().Max() + 1;
     }
 
-    /// <summary>Rows of the character table: one model, sprite and skill holder per character.</summary>
-    const int Characters = 12;
+    /// <summary>The character table's secondIds (1 to 49): one model, sprite and skill holder per secondId.</summary>
+    const int Characters = 49;
 
     /// <summary>The numbers BossTypeNum takes: 0 to 7, the seven bosses' numbers.</summary>
     const int Bosses = 8;

@@ -31,7 +31,7 @@ public class CharacterTests
         Play.Run("wait 1");
     }
 
-    /// <summary>Character 2 (secondId 3), bought with gems before: its own music and rapid fire.</summary>
+    /// <summary>Character 3 (secondId 3), bought with gems before: its own music and rapid fire.</summary>
     const string Rocky = "characterStateNew3";
 
     [Fact]
@@ -41,7 +41,7 @@ public class CharacterTests
         UICharacterList list = Play.Find<UICharacterList>();
         Play.Run("tap UICharacterList.OnBtnList", "wait 1");
         Assert.True(list.gameObject.activeSelf);
-        Assert.Equal(new[] { 3, 7, 1, 1 }, new[] { list.scrollViewStone, list.scrollViewAchi, list.scrollViewWheel, list.scrollViewDaily }.Select(t => Items(t).Length));
+        Assert.Equal(new[] { 4, 7, 1, 1 }, new[] { list.scrollViewStone, list.scrollViewAchi, list.scrollViewWheel, list.scrollViewDaily }.Select(t => Items(t).Length));
         Play.Run("tap UICharacterList.OnBtnType 1");
         Assert.True(list.scrollViewAchi.activeSelf);
         Assert.False(list.scrollViewStone.activeSelf);
@@ -56,7 +56,7 @@ public class CharacterTests
         Enter((Rocky, 1));
         UICharacterList list = Play.Find<UICharacterList>();
         Play.Run("tap UICharacterList.OnBtnList", "wait 1");
-        Click(Items(list.scrollViewStone)[1]);
+        Click(Items(list.scrollViewStone)[2]);
         Assert.Equal(3, PlayerPrefs.GetInt(DataObject.SELECTEDCHARACTERID));
         GameObject[] models = UtilsCtrl.Instance.charObject;
         Assert.True(models[2].activeSelf);
@@ -64,7 +64,7 @@ public class CharacterTests
         Assert.Equal((AudioBGMType)9, Data.currBgmType);
         Assert.EndsWith(UtilsCtrl.Instance.GetSkillName((int)SkillType.RapidFire), list.CQua.text);
         Play.Run("tap UICharacterList.OnBtnClose", "wait 1");
-        Assert.Equal(2, Data.SelectedCharacter);
+        Assert.Equal(3, Data.SelectedCharacter);
         Play.Clean();
     }
 
@@ -192,12 +192,12 @@ public class CharacterTests
         Data.SetCharacterVideoAds(11);
         Data.SetCharacterVideoAds(11);
         Data.SetCharacterVideoAds(11);
-        Assert.Equal(new[] { 4, 8 }, Data.CheckAutoUnlocked().Select(d => d.id));
+        Assert.Equal(new[] { 5, 9 }, Data.CheckAutoUnlocked().Select(d => d.id));
         Data.SetCharacterNewUnlocked(5);
         Data.SumPassLVrecord = 1000;
         Data.BestDistanceSuper = 500;
         Data.MergeMaxLevel = 2;
-        Assert.Equal(new[] { 1, 6, 8, 9 }, Data.CheckAutoUnlocked().Select(d => d.id));
+        Assert.Equal(new[] { 2, 7, 9, 10 }, Data.CheckAutoUnlocked().Select(d => d.id));
         Play.Clean();
     }
 

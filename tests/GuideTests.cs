@@ -70,11 +70,13 @@ public class GuideTests
         Assert.Equal(2, DataCtrl.Instance.MergeMaxLevel);
         Play.Run("tap MergeNewLevel.OnBtnDouble", "wait 0.5");
         Assert.Equal(4, Step());
-        // The store: open, pick the second character through the guide button, back.
+        // The store, shown since level 2 gave character 49: open, switch to it through the guide button, back.
+        Assert.True(Play.Find<OpenNewUserContent>().CharacterStoreButton.gameObject.activeSelf);
         Play.Run("tap UICharacterList.OnBtnList", "wait 1");
         Assert.True(tutorial.btnGuideStep.gameObject.activeSelf);
         Play.Run("click btnGuideStep", "wait 0.5");
         Assert.Equal(6, Step());
+        Assert.Equal(49, PlayerPrefs.GetInt(DataObject.SELECTEDCHARACTERID));
         Assert.False(tutorial.btnGuideStep.gameObject.activeSelf);
         Play.Run("tap UICharacterList.OnBtnClose", "wait 0.5");
         // The ammo panel: open, pick the new weapon through the guide button, back.
