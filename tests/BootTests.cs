@@ -96,7 +96,7 @@ public class DataLoaderTests
         Play.Run("wait 2");
         DataCtrl data = DataCtrl.Instance;
         Assert.Equal(7, data.SignAwards.Count);
-        Assert.Equal(8, data.AchievementLists.Count);
+        Assert.Equal(6, data.AchievementLists.Count);
         foreach (var track in data.AchievementLists)
             Assert.All(track, a => Assert.Equal(track[0].conditionType, a.conditionType));
         Assert.Equal(6, data.DailyTasks.Count);

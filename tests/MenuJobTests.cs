@@ -142,21 +142,24 @@ public class MenuJobTests
     [Fact]
     public void AchievementsClaimOneThenAllDoubled()
     {
-        Menu();
+        string folder = Menu();
+        // Level 1 passed and back two days later: the level-2 gift is one character unlocked (track 4)
+        // and the third login day meets track 5; no other track has progress.
+        PlayerPrefs.SetInt(DataObject.CURRENTLEVEL, 2);
+        Restart(folder, TimeSpan.FromDays(2));
         Play.Run("tap UIDailyAchTaskControl.onBtnDAT 3");
         UIAchievement panel = Play.Find<UIAchievement>();
         Assert.Equal(DataCtrl.Instance.AchievementLists.Count, panel.scrollParent.childCount);
-        // Tracks 4 and 6 (tanks broken, expressions unlocked) have no counter: their goals are met at once.
         int stones = DataCtrl.Instance.StonesAmount;
         Play.Run("tap UIAchievement.OnBtnGet 4", "wait 1", "tap UIDrops.BtnGet", "wait 1");
         Assert.Equal(stones + 10, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 4));
 
         Play.Run("tap UIAchievement.OnBtnDouble", "wait 1", "tap UIDrops.BtnGet", "wait 1");
-        Assert.Equal(stones + 10 + (20 + 10) * 2, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
-        Assert.Equal(2, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 4));
-        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 6));
-        Assert.Equal(0, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 0));
+        Assert.Equal(stones + 10 + 10 * 2, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 4));
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 5));
+        for (int track = 0; track < 4; track++) Assert.Equal(0, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + track));
         Play.Clean();
     }
 
@@ -339,6 +342,5 @@ public class MenuJobTests
         Assert.Equal("", data.GetAchievementProgress(AchievementType.LEVELCLEAR, 5));
         data.LoginDays = 2;
         Assert.Equal("2/3", data.GetAchievementProgress(AchievementType.ALLSIGNINTIMES, 3));
-        Assert.Equal("", data.GetAchievementProgress(AchievementType.ALLTANKSBROKEN, 1));
     }
 }
