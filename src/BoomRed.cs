@@ -44,6 +44,7 @@ public class BoomRed : MonoBehaviour
             AudioCtrl.Instance.PlaySfx(AudioSFXType.BOOM);
             DataCtrl.Instance.brokenBooms += 1;
             // The running count is written to local storage on every blast.
+            PlayerPrefs.SetInt(AllKeyCtrl.Break_BoomNum_Key, DataCtrl.Instance.brokenBooms);
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBOOMS, DataCtrl.Instance.brokenBooms);
             // Mode 0 uses the Boom_Eff pool entry, modes 1 and 2 use Boom_E; the pool may return
             // null, in which case no effect is placed.

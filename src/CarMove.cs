@@ -3524,6 +3524,7 @@ public class CarMove : MonoBehaviour
         DataCtrl.Instance.WriteUserLocalIntData(DataObject.ContinuousPassLV, DataCtrl.Instance.ContinuousPassLV);
         ELVOFENGameManager.Instance.PostLevelToLeaderboard();
         PlayerPrefs.SetInt(DataObject.LevelNum_Key, UIManager._instance.LevelNum);
+        PlayerPrefs.SetInt(AllKeyCtrl.Finish_LevelNum_Key, UIManager._instance.LevelNum - 1);
         Fireworks_1.SetActive(false);
         Fireworks_2.SetActive(false);
         ShowStar();
@@ -3774,6 +3775,7 @@ public class CarMove : MonoBehaviour
         // next.
         UIManager._instance.LevelNum++;
         PlayerPrefs.SetInt(DataObject.LevelNum_Key, UIManager._instance.LevelNum);
+        PlayerPrefs.SetInt(AllKeyCtrl.Finish_LevelNum_Key, UIManager._instance.LevelNum - 1);
 
         DataCtrl.Instance.ContinuousPassLV++;
         DataCtrl.Instance.WriteUserLocalIntData(DataObject.ContinuousPassLV, DataCtrl.Instance.ContinuousPassLV);

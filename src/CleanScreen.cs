@@ -147,6 +147,7 @@ public class CleanScreen : MonoBehaviour
                                             UIManager._instance.MoneyLVTextAni.SetBool("Move", true);
 
                                             DataCtrl.Instance.BrokenBalls = (int)UIManager._instance.DropCubeNum;
+                                            PlayerPrefs.SetInt(AllKeyCtrl.Break_HP_BarrierNum_Key, (int)UIManager._instance.DropCubeNum);
                                             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBALLS, (int)UIManager._instance.DropCubeNum);
 
                                             AudioCtrl.Instance.PlaySfx(AudioSFXType.COINPICK);
@@ -178,6 +179,7 @@ public class CleanScreen : MonoBehaviour
                                             UIManager._instance.MoneyAni.SetBool("IsPLayer", true);
                                             UIManager._instance.MoneyLVTextAni.SetBool("Move", true);
                                             DataCtrl.Instance.BrokenBalls = (int)UIManager._instance.DropCubeNum;
+                                            PlayerPrefs.SetInt(AllKeyCtrl.Break_HP_BarrierNum_Key, (int)UIManager._instance.DropCubeNum);
                                             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBALLS, (int)UIManager._instance.DropCubeNum);
 
                                             AudioCtrl.Instance.PlaySfx(AudioSFXType.COINPICK);
@@ -251,6 +253,7 @@ public class CleanScreen : MonoBehaviour
                       AudioCtrl.Instance.PlaySfx(AudioSFXType.TankBossJiGuang);
                       // Counted once per blast, however many things were hit.
                       DataCtrl.Instance.brokenBooms += 1;
+                      PlayerPrefs.SetInt(AllKeyCtrl.Break_BoomNum_Key, DataCtrl.Instance.brokenBooms);
                       DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBOOMS, DataCtrl.Instance.brokenBooms);
 
                       UtilsCtrl.Instance.Vibrate(2);

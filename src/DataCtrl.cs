@@ -3557,6 +3557,7 @@ public class DataCtrl
     public void SetCharacterNewUnlocked(int charId)
     {
         WriteUserLocalIntData(DataObject.CHARACTERSTATENEW + charId, 1);
+        WriteUserLocalIntData(AllKeyCtrl.Unlock_ManNum_Key, GetUnlockedCharacters());
     }
 
     /// <summary>
@@ -3610,6 +3611,7 @@ public class DataCtrl
             WriteUserLocalIntData(DataObject.CHARACTERSTATENEW + noUnlockList[i], 0);
 
         }
+        WriteUserLocalIntData(AllKeyCtrl.Unlock_ManNum_Key, GetUnlockedCharacters());
     }
 
     //没有点击角色的已解锁的   不显示

@@ -68,6 +68,7 @@ public class FuDaiBoom : MonoBehaviour
             // The run's drop count is stored both in memory and in local user data on every
             // pickup.
             DataCtrl.Instance.BrokenBalls = (int)UIManager._instance.DropCubeNum;
+            PlayerPrefs.SetInt(AllKeyCtrl.Break_HP_BarrierNum_Key, (int)UIManager._instance.DropCubeNum);
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBALLS, (int)UIManager._instance.DropCubeNum);
             AudioCtrl.Instance.PlaySfx(AudioSFXType.COINPICK);
 
@@ -98,6 +99,7 @@ public class FuDaiBoom : MonoBehaviour
             UIManager._instance.MoneyLVTextAni.SetBool("Move", true);
 
             DataCtrl.Instance.BrokenBalls = (int)UIManager._instance.DropCubeNum;
+            PlayerPrefs.SetInt(AllKeyCtrl.Break_HP_BarrierNum_Key, (int)UIManager._instance.DropCubeNum);
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBALLS, (int)UIManager._instance.DropCubeNum);
             AudioCtrl.Instance.PlaySfx(AudioSFXType.COINPICK);
 

@@ -52,6 +52,7 @@ public class GunBall : MonoBehaviour
                 AudioCtrl.Instance.PlaySfx(AudioSFXType.BOOM);
                 ++DataCtrl.Instance.brokenBooms;
                 // The running total is saved on every blast, not only at the end of the level.
+                PlayerPrefs.SetInt(AllKeyCtrl.Break_BoomNum_Key, DataCtrl.Instance.brokenBooms);
                 DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBOOMS, DataCtrl.Instance.brokenBooms);
                 UtilsCtrl.Instance.Vibrate(2);
                 StartCoroutine(DelayReset());

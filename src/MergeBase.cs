@@ -225,6 +225,7 @@ public class MergeBase : MonoBehaviour
         if (level > DataCtrl.Instance.MergeMaxLevel)
         {
             DataCtrl.Instance.MergeMaxLevel = level;
+            PlayerPrefs.SetInt(AllKeyCtrl.Unlock_GunNum_Key, level);
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.MERGEMAXLEVEL, level);
             DataCtrl.Instance.SetAmmoUnlocked(DataCtrl.Instance.AmmoLists[DataCtrl.Instance.MergeMaxLevel - 1].secondId);
             //突破新高自动选中

@@ -57,6 +57,7 @@ public class PLaneDropBoom : MonoBehaviour
             DataCtrl.Instance.brokenBooms++;
             // The count is written to local storage on every explosion, not only at the end of a
             // run.
+            PlayerPrefs.SetInt(AllKeyCtrl.Break_BoomNum_Key, DataCtrl.Instance.brokenBooms);
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBOOMS, DataCtrl.Instance.brokenBooms);
 
             if (DataCtrl.Instance.CurrentMode == 0)

@@ -108,6 +108,7 @@ public class PsyesisOBJ : MonoBehaviour
                 UIManager._instance.MoneyLVTextAni.SetBool("Move", true);
 
                 DataCtrl.Instance.BrokenBalls = (int)UIManager._instance.DropCubeNum;
+                PlayerPrefs.SetInt(AllKeyCtrl.Break_HP_BarrierNum_Key, (int)UIManager._instance.DropCubeNum);
                 DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBALLS, (int)UIManager._instance.DropCubeNum);
 
                 AudioCtrl.Instance.PlaySfx(AudioSFXType.COINPICK);
@@ -156,6 +157,7 @@ public class PsyesisOBJ : MonoBehaviour
                 UIManager._instance.MoneyLVTextAni.SetBool("Move", true);
 
                 DataCtrl.Instance.BrokenBalls = (int)UIManager._instance.DropCubeNum;
+                PlayerPrefs.SetInt(AllKeyCtrl.Break_HP_BarrierNum_Key, (int)UIManager._instance.DropCubeNum);
                 DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBALLS, (int)UIManager._instance.DropCubeNum);
 
                 AudioCtrl.Instance.PlaySfx(AudioSFXType.COINPICK);

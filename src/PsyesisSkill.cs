@@ -97,6 +97,7 @@ public class PsyesisSkill : MonoBehaviour
                 // The cast to int keeps the saved count in int range; the local field and stored
                 // value are kept equal.
                 DataCtrl.Instance.BrokenBalls = (int)UIManager._instance.DropCubeNum;
+                PlayerPrefs.SetInt(AllKeyCtrl.Break_HP_BarrierNum_Key, (int)UIManager._instance.DropCubeNum);
                 DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBALLS, (int)UIManager._instance.DropCubeNum);
 
                 AudioCtrl.Instance.PlaySfx(AudioSFXType.COINPICK);
@@ -150,6 +151,7 @@ public class PsyesisSkill : MonoBehaviour
                 UIManager._instance.MoneyLVTextAni.SetBool("Move", true);
 
                 DataCtrl.Instance.BrokenBalls = (int)UIManager._instance.DropCubeNum;
+                PlayerPrefs.SetInt(AllKeyCtrl.Break_HP_BarrierNum_Key, (int)UIManager._instance.DropCubeNum);
                 DataCtrl.Instance.WriteUserLocalIntData(DataObject.BROKENBALLS, (int)UIManager._instance.DropCubeNum);
 
                 AudioCtrl.Instance.PlaySfx(AudioSFXType.COINPICK);

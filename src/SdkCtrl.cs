@@ -451,6 +451,7 @@ public class SdkCtrl : MonoBehaviour {
             if (KD > 1)
             {
                 DataCtrl.Instance.LoginDays = KD;
+                PlayerPrefs.SetInt(AllKeyCtrl.All_LoginNum_Key, DataCtrl.Instance.LoginDays);
                 DataCtrl.Instance.WriteUserLocalIntData(DataObject.LOGINDAYS, DataCtrl.Instance.LoginDays);
             }
             DataCtrl.Instance.IsGotTime = true;

@@ -276,6 +276,7 @@ public partial class UIManager : MonoBehaviour
         {
             case LevelType.CommonLv:
                 DataCtrl.Instance.levelFailedTimes++;
+                PlayerPrefs.SetInt(AllKeyCtrl.NoFinish_LevelNum_Key, DataCtrl.Instance.levelFailedTimes);
                 DataCtrl.Instance.WriteUserLocalIntData(DataObject.LEVELFAILEDTIMES, DataCtrl.Instance.levelFailedTimes);
 
                 SceneManager.LoadScene(2);

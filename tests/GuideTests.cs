@@ -143,20 +143,24 @@ public class GuideTests
     [Fact]
     public void TheLegacyAchievementPanelShowsItsTracksAndPaysAReachedTier()
     {
-        // Nothing in the game counts the tracks: the save holds a count, as an older version left it.
-        Enter(("Finish_LevelNum_Key", 5));
+        // A returning player wins level 6 (the wingman offer declined): six levels cleared.
+        RunPlay.EnterAt(6);
+        Play.Run("tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        RunPlay.Win();
+        Play.Run("tap UIManager.GetMoney", "wait 3");
         TaskUIManager tasks = Play.Find<TaskUIManager>();
         Play.Run("click ToTask", "wait 0.1");
         Assert.True(tasks.TaskBG.activeSelf);
         Transform cleared = tasks.AllTaskPrefabs[0].transform;
         Assert.Equal("100", cleared.GetChild(4).GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("6/5", cleared.GetChild(2).GetComponent<UnityEngine.UI.Text>().text);
         Assert.True(cleared.GetChild(5).gameObject.activeSelf);
         Assert.All(tasks.AllTaskPrefabs.Skip(1), row => Assert.False(row.transform.GetChild(5).gameObject.activeSelf));
         EventSystem.current.SetSelectedGameObject(cleared.GetChild(5).gameObject);
         Play.Run("click Task0_5", "wait 0.1");
         Assert.Equal(100, PlayerPrefs.GetInt("User_MoneyNum_Key"));
         Assert.Equal(1, PlayerPrefs.GetInt("Finish_Level_ClassNow_Key"));
-        Assert.Equal("5/10", cleared.GetChild(2).GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("6/10", cleared.GetChild(2).GetComponent<UnityEngine.UI.Text>().text);
         Play.Run("click BtnCloseTask", "wait 0.1");
         Assert.False(tasks.TaskBG.activeSelf);
         Play.Clean();
