@@ -37,6 +37,13 @@ public class GuideTests
             "mouse move " + end, "pointer up MergeItem(Clone) " + end, "mouse up " + end, "wait 0.1");
     }
 
+    /// <summary>The admin panel's tap code: each of its six hidden buttons tapped so many times.</summary>
+    static void TapCode(params int[] code)
+    {
+        for (int button = 0; button < 6; button++)
+            for (int tap = 0; tap < code[button]; tap++) Play.Run("tap SuperMode.ButtonClick " + button);
+    }
+
     static int Step()
     {
         return PlayerPrefs.GetInt("UserGuideStep", -1);
@@ -63,12 +70,13 @@ public class GuideTests
         Assert.Equal(2, DataCtrl.Instance.MergeMaxLevel);
         Play.Run("tap MergeNewLevel.OnBtnDouble", "wait 0.5");
         Assert.Equal(4, Step());
-        // The store: open, pick the second character through the guide button, back.
-        Play.Find<UICharacterList>().OnBtnList();
-        Play.Run("wait 1");
+        // The store, on the menu since level 2 gave character 49: open it from its button, switch to
+        // that character through the guide button, back.
+        Play.Run("click CharacterStoreButton", "wait 1");
         Assert.True(tutorial.btnGuideStep.gameObject.activeSelf);
         Play.Run("click btnGuideStep", "wait 0.5");
         Assert.Equal(6, Step());
+        Assert.Equal(49, PlayerPrefs.GetInt(DataObject.SELECTEDCHARACTERID));
         Assert.False(tutorial.btnGuideStep.gameObject.activeSelf);
         Play.Run("tap UICharacterList.OnBtnClose", "wait 0.5");
         // The ammo panel: open, pick the new weapon through the guide button, back.
@@ -135,20 +143,24 @@ public class GuideTests
     [Fact]
     public void TheLegacyAchievementPanelShowsItsTracksAndPaysAReachedTier()
     {
-        // Nothing in the game counts the tracks: the save holds a count, as an older version left it.
-        Enter(("Finish_LevelNum_Key", 5));
+        // A returning player wins level 6 (the wingman offer declined): six levels cleared.
+        RunPlay.EnterAt(6);
+        Play.Run("tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        RunPlay.Win();
+        Play.Run("tap UIManager.GetMoney", "wait 3");
         TaskUIManager tasks = Play.Find<TaskUIManager>();
         Play.Run("click ToTask", "wait 0.1");
         Assert.True(tasks.TaskBG.activeSelf);
         Transform cleared = tasks.AllTaskPrefabs[0].transform;
         Assert.Equal("100", cleared.GetChild(4).GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("6/5", cleared.GetChild(2).GetComponent<UnityEngine.UI.Text>().text);
         Assert.True(cleared.GetChild(5).gameObject.activeSelf);
         Assert.All(tasks.AllTaskPrefabs.Skip(1), row => Assert.False(row.transform.GetChild(5).gameObject.activeSelf));
         EventSystem.current.SetSelectedGameObject(cleared.GetChild(5).gameObject);
         Play.Run("click Task0_5", "wait 0.1");
         Assert.Equal(100, PlayerPrefs.GetInt("User_MoneyNum_Key"));
         Assert.Equal(1, PlayerPrefs.GetInt("Finish_Level_ClassNow_Key"));
-        Assert.Equal("5/10", cleared.GetChild(2).GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("6/10", cleared.GetChild(2).GetComponent<UnityEngine.UI.Text>().text);
         Play.Run("click BtnCloseTask", "wait 0.1");
         Assert.False(tasks.TaskBG.activeSelf);
         Play.Clean();
@@ -160,11 +172,13 @@ public class GuideTests
         Enter();
         UserUIManager earnings = Play.Find<UserUIManager>();
         Assert.Equal(10, PlayerPrefs.GetInt("User_BtnEarnNum_Key"));
+        Play.Run("wait 5");
+        Assert.Equal(20, PlayerPrefs.GetInt("User_BtnEarnNum_Key"));
         Play.Run("click BtnNowEarnings", "wait 0.1");
         Assert.True(earnings.EarningsImg.activeSelf);
-        Assert.Equal("10", earnings.EarningsText.text);
+        Assert.Equal("20", earnings.EarningsText.text);
         Play.Run("click BtnGet_3", "wait 0.1");
-        Assert.Equal(30, PlayerPrefs.GetInt("User_MoneyNum_Key"));
+        Assert.Equal(60, PlayerPrefs.GetInt("User_MoneyNum_Key"));
         Assert.Equal(0, PlayerPrefs.GetInt("User_BtnEarnNum_Key"));
         Assert.False(earnings.EarningsImg.activeSelf);
         Play.Clean();
@@ -176,9 +190,8 @@ public class GuideTests
         Enter();
         SuperMode admin = Play.Find<SuperMode>();
         Assert.False(admin.LevelSelect.activeSelf);
-        int[] code = { 9, 7, 6, 3, 5, 8 };
-        for (int button = 0; button < 6; button++)
-            for (int tap = 0; tap < code[button]; tap++) Play.Run("tap SuperMode.ButtonClick " + button);
+        var owned = DataCtrl.Instance.CharacterLists.Select(c => DataCtrl.Instance.GetCharacterNewLocked(c.secondId)).ToList();
+        TapCode(9, 7, 6, 3, 5, 8);
         Assert.True(admin.LevelSelect.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("characterStateNew59"));
         Assert.True(Play.Find<OpenNewUserContent>().TaskButton.gameObject.activeSelf);
@@ -188,6 +201,10 @@ public class GuideTests
         admin.ABENDLESS.text = "1";
         Play.Run("tap SuperMode.SaveABConfig");
         Assert.Equal(1, PlayerPrefs.GetInt("adabversion"));
+        // Hidden again: the characters owned before, and no others.
+        TapCode(8, 5, 3, 6, 7, 9);
+        Assert.False(admin.LevelSelect.activeSelf);
+        Assert.Equal(owned, DataCtrl.Instance.CharacterLists.Select(c => DataCtrl.Instance.GetCharacterNewLocked(c.secondId)).ToList());
         Play.Find<UIMenu>().DebugLevel.text = "3";
         Play.Run("tap GameManager.GameStart", "wait 1");
         Assert.Equal(3, Play.Find<UIManager>().LevelNum);

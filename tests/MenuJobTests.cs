@@ -38,11 +38,13 @@ public class MenuJobTests
         string folder = Menu();
         Play.Run("tap MergeBase.OnBtnQuickBuy", "wait 1");
         PlayerPrefs.SetInt(DataObject.USERGUIDEDONE, 1);
-        Restart(folder, TimeSpan.FromMinutes(30));
+        // Away a day and half an hour: the whole time is shown, and the capped minutes are paid.
+        Restart(folder, TimeSpan.FromMinutes(24 * 60 + 30));
 
         UIOffline offline = Play.Find<UIOffline>();
         Assert.True(offline.gameObject.activeSelf);
-        BigInteger earned = DataCtrl.Instance.GetOfflineCoins(30);
+        Assert.Equal(UtilsCtrl.Instance.GetLocalizeData(DataCtrl.Instance.LocalizationData.offlineTime, 24, 30), offline.offlineTimeText.text);
+        BigInteger earned = DataCtrl.Instance.GetOfflineCoins(DataCtrl.Instance.CommonData.offlineTimeCountMax);
         Assert.True(earned > 0);
         Assert.Equal("X" + MergeUtils.Instance.ConvertBigIntToString(earned), offline.coinsText.text);
         BigInteger before = DataCtrl.Instance.CoinsAmount;
@@ -142,21 +144,24 @@ public class MenuJobTests
     [Fact]
     public void AchievementsClaimOneThenAllDoubled()
     {
-        Menu();
+        string folder = Menu();
+        // Level 1 passed and back two days later: the level-2 gift is one character unlocked (track 4)
+        // and the third login day meets track 5; no other track has progress.
+        PlayerPrefs.SetInt(DataObject.CURRENTLEVEL, 2);
+        Restart(folder, TimeSpan.FromDays(2));
         Play.Run("click SignInButton", "tap UIDailyAchTaskControl.BtnClick 3");
         UIAchievement panel = Play.Find<UIAchievement>();
         Assert.Equal(DataCtrl.Instance.AchievementLists.Count, panel.scrollParent.childCount);
-        // Tracks 4 and 6 (tanks broken, expressions unlocked) have no counter: their goals are met at once.
         int stones = DataCtrl.Instance.StonesAmount;
         Play.Run("tap UIAchievement.OnBtnGet 4", "wait 1", "tap UIDrops.BtnGet", "wait 1");
         Assert.Equal(stones + 10, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 4));
 
         Play.Run("tap UIAchievement.OnBtnDouble", "wait 1", "tap UIDrops.BtnGet", "wait 1");
-        Assert.Equal(stones + 10 + (20 + 10) * 2, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
-        Assert.Equal(2, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 4));
-        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 6));
-        Assert.Equal(0, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 0));
+        Assert.Equal(stones + 10 + 10 * 2, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 4));
+        Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 5));
+        for (int track = 0; track < 4; track++) Assert.Equal(0, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + track));
         Play.Clean();
     }
 
@@ -309,6 +314,28 @@ public class MenuJobTests
     }
 
     [Fact]
+    public void TheWheelsBigCoinsAndTicketArePaidOnGet()
+    {
+        Menu(4);
+        Play.Run("click DialButton");
+        MethodInfo show = typeof(Dial).GetMethod("ShowReward", BindingFlags.Instance | BindingFlags.NonPublic);
+        UIDrops drops = Play.Find<UIDrops>();
+        DataCtrl data = DataCtrl.Instance;
+        BigInteger coins = data.CoinsAmount;
+        BigInteger big = BigInteger.Max(2000, data.GetMergeCoinIncome() * data.PrizeWheelLists[4].num);
+        show.Invoke(Play.Find<Dial>(), new object[] { (int)PrizeWheelRewardType.bigCoins, null });
+        Assert.Equal("X" + MergeUtils.Instance.ConvertBigIntToString(big), drops.rewardAmount.text);
+        Play.Run("tap UIDrops.BtnGet", "wait 1");
+        Assert.Equal(coins + big, data.CoinsAmount);
+        int endless = data.EndlessAddedTimes, super = data.SuperAddedTimes;
+        show.Invoke(Play.Find<Dial>(), new object[] { (int)PrizeWheelRewardType.mode, null });
+        Play.Run("tap UIDrops.BtnGet", "wait 1");
+        Assert.Equal(endless + 1, PlayerPrefs.GetInt(DataObject.ENDLESSADDEDTIMES));
+        Assert.Equal(super + 1, PlayerPrefs.GetInt(DataObject.SUPERADDEDTIMES));
+        Play.Clean();
+    }
+
+    [Fact]
     public void AchievementProgressShowsCountOverGoalUntilMet()
     {
         Play.Enter();
@@ -319,6 +346,5 @@ public class MenuJobTests
         Assert.Equal("", data.GetAchievementProgress(AchievementType.LEVELCLEAR, 5));
         data.LoginDays = 2;
         Assert.Equal("2/3", data.GetAchievementProgress(AchievementType.ALLSIGNINTIMES, 3));
-        Assert.Equal("", data.GetAchievementProgress(AchievementType.ALLTANKSBROKEN, 1));
     }
 }
