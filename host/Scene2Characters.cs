@@ -36,7 +36,9 @@ static partial class Scenes
         list.scrollViewWheel = ScrollView("ScrollViewWheel", list.transform);
         list.scrollViewDaily = ScrollView("ScrollViewDaily", list.transform);
         list.btnUpgrade = LabelledButton("btnUpgrade", list.transform);
+        list.btnUpgrade.onClick.AddPersistentListener(list.OnBtnUpgrade);
         list.btnUpgradeAD = LabelledButton("btnUpgradeAD", list.transform);
+        list.btnUpgradeAD.onClick.AddPersistentListener(list.OnBtnUpgradeAD);
         list.particleUpgrade = Ui("particleUpgrade", null, list.transform, typeof(ParticleSystem));
         list.item = EngineLoop.BuildAsset(() =>
         {

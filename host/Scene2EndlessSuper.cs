@@ -83,6 +83,12 @@ static partial class Scenes
         pause.pauseMask.color = new Color(0f, 0f, 0f, 0f);
         pause.pauseObj = Make("pauseObj");
         pause.pauseObj.SetActive(false);
+        // The run's screens (normal, endless, super), shown as the run starts, each with the pause button.
+        One<UIManager>().CommonUIManager = Hidden("CommonUIManager");
+        endless.EndLessUI = Hidden("EndLessUI");
+        super.SuperUIManager = Hidden("SuperUIManager");
+        foreach (GameObject screen in new[] { One<UIManager>().CommonUIManager, endless.EndLessUI, super.SuperUIManager })
+            CallButton("PauseButton", screen.transform, pause.GamePause);
 
         // The reward chest sits in its panel (shown and hidden whole) and opens through its animator.
         UIChest chest = One<UIChest>();

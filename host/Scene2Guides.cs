@@ -16,11 +16,12 @@ static partial class Scenes
         return go;
     }
 
-    /// <summary>A hidden guide panel with its hidden steps, each showing its text.</summary>
-    static GameObject[] GuideSteps(string name, Transform parent, out GameObject guide, out Text[] texts)
+    /// <summary>A hidden guide panel with its hidden steps, each showing its text; a tap on a step goes on.</summary>
+    static GameObject[] GuideSteps(string name, Transform parent, UnityEngine.Events.UnityAction next, out GameObject guide, out Text[] texts)
     {
         GameObject panel = Hidden(name, parent);
-        GameObject[] steps = Many(3, i => Hidden(name + "Step" + i, panel.transform));
+        GameObject[] steps = Many(3, i => Hidden(name + "Step" + i, panel.transform, typeof(Button)));
+        foreach (GameObject step in steps) step.GetComponent<Button>().onClick.AddPersistentListener(next);
         texts = steps.Select(step => Add<Text>("Text", step.transform)).ToArray();
         guide = panel;
         return steps;
@@ -46,7 +47,7 @@ static partial class Scenes
         // The level intro: three steps (steer, shoot, reach the end), each with the level's tip picture
         // (levels 1 and 2: the skill tutorial follows level 2's tip).
         UIGuideLevel level = One<UIGuideLevel>();
-        level.steps = GuideSteps("LevelGuide", null, out level.guide, out Text[] levelTexts);
+        level.steps = GuideSteps("LevelGuide", null, level.OnBtnNext, out level.guide, out Text[] levelTexts);
         level.step1Text = levelTexts[0];
         level.step2Text = levelTexts[1];
         level.step3Text = levelTexts[2];
@@ -56,7 +57,7 @@ static partial class Scenes
 
         // The night intro: three steps (batteries, big batteries, empty light).
         UIGuideEndless night = One<UIGuideEndless>();
-        night.steps = GuideSteps("EndlessGuide", night.transform, out night.guide, out Text[] nightTexts);
+        night.steps = GuideSteps("EndlessGuide", night.transform, night.OnBtnNext, out night.guide, out Text[] nightTexts);
         night.step1Text = nightTexts[0];
         night.step2Text = nightTexts[1];
         night.step3Text = nightTexts[2];
@@ -67,7 +68,8 @@ static partial class Scenes
         game.HintOne = Hidden("HintOne");
         game.HintTwo = Hidden("HintTwo", game.SkillGuideBG.transform);
         game.FagerUIAni = Hidden("FagerUIAni", game.SkillGuideBG.transform);
-        game.OneBtn = Hidden("OneBtn");
+        game.OneBtn = Hidden("OneBtn", null, typeof(Button));
+        game.OneBtn.GetComponent<Button>().onClick.AddPersistentListener(game.CloseGuideOne);
         game.LittleHint = Ui("LittleHint", typeof(Text), game.SkillGuideBG.transform);
         // Releasing the skill at the end of the tutorial plays the release effect.
         CarMove car = One<CarMove>();
@@ -107,7 +109,16 @@ static partial class Scenes
         admin.WuxianText = Add<Text>("WuxianText", admin.Wuxian.transform);
         admin.ABENDLESSInput = Hidden("ABENDLESSInput", admin.transform);
         admin.ABSTAGEInput = Hidden("ABSTAGEInput", admin.transform);
-        admin.SaveABButton = Hidden("SaveABButton", admin.transform);
+        admin.SaveABButton = Hidden("SaveABButton", admin.transform, typeof(Button));
+        admin.SaveABButton.GetComponent<Button>().onClick.AddPersistentListener(admin.SaveABConfig);
+        admin.Wudi.onClick.AddPersistentListener(admin.wudiClick);
+        admin.Wuxian.onClick.AddPersistentListener(admin.wuxianClick);
+        // The six spots on the menu that take the tap code.
+        for (int spot = 0; spot < 6; spot++)
+        {
+            int index = spot;
+            CallButton("CodeButton" + spot, admin.transform, () => admin.ButtonClick(index));
+        }
         admin.ABENDLESS = Add<Text>("ABENDLESS", admin.ABENDLESSInput.transform);
         admin.ABSTAGE = Add<Text>("ABSTAGE", admin.ABSTAGEInput.transform);
     }

@@ -13,9 +13,7 @@ static partial class Scenes
     /// <summary>A button on the menu whose OnClick makes these calls.</summary>
     static Button MenuButton(string name, params UnityEngine.Events.UnityAction[] calls)
     {
-        Button button = Add<Button>(name, One<UIManager>().MenuUI.transform);
-        foreach (UnityEngine.Events.UnityAction call in calls) button.onClick.AddPersistentListener(call);
-        return button;
+        return CallButton(name, One<UIManager>().MenuUI.transform, calls);
     }
 
     static partial void MenuJobs()
@@ -31,8 +29,14 @@ static partial class Scenes
         daily.days = Many(SignDays, i => Ui("SignDay" + i, typeof(Image), daily.transform));
         daily.bgSprites = new Sprite[3];
 
-        // The task panel's pages, in tab order: sign-in, daily tasks, achievements.
-        One<UIDailyAchTaskControl>().content = Ui("DailyContent", null, daily.transform, null, null, null).transform;
+        // The task panel's pages, in tab order: sign-in, daily tasks, achievements; its tabs open
+        // them, and the sign-in page has the get button (shown while today is unsigned).
+        UIDailyAchTaskControl tasks = One<UIDailyAchTaskControl>();
+        tasks.content = Ui("DailyContent", null, daily.transform, null, null, null).transform;
+        tasks.signButton.onClick.AddPersistentListener(() => tasks.BtnClick(1));
+        tasks.dailyTaskButton.onClick.AddPersistentListener(() => tasks.BtnClick(2));
+        tasks.achButton.onClick.AddPersistentListener(() => tasks.BtnClick(3));
+        daily.btnGet = CallButton("btnGet", tasks.content.GetChild(0), daily.BtnGet);
 
         // Achievements: one row per track, built from a row prefab whose children the panel indexes
         // (1 condition, 3 progress bar and text, 4 mode icon, 5 reward, 6 collect, 7 done, 8 go).
@@ -57,7 +61,6 @@ static partial class Scenes
         // leaderboard), and the sign-in and settings buttons.
         Transform menuUI = One<UIManager>().MenuUI.transform;
         OpenNewUserContent gates = One<OpenNewUserContent>();
-        UIDailyAchTaskControl tasks = One<UIDailyAchTaskControl>();
         gates.CharacterStoreButton = MenuButton("CharacterStoreButton", One<UICharacterList>().OnBtnList);
         gates.SpeedEarnButton = MenuButton("SpeedEarnButton", One<MergeSpeedup>().OnBtnSpeedUp);
         gates.ShopButton = MenuButton("ShopButton", One<MergeStore>().OnBtnStore);
@@ -77,13 +80,37 @@ static partial class Scenes
         gates.SortBoardButton.onClick.AddPersistentListener(rank.OnBtnRank);
         MenuButton("SignInButton", () => tasks.onBtnDAT(1));
         MenuButton("SettingsButton", One<UISettings>().OnBtnSettings);
+        // The start button that shows (the chosen mode's) starts the run; the mode chooser has one
+        // button per mode (level, endless, super).
+        UIMenu menu = One<UIMenu>();
+        foreach (GameObject start in menu.modeBtns) start.GetComponent<Button>().onClick.AddPersistentListener(One<GameManager>().GameStart);
+        for (int mode = 0; mode < 3; mode++)
+        {
+            int chosen = mode;
+            MenuButton("BtnMode" + mode, () => menu.BtnMode(chosen));
+        }
+
+        // The reward popup's double, get and use buttons (with their labels); the wheel's double,
+        // normal and skip buttons; the free-currency page's free and close buttons.
+        UIDrops drops = One<UIDrops>();
+        drops.btnDouble = CallButton("btnDouble", drops.transform, drops.BtnDouble).gameObject;
+        drops.doubleLocal = Add<Text>("doubleLocal", drops.btnDouble.transform);
+        drops.getLocal = Add<Text>("getLocal", CallButton("BtnGet", drops.transform, drops.BtnGet).transform);
+        drops.UseButton.GetComponent<Button>().onClick.AddPersistentListener(drops.UseGet);
+        Dial dial = One<Dial>();
+        dial.Double = CallButton("Double", dial.transform, dial.DoubleButtonClick);
+        dial.Normal = CallButton("Normal", dial.transform, dial.NormalButtonClick);
+        dial.Skiped = CallButton("Skiped", dial.transform, dial.SkipButtonClick);
+        UIMoney money = One<UIMoney>();
+        money.AD_Image = Hidden("AD_Image", money.transform);
+        money.BtnFreeBtn = Add<Button>("BtnFreeBtn", money.AD_Image.transform);
+        money.CloseAD_Image = CallButton("CloseAD_Image", money.AD_Image.transform, money.OnClickCloseAD_Image);
 
         // The popups and panels that the game opens itself start hidden: the reward popup and its
         // use button, offline earnings, settings, the wheel, the task panel, each mode's start
         // button but the chosen one (UIMenu shows it) and each weapon model (AmmoMod shows one).
-        UIDrops drops = One<UIDrops>();
         foreach (GameObject hidden in new[] { drops.gameObject, drops.UseButton, One<UIOffline>().gameObject, One<UISettings>().gameObject,
-            One<Dial>().gameObject, tasks.gameObject }.Concat(One<UIMenu>().modeBtns))
+            One<Dial>().gameObject, tasks.gameObject }.Concat(menu.modeBtns))
             hidden.SetActive(false);
         foreach (Transform weapon in One<AmmoMod>().weapons) weapon.gameObject.SetActive(false);
     }

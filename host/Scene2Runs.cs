@@ -64,7 +64,17 @@ static partial class Scenes
         ui.BtnResurgence = Add<Button>("BtnResurgence", ui.gameover.transform);
         ui.LittleHeart = Hidden("LittleHeart", ui.BtnResurgence.transform);
         ui.LookTvUI = Hidden("LookTvUI", ui.BtnResurgence.transform);
+        // Its other buttons: no thanks (the countdown shows it at 3), play again, the last level
+        // and back to the menu.
+        ui.BtnNoThank = CallButton("BtnNoThank", ui.gameover.transform, ui.FHtoGameOver);
+        ui.BtnNoThank.gameObject.SetActive(false);
+        ui.BtnAgain = CallButton("BtnAgain", ui.gameover.transform, ui.BtnAgainGame);
+        ui.BtnLastLevel = CallButton("BtnLastLevel", ui.gameover.transform, ui.DirectToLastLevel);
+        ui.GameOverBtnBack = CallButton("GameOverBtnBack", ui.gameover.transform, ui.Gameover);
+        // The offer to pass a level lost too often: watch a video, or not.
         ui.GameOverLosePassBG = Hidden("GameOverLosePassBG");
+        ui.LookMVPassLevle = CallButton("LookMVPassLevle", ui.GameOverLosePassBG.transform, ui.BtnOnclickLookMVPassLevel);
+        ui.No_LookMVPassLevel = CallButton("No_LookMVPassLevel", ui.GameOverLosePassBG.transform, ui.BtnOnClick_No_LookMvPassLevel);
         // The end-of-level camera rigs.
         ui.GameOverCamera = Prefab("GameOverCamera", typeof(GameOverCamera));
         ui.PerfectGameOverCamera = Prefab("PerfectGameOverCamera", typeof(GameOverCamera));
@@ -164,6 +174,11 @@ static partial class Scenes
         // The level-complete panel (its third child: the boss title), hidden until a win.
         ui.GameSuccess = Ui("GameSuccess", null, null, null, null, null);
         ui.GameSuccess.SetActive(false);
+        // Its buttons: take the reward, or watch a video for the multiple (its picture and text).
+        ui.BtnGetMoney = CallButton("BtnGetMoney", ui.GameSuccess.transform, ui.GetMoney);
+        ui.BtnDoubleGetMoney = CallButton("BtnDoubleGetMoney", ui.GameSuccess.transform, ui.DoubleGetMoney);
+        ui.DoubleGetBtn = ui.BtnDoubleGetMoney.gameObject.AddComponent<Image>();
+        ui.DoubleBtnGetMoney = Add<Text>("DoubleBtnGetMoney", ui.BtnDoubleGetMoney.transform);
         // The plane boss's own road: its boards are laid again ahead of the player.
         end.BossdiejiaRoad = Make("BossdiejiaRoad");
         ui.boards = Many(ui.StartInitBoardNums, i => Ui("BossRoadBoard" + i, typeof(MeshRenderer), end.BossdiejiaRoad.transform));

@@ -13,6 +13,14 @@ static partial class Scenes
         return go;
     }
 
+    /// <summary>A button under that parent whose OnClick makes these calls, as the scene file sets them.</summary>
+    static Button CallButton(string name, Transform parent, params UnityEngine.Events.UnityAction[] calls)
+    {
+        Button button = Make(name, parent).AddComponent<Button>();
+        foreach (UnityEngine.Events.UnityAction call in calls) button.onClick.AddPersistentListener(call);
+        return button;
+    }
+
     /// <summary>Scene 0: the splash; SPManager loads scene 1, Loading shows that load's progress.</summary>
     public static void Splash()
     {
@@ -31,6 +39,17 @@ static partial class Scenes
         ctrl.loadingLocal = Make("loadingLocal", ctrl.LoadingUI.transform).AddComponent<Text>();
         ctrl.tipsText = Make("tipsText", ctrl.LoadingUI.transform).AddComponent<Text>();
         ctrl.LoadingUI.SetActive(false);
+        // The privacy prompt (accept, decline, read the policy), the start button for a returning
+        // player and the policy page's back and close buttons: the game shows each of them.
+        ctrl.PrivacyTipUI = Make("PrivacyTipUI", sdk.transform);
+        CallButton("AcceptButton", ctrl.PrivacyTipUI.transform, ctrl.AcceptCheck);
+        CallButton("CancelButton", ctrl.PrivacyTipUI.transform, ctrl.CancelCheck);
+        CallButton("PrivacyButton", ctrl.PrivacyTipUI.transform, ctrl.PrivacyCheck);
+        ctrl.StartgameButton = CallButton("StartgameButton", sdk.transform, ctrl.StartGameButton).gameObject;
+        ctrl.WebViewUIButton = Make("WebViewUIButton", sdk.transform);
+        CallButton("WebViewBack", ctrl.WebViewUIButton.transform, ctrl.WebViewBack);
+        CallButton("WebViewClose", ctrl.WebViewUIButton.transform, ctrl.WebViewClose);
+        foreach (GameObject shown in new[] { ctrl.PrivacyTipUI, ctrl.StartgameButton, ctrl.WebViewUIButton }) shown.SetActive(false);
         Make("CSJSDKManager", sdk.transform).AddComponent<CSJSDKManager>();
         Make("CSJAIQIYIMsg").AddComponent<CSJAIQIYIMsg>();
         Make("LibsManager").AddComponent<LibsManager>();

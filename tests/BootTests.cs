@@ -11,7 +11,7 @@ public class BootTests
         Play.Run("wait 3");
         Assert.Equal(1, SceneManager.ActiveSceneIndex);
         Assert.True(((SdkCtrl)GameHost.Find("SdkCtrl")).PrivacyTipUI.activeSelf);
-        Play.Run("tap SdkCtrl.AcceptCheck", "wait 3");
+        Play.Run("click AcceptButton", "wait 3");
         Assert.Equal(2, SceneManager.ActiveSceneIndex);
         Assert.Equal(1, PlayerPrefs.GetInt("UserPrivacy"));
         Play.Clean();
@@ -22,7 +22,7 @@ public class BootTests
         SdkCtrl sdk = (SdkCtrl)GameHost.Find("SdkCtrl");
         Assert.False(sdk.PrivacyTipUI.activeSelf);
         Assert.True(sdk.StartgameButton.activeSelf);
-        Play.Run("tap SdkCtrl.StartGameButton", "wait 1");
+        Play.Run("click StartgameButton", "wait 1");
         Assert.Equal(2, SceneManager.ActiveSceneIndex);
         Play.Clean();
     }
@@ -34,13 +34,13 @@ public class PrivacyPageTests
     public void ThePolicyOpensInTheWebViewAndCloses()
     {
         Play.Fresh();
-        Play.Run("wait 3", "tap SdkCtrl.PrivacyCheck", "wait 1");
+        Play.Run("wait 3", "click PrivacyButton", "wait 1");
         SdkCtrl sdk = (SdkCtrl)GameHost.Find("SdkCtrl");
         WebViewObject view = GameObject.Find("WebViewObject").GetComponent<WebViewObject>();
         Assert.True(view.Visibility);
         Assert.StartsWith("http://privacy.example/", view.Url);
         Assert.True(sdk.WebViewUIButton.activeSelf);
-        Play.Run("tap SdkCtrl.WebViewBack", "tap SdkCtrl.WebViewClose", "wait 1");
+        Play.Run("click WebViewBack", "click WebViewClose", "wait 1");
         Assert.Null(GameObject.Find("WebViewObject"));
         Assert.False(sdk.WebViewUIButton.activeSelf);
         Assert.Equal(1, SceneManager.ActiveSceneIndex);

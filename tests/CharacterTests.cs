@@ -13,7 +13,7 @@ public class CharacterTests
     {
         Play.Fresh();
         foreach ((string key, int value) in saved) PlayerPrefs.SetInt(key, value);
-        Play.Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3");
+        Play.Run("wait 3", "click AcceptButton", "wait 3");
         Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.ActiveSceneIndex);
     }
 
@@ -112,10 +112,10 @@ public class CharacterTests
     public void UpgradingWithGemsAndWithAVideoRaisesTheLevel()
     {
         Store((DataObject.STONESAMOUNT, 60));
-        Play.Run("tap UICharacterList.OnBtnUpgrade", "wait 1");
+        Play.Run("click btnUpgrade", "wait 1");
         Assert.Equal(0, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CHARACTERLVUP + 1));
-        Play.Run("tap UICharacterList.OnBtnUpgradeAD", "wait 1");
+        Play.Run("click btnUpgradeAD", "wait 1");
         Assert.Equal(2, PlayerPrefs.GetInt(DataObject.CHARACTERLVUP + 1));
         Assert.Equal(0, Data.StonesAmount);
         Play.Clean();
@@ -148,7 +148,9 @@ public class CharacterTests
         Assert.True(Data.GetCharacterNewLocked(lent));
         Assert.Equal(0, PlayerPrefs.GetInt(DataObject.BoxDropShiYong));
         Assert.False(trial.gameObject.activeSelf);
-        Play.Run("tap UIManager.FHtoGameOver", "wait 1");
+        RunPlay.Start();
+        RunPlay.Crash();
+        Play.Run("wait 2", "click BtnNoThank", "wait 1");
         Assert.Equal(-1, PlayerPrefs.GetInt(DataObject.TRIALCHARID));
         Assert.Equal("", PlayerPrefs.GetString(DataObject.CHARACTERTRIALLIST));
         Play.Clean();
@@ -213,11 +215,11 @@ public class CharacterTests
         Store((DataObject.CHARACTERLVUP + 1, 9), (DataObject.STONESAMOUNT, 149));
         UICharacterList list = Play.Find<UICharacterList>();
         Assert.Equal("X150", list.btnUpgrade.transform.GetChild(1).GetChild(0).GetComponent<Text>().text);
-        Play.Run("tap UICharacterList.OnBtnUpgrade", "wait 1");
+        Play.Run("click btnUpgrade", "wait 1");
         Assert.Equal(9, Data.GetCharacterLvUp(1));
         Assert.Equal(149, Data.StonesAmount);
         Assert.True(list.btnUpgrade.gameObject.activeSelf);
-        Play.Run("tap UICharacterList.OnBtnUpgradeAD", "wait 1");
+        Play.Run("click btnUpgradeAD", "wait 1");
         Assert.Equal(10, Data.GetCharacterLvUp(1));
         Assert.False(list.btnUpgrade.gameObject.activeSelf);
         Assert.False(list.btnUpgradeAD.gameObject.activeSelf);

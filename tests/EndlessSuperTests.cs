@@ -8,17 +8,17 @@ using Xunit;
 
 public class EndlessSuperTests
 {
-    /// <summary>Mode 1, the start button, and the night guide's three steps tapped through.</summary>
+    /// <summary>Mode 1, the start button, and the night guide's three steps tapped through (the first time).</summary>
     internal static EndLessLevel StartEndless()
     {
-        Play.Run("tap UIMenu.BtnMode 1", "wait 1", "tap GameManager.GameStart", "wait 1");
-        for (int i = 0; i < 3; i++) Play.Run("tap UIGuideEndless.OnBtnNext");
+        Play.Run("click BtnMode1", "wait 1", "click ModeButton4", "wait 1");
+        if (Play.Find<UIGuideEndless>().guide.activeSelf) Play.Run("click EndlessGuideStep0", "click EndlessGuideStep1", "click EndlessGuideStep2");
         return EndLessLevel.Instance;
     }
 
     internal static SuperUIMsg StartSuper()
     {
-        Play.Run("tap UIMenu.BtnMode 2", "wait 1", "tap GameManager.GameStart", "wait 1");
+        Play.Run("click BtnMode2", "wait 1", "click ModeButton3", "wait 1");
         return SuperUIMsg._instance;
     }
 
@@ -36,7 +36,7 @@ public class EndlessSuperTests
     /// <summary>The car hits a track library's obstacle; the player declines the revive.</summary>
     static void Crash()
     {
-        Play.Run("touch PlayerCar " + Object.FindObjectOfType<LibContorl>().name + " Enemy", "wait 2", "tap UIManager.FHtoGameOver", "wait 2");
+        Play.Run("touch PlayerCar " + Object.FindObjectOfType<LibContorl>().name + " Enemy", "wait 3", "click BtnNoThank", "wait 2");
     }
 
     [Fact]
@@ -147,7 +147,7 @@ public class EndlessSuperTests
     {
         Play.Enter();
         StartEndless();
-        Play.Run("wait 2", "tap UIPause.GamePause", "wait 0.5");
+        Play.Run("wait 2", "click PauseButton", "wait 0.5");
         UIPause pause = Play.Find<UIPause>();
         Assert.False(pause.pauseObj.activeSelf);
         Assert.True(pause.pauseMask.color.a > 0f);

@@ -14,7 +14,7 @@ public class GuideTests
     {
         Play.Fresh();
         foreach ((string key, int value) in saved) PlayerPrefs.SetInt(key, value);
-        Play.Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3");
+        Play.Run("wait 3", "click AcceptButton", "wait 3");
         Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.ActiveSceneIndex);
     }
 
@@ -41,7 +41,7 @@ public class GuideTests
     static void TapCode(params int[] code)
     {
         for (int button = 0; button < 6; button++)
-            for (int tap = 0; tap < code[button]; tap++) Play.Run("tap SuperMode.ButtonClick " + button);
+            for (int tap = 0; tap < code[button]; tap++) Play.Run("click CodeButton" + button);
     }
 
     static int Step()
@@ -56,10 +56,10 @@ public class GuideTests
         UserGuideCtrl tutorial = Play.Find<UserGuideCtrl>();
         Assert.Equal(tutorial.transform, tutorial.Play.parent);
         // Level 1: play (the intro tips first), win and take the reward.
-        Play.Run("tap GameManager.GameStart", "wait 1");
+        Play.Run("click ModeButton0", "wait 1");
         Assert.Equal(0, Step());
-        Play.Run("tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "wait 5",
-            "touch PlayerCar End(Clone)", "wait 10", "tap UIManager.GetMoney", "wait 3");
+        Play.Run("click LevelGuideStep0", "click LevelGuideStep1", "click LevelGuideStep2", "wait 5",
+            "touch PlayerCar End(Clone)", "wait 10", "click BtnGetMoney", "wait 3");
         Assert.Equal(2, PlayerPrefs.GetInt("currentLevel"));
         tutorial = Play.Find<UserGuideCtrl>();
         // Back on the board: buy twice, merge, claim the new weapon.
@@ -89,7 +89,7 @@ public class GuideTests
         Assert.Equal(10, Step());
         Assert.Equal(tutorial.transform, tutorial.Play.parent);
         // Play: the tutorial ends.
-        Play.Run("tap GameManager.GameStart", "wait 1");
+        Play.Run("click ModeButton0", "wait 1");
         Assert.Equal(11, Step());
         Assert.Equal(1, PlayerPrefs.GetInt("UserGuideDone"));
         Assert.False(tutorial.maskObj.activeSelf);
@@ -101,21 +101,21 @@ public class GuideTests
     {
         Enter();
         UIGuideLevel level = Play.Find<UIGuideLevel>();
-        Play.Run("tap GameManager.GameStart", "wait 1");
+        Play.Run("click ModeButton0", "wait 1");
         Assert.True(level.guide.activeSelf);
         Assert.Equal(DataCtrl.Instance.LocalizationData.levelStep1, level.step1Text.text);
         Assert.Same(level.TipsSprites[0], level.androidObj[0].GetComponent<UnityEngine.UI.Image>().sprite);
-        Play.Run("tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "wait 1");
+        Play.Run("click LevelGuideStep0", "click LevelGuideStep1", "click LevelGuideStep2", "wait 1");
         Assert.False(level.guide.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("levelGuideCount"));
         Play.Clean();
 
         Enter();
-        Play.Run("tap UIMenu.BtnMode 1", "wait 1", "tap GameManager.GameStart", "wait 1");
+        Play.Run("click BtnMode1", "wait 1", "click ModeButton4", "wait 1");
         UIGuideEndless night = Play.Find<UIGuideEndless>();
         Assert.True(night.guide.activeSelf);
         Assert.True(night.steps[0].activeSelf);
-        Play.Run("tap UIGuideEndless.OnBtnNext", "tap UIGuideEndless.OnBtnNext", "tap UIGuideEndless.OnBtnNext", "wait 1");
+        Play.Run("click EndlessGuideStep0", "click EndlessGuideStep1", "click EndlessGuideStep2", "wait 1");
         Assert.False(night.guide.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("endlessGuide"));
         Play.Clean();
@@ -126,11 +126,11 @@ public class GuideTests
     {
         Enter(Level2);
         GameManager game = Play.Find<GameManager>();
-        Play.Run("tap GameManager.GameStart", "wait 1",
-            "tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "tap UIGuideLevel.OnBtnNext", "wait 2");
+        Play.Run("click ModeButton0", "wait 1",
+            "click LevelGuideStep0", "click LevelGuideStep1", "click LevelGuideStep2", "wait 2");
         Assert.True(game.OneBtn.activeSelf);
         Assert.Equal(0f, Time.timeScale);
-        Play.Run("tap GameManager.CloseGuideOne", "wait 0.5");
+        Play.Run("click OneBtn", "wait 0.5");
         Assert.True(game.HintTwo.activeSelf);
         Assert.Equal(0.01f, Time.timeScale);
         Play.Run("mouse down 540 900", "wait 0.1", "mouse up 540 900", "wait 0.1", "mouse down 540 900", "wait 0.1", "mouse up 540 900", "wait 0.5");
@@ -145,9 +145,9 @@ public class GuideTests
     {
         // A returning player wins level 6 (the wingman offer declined): six levels cleared.
         RunPlay.EnterAt(6);
-        Play.Run("tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        Play.Run("click ModeButton0", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
         RunPlay.Win();
-        Play.Run("tap UIManager.GetMoney", "wait 3");
+        Play.Run("click BtnGetMoney", "wait 3");
         TaskUIManager tasks = Play.Find<TaskUIManager>();
         Play.Run("click ToTask", "wait 0.1");
         Assert.True(tasks.TaskBG.activeSelf);
@@ -195,18 +195,18 @@ public class GuideTests
         Assert.True(admin.LevelSelect.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("characterStateNew59"));
         Assert.True(Play.Find<OpenNewUserContent>().TaskButton.gameObject.activeSelf);
-        Play.Run("tap SuperMode.wudiClick");
+        Play.Run("click Wudi");
         Assert.Equal(-1, admin.Invinicible);
         Assert.Equal("无敌不死关", admin.WudiText.text);
         admin.ABENDLESS.text = "1";
-        Play.Run("tap SuperMode.SaveABConfig");
+        Play.Run("click SaveABButton");
         Assert.Equal(1, PlayerPrefs.GetInt("adabversion"));
         // Hidden again: the characters owned before, and no others.
         TapCode(8, 5, 3, 6, 7, 9);
         Assert.False(admin.LevelSelect.activeSelf);
         Assert.Equal(owned, DataCtrl.Instance.CharacterLists.Select(c => DataCtrl.Instance.GetCharacterNewLocked(c.secondId)).ToList());
         Play.Find<UIMenu>().DebugLevel.text = "3";
-        Play.Run("tap GameManager.GameStart", "wait 1");
+        Play.Run("click ModeButton0", "wait 1");
         Assert.Equal(3, Play.Find<UIManager>().LevelNum);
         Play.Clean();
     }

@@ -15,7 +15,7 @@ public class MenuJobTests
     {
         string folder = Play.Fresh();
         PlayerPrefs.SetInt(DataObject.LevelNum_Key, level);
-        Play.Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("wait 3", "click AcceptButton", "wait 3", "click BtnGet", "wait 1");
         return folder;
     }
 
@@ -27,7 +27,7 @@ public class MenuJobTests
         try
         {
             GameHost.Start(folder);
-            Play.Run("wait 3", "tap SdkCtrl.StartGameButton", "wait 3");
+            Play.Run("wait 3", "click StartgameButton", "wait 3");
         }
         finally { GameServer.ClockOffset = TimeSpan.Zero; }
     }
@@ -64,7 +64,7 @@ public class MenuJobTests
         UtilsCtrl.Instance.ShowDrop(new List<DropData> { new DropData { dropType = DropType.COIN, id = 1, secondId = 1, Amount = 500, DropPosition = "test" } });
         Assert.Equal("X500", drops.rewardAmount.text);
         Assert.Equal(start + 500, DataCtrl.Instance.CoinsAmount);
-        Play.Run("tap UIDrops.BtnDouble", "wait 1");
+        Play.Run("click btnDouble", "wait 1");
         Assert.Equal(start + 1500, DataCtrl.Instance.CoinsAmount);
         Assert.False(drops.gameObject.activeSelf);
 
@@ -72,7 +72,7 @@ public class MenuJobTests
         UtilsCtrl.Instance.ShowDrop(new List<DropData> { new DropData { dropType = DropType.CHARACTER, id = hero.id, secondId = hero.secondId, amount = 1, DropPosition = "test" } });
         Assert.True(drops.UseButton.activeSelf);
         Assert.False(DataCtrl.Instance.GetCharacterNewLocked(hero.secondId));
-        Play.Run("tap UIDrops.UseGet", "wait 1");
+        Play.Run("click UseButton", "wait 1");
         Assert.Equal(hero.secondId, PlayerPrefs.GetInt(DataObject.SELECTEDCHARACTERID));
         Play.Clean();
     }
@@ -84,12 +84,12 @@ public class MenuJobTests
         UIMoney money = Play.Find<UIMoney>();
         BigInteger coins = DataCtrl.Instance.CoinsAmount;
         int stones = DataCtrl.Instance.StonesAmount, lives = DataCtrl.Instance.LifeAmount;
-        Play.Run("tap UIMoney.AddMoney 0", "wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("tap UIMoney.AddMoney 0", "wait 1", "click BtnGet", "wait 1");
         Assert.Equal(coins + 2000, DataCtrl.Instance.CoinsAmount);
         Assert.Equal(MergeUtils.Instance.ConvertBigIntToString(coins + 2000), money.coinsText.text);
-        Play.Run("tap UIMoney.AddMoney 1", "wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("tap UIMoney.AddMoney 1", "wait 1", "click BtnGet", "wait 1");
         Assert.Equal(stones + DataCtrl.Instance.CommonData.storeItemAddAmount[1], PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
-        Play.Run("tap UIMoney.AddMoney 2", "wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("tap UIMoney.AddMoney 2", "wait 1", "click BtnGet", "wait 1");
         Assert.Equal(lives + DataCtrl.Instance.CommonData.storeItemAddAmount[2], PlayerPrefs.GetInt(DataObject.LIFEAMOUNT));
         Assert.Equal(DataCtrl.Instance.LifeAmount.ToString(), money.lifeText.text);
         Play.Clean();
@@ -101,7 +101,7 @@ public class MenuJobTests
         string folder = Menu();
         UIDaily daily = Play.Find<UIDaily>();
         int stones = DataCtrl.Instance.StonesAmount;
-        Play.Run("click SignInButton", "tap UIDaily.BtnGet", "wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("click SignInButton", "click btnGet", "wait 1", "click BtnGet", "wait 1");
         int first = DataCtrl.Instance.SignAwards[0].award;
         Assert.Equal(stones + first, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.DAILYREWARD));
@@ -110,7 +110,7 @@ public class MenuJobTests
 
         Restart(folder, TimeSpan.FromDays(1));
         stones = DataCtrl.Instance.StonesAmount;
-        Play.Run("click SignInButton", "tap UIDaily.DoubleBtnGet", "wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("click SignInButton", "tap UIDaily.DoubleBtnGet", "wait 1", "click BtnGet", "wait 1");
         Assert.Equal(stones + 3 * DataCtrl.Instance.SignAwards[1].award, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(2, PlayerPrefs.GetInt(DataObject.DAILYREWARD));
         Play.Clean();
@@ -128,7 +128,7 @@ public class MenuJobTests
         Assert.True(tasks.getButtonLocal[2].gameObject.activeSelf);
         int stones = DataCtrl.Instance.StonesAmount;
         tasks.getButtonLocal[2].onClick.Invoke();
-        Play.Run("wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("wait 1", "click BtnGet", "wait 1");
         Assert.Equal(stones + 10, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.DAYTHREEGET));
         Assert.True(tasks.getIconLocal[2].gameObject.activeSelf);
@@ -149,15 +149,15 @@ public class MenuJobTests
         // and the third login day meets track 5; no other track has progress.
         PlayerPrefs.SetInt(DataObject.CURRENTLEVEL, 2);
         Restart(folder, TimeSpan.FromDays(2));
-        Play.Run("click SignInButton", "tap UIDailyAchTaskControl.BtnClick 3");
+        Play.Run("click SignInButton", "click achButton");
         UIAchievement panel = Play.Find<UIAchievement>();
         Assert.Equal(DataCtrl.Instance.AchievementLists.Count, panel.scrollParent.childCount);
         int stones = DataCtrl.Instance.StonesAmount;
-        Play.Run("tap UIAchievement.OnBtnGet 4", "wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("tap UIAchievement.OnBtnGet 4", "wait 1", "click BtnGet", "wait 1");
         Assert.Equal(stones + 10, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 4));
 
-        Play.Run("tap UIAchievement.OnBtnDouble", "wait 1", "tap UIDrops.BtnGet", "wait 1");
+        Play.Run("tap UIAchievement.OnBtnDouble", "wait 1", "click BtnGet", "wait 1");
         Assert.Equal(stones + 10 + 10 * 2, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 4));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.ACHIEVEMENT + 5));
@@ -175,10 +175,10 @@ public class MenuJobTests
         int hero = DataCtrl.Instance.GetRadomDialCharacterMergeMode();
         for (int spin = 1; spin <= 5; spin++)
         {
-            Play.Run("tap Dial.DoubleButtonClick", "wait 7");
+            Play.Run("click Double", "wait 7");
             Assert.Equal(spin, DataCtrl.Instance.mainViewOpenDialRotateAmount);
             if (spin == 1) Assert.False(DataCtrl.Instance.GetCharacterNewLocked(hero));
-            if (Play.Find<UIDrops>().gameObject.activeSelf) Play.Run("tap UIDrops.BtnGet", "wait 1");
+            if (Play.Find<UIDrops>().gameObject.activeSelf) Play.Run("click BtnGet", "wait 1");
         }
         Assert.False(dial.gameObject.activeSelf);
         Assert.NotEqual("", PlayerPrefs.GetString(DataObject.LASTOPENMAINVIEWDIALTIME + "4"));
@@ -325,11 +325,11 @@ public class MenuJobTests
         BigInteger big = BigInteger.Max(2000, data.GetMergeCoinIncome() * data.PrizeWheelLists[4].num);
         show.Invoke(Play.Find<Dial>(), new object[] { (int)PrizeWheelRewardType.bigCoins, null });
         Assert.Equal("X" + MergeUtils.Instance.ConvertBigIntToString(big), drops.rewardAmount.text);
-        Play.Run("tap UIDrops.BtnGet", "wait 1");
+        Play.Run("click BtnGet", "wait 1");
         Assert.Equal(coins + big, data.CoinsAmount);
         int endless = data.EndlessAddedTimes, super = data.SuperAddedTimes;
         show.Invoke(Play.Find<Dial>(), new object[] { (int)PrizeWheelRewardType.mode, null });
-        Play.Run("tap UIDrops.BtnGet", "wait 1");
+        Play.Run("click BtnGet", "wait 1");
         Assert.Equal(endless + 1, PlayerPrefs.GetInt(DataObject.ENDLESSADDEDTIMES));
         Assert.Equal(super + 1, PlayerPrefs.GetInt(DataObject.SUPERADDEDTIMES));
         Play.Clean();

@@ -10,7 +10,7 @@ public class MenuTests
     public void TheMenuComesUpWithItsTextsAndRunsAMinute()
     {
         Play.Enter();
-        Play.Run("tap UIDrops.BtnGet", "wait 60");
+        Play.Run("click BtnGet", "wait 60");
         string[] screen = GameHost.Run("screen").Split('\n').Select(line => line.Trim()).ToArray();
         Assert.Contains("ModeButton0_1: " + DataCtrl.Instance.LocalizationData.modeLevel, screen);
         // No popup is up, and of the modes' start buttons only the chosen one shows.
@@ -25,11 +25,11 @@ public class MenuTests
         Play.Enter();
         GameManager game = Play.Find<GameManager>();
         Assert.False(game.EndLessManager.activeSelf);
-        Play.Run("tap UIMenu.BtnMode 1", "wait 1");
+        Play.Run("click BtnMode1", "wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CURRENTMODE));
         Assert.True(game.EndLessManager.activeSelf);
         Assert.True(Play.Find<UIMenu>().modeBtns[4].activeSelf);
-        Play.Run("tap UIMenu.BtnMode 2", "wait 1");
+        Play.Run("click BtnMode2", "wait 1");
         Assert.True(game.SuperManager.activeSelf);
         Assert.False(game.EndLessManager.activeSelf);
         Assert.True(Play.Find<UIMenu>().modeBtns[3].activeSelf);
@@ -54,11 +54,11 @@ public class MenuTests
         string folder = Play.Enter();
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.FirstGameGift));
         Assert.Equal(1, DataCtrl.Instance.CleanScreenAmount);
-        Play.Run("tap UIDrops.BtnGet", "wait 1");
+        Play.Run("click BtnGet", "wait 1");
         Assert.Equal(1, DataCtrl.Instance.LifeAmount);
 
         GameHost.Start(folder);
-        Play.Run("wait 3", "tap SdkCtrl.StartGameButton", "wait 3");
+        Play.Run("wait 3", "click StartgameButton", "wait 3");
         Assert.Equal(1, DataCtrl.Instance.CleanScreenAmount);
         Assert.Equal(1, DataCtrl.Instance.LifeAmount);
         Play.Clean();
@@ -68,7 +68,7 @@ public class MenuTests
     public void WeaponsOnTheBoardEarnCoins()
     {
         Play.Enter();
-        Play.Run("tap UIDrops.BtnGet", "wait 10");
+        Play.Run("click BtnGet", "wait 10");
         BigInteger start = DataCtrl.Instance.CoinsAmount;
         Play.Run("tap MergeBase.OnBtnQuickBuy", "wait 1");
         BigInteger afterBuy = DataCtrl.Instance.CoinsAmount;

@@ -17,7 +17,7 @@ public class MergeTests
             if (value is string s) PlayerPrefs.SetString(key, s);
             else PlayerPrefs.SetInt(key, (int)value);
         }
-        Play.Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3");
+        Play.Run("wait 3", "click AcceptButton", "wait 3");
         Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.ActiveSceneIndex);
     }
 

@@ -20,7 +20,7 @@ static class Play
     public static string Enter()
     {
         string folder = Fresh();
-        Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3");
+        Run("wait 3", "click AcceptButton", "wait 3");
         Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.ActiveSceneIndex);
         return folder;
     }

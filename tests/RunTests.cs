@@ -16,7 +16,7 @@ static class RunPlay
     {
         Play.Fresh();
         foreach ((string key, int value) in saved) PlayerPrefs.SetInt(key, value);
-        Play.Run("wait 3", "tap SdkCtrl.AcceptCheck", "wait 3");
+        Play.Run("wait 3", "click AcceptButton", "wait 3");
         Assert.Equal(2, SceneManager.ActiveSceneIndex);
     }
 
@@ -26,11 +26,13 @@ static class RunPlay
         Enter(saved.Append((DataObject.LevelNum_Key, level)).ToArray());
     }
 
-    /// <summary>The level's start button; the level's intro tip, if it shows, is tapped away.</summary>
+    /// <summary>The menu's start button (the one that shows); the level's intro tips, if they show, are tapped away.</summary>
     public static void Start()
     {
-        Play.Run("tap GameManager.GameStart", "wait 0.5");
-        if (Play.Find<UIGuideLevel>().guide.activeSelf) Play.Run("tap UIGuideLevel.OnBtnNext");
+        Play.Run("click " + Play.Find<UIMenu>().modeBtns.First(start => start.activeSelf).name, "wait 0.5");
+        UIGuideLevel guide = Play.Find<UIGuideLevel>();
+        for (int step = 0; step < guide.steps.Length && guide.guide.activeSelf; step++)
+            Play.Run("click " + guide.steps.First(shown => shown.activeSelf).name);
         Play.Run("wait 1");
     }
 
@@ -111,17 +113,17 @@ public class RunLevelTests
         UILevelInfo info = Play.Find<UILevelInfo>();
         Assert.Equal("27", info.normalLevels[3].transform.GetChild(0).GetComponent<Text>().text);
         Assert.Equal("第28关", info.specialLevels[info.specialLevels.Length - 1].transform.GetChild(2).GetChild(0).GetComponent<Text>().text);
-        Play.Run("tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        Play.Run("click ModeButton0", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
         RunPlay.Win();
         Assert.Equal(25, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
         // Level 25, the boss level: its track and boss gate; the video skips it.
-        Play.Run("tap UIManager.GetMoney", "wait 3", "tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        Play.Run("click BtnGetMoney", "wait 3", "click ModeButton2", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
         Assert.NotNull(GameObject.Find("BossEnchantment(Clone)"));
         RunPlay.Crash();
         Play.Run("tap UIManager.BtnOnclickLookMVPassLevel", "wait 1");
         Assert.Equal(26, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
         // Level 26 reuses the first level's layout.
-        Play.Run("tap UIManager.GetMoney", "wait 3", "tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        Play.Run("click BtnGetMoney", "wait 3", "click ModeButton0", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
         Assert.Equal(1, InitData.levelData.bumpgostagelist[0].level_id);
         Assert.Equal(InitData.levelData.bumpgostagelist.Count, GameObject.Find("LibParents").transform.childCount);
         Assert.Equal(CarState.Run, CarMove._instance.state);
@@ -160,7 +162,7 @@ public class RunWingmanTests
     public void FromLevelSixAWingmanJoinsAfterTheVideo()
     {
         RunPlay.EnterAt(6);
-        Play.Run("tap GameManager.GameStart", "wait 0.5");
+        Play.Run("click ModeButton0", "wait 0.5");
         Assert.True(WingWanManager._instance.WingManUI.activeSelf);
         Assert.Equal(CarState.stay, CarMove._instance.state);
         Play.Run("tap UIGuideLevel.BtnUse_left", "wait 3");
@@ -181,7 +183,7 @@ public class RunPickupTests
     {
         // A returning player whose box sequence stands at its third entry (the trial ticket).
         RunPlay.EnterAt(6, (DataObject.HypocrisyBoxNum, 2));
-        Play.Run("tap GameManager.GameStart", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
+        Play.Run("click ModeButton0", "wait 0.5", "tap UIGuideLevel.Close", "wait 1");
         GameObject box = GameObject.Find("RoadSurface(Clone)");
         Play.Run("touch Green0(Clone) RoadSurface(Clone)", "wait 1");
         Assert.False(box.activeSelf);
@@ -296,7 +298,7 @@ public class RunRewardTests
         RunPlay.Win();
         UIManager run = Play.Find<UIManager>();
         Assert.Equal("1", run.DropMoneyText.text);
-        Play.Run("tap UIManager.GetMoney", "wait 1");
+        Play.Run("click BtnGetMoney", "wait 1");
         // A clean run (no more than 50 blocks missed) pays 3 gems.
         Assert.Equal(stones + 3, PlayerPrefs.GetInt(DataObject.STONESAMOUNT));
         Assert.Equal((coins + income).ToString(), PlayerPrefs.GetString("coinsAmountMerge"));
@@ -345,7 +347,7 @@ public class RunReviveTests
         RunPlay.Start();
         RunPlay.Crash();
         UIManager run = Play.Find<UIManager>();
-        Play.Run("wait 3", "tap UIManager.FHtoGameOver", "wait 1");
+        Play.Run("wait 3", "click BtnNoThank", "wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.LEVELLOSEPASS));
         Assert.Equal(1, PlayerPrefs.GetInt(DataObject.LEVELFAILEDTIMES));
         Assert.Equal(0, PlayerPrefs.GetInt(DataObject.ContinuousPassLV));
@@ -398,7 +400,7 @@ public class RunRuleTests
     {
         // A normal level (type 1): one library per row of its layout, coin piles along it.
         RunPlay.EnterAt(1);
-        Play.Run("tap GameManager.GameStart", "wait 0.5");
+        Play.Run("click ModeButton0", "wait 0.5");
         Assert.Equal(1, InitData.stageData.StageList[0].type);
         Assert.Equal(InitData.levelData.bumpgostagelist.Count, GameObject.Find("LibParents").transform.childCount);
         Assert.NotEmpty(Object.FindObjectsOfType<MoneyLib>());
@@ -409,11 +411,11 @@ public class RunRuleTests
         Assert.Equal(2, InitData.stageData.StageList[2].type);
         Assert.Empty(Object.FindObjectsOfType<MoneyLib>());
         RunPlay.Crash();
-        Play.Run("tap UIManager.FHtoGameOver", "wait 1");
+        Play.Run("wait 2", "click BtnNoThank", "wait 1");
         Assert.Equal(4, PlayerPrefs.GetInt(DataObject.LevelNum_Key));
         // A boss level (type 4): the boss gate stands on the library at 40% of the layout.
         RunPlay.EnterAt(5);
-        Play.Run("tap GameManager.GameStart", "wait 0.5");
+        Play.Run("click ModeButton0", "wait 0.5");
         Assert.Equal(4, InitData.stageData.StageList[4].type);
         Assert.NotNull(GameObject.Find("BossEnchantment(Clone)"));
         Play.Clean();
@@ -424,7 +426,7 @@ public class RunRuleTests
     {
         // The player died three times, the last at the tank.
         RunPlay.EnterAt(5, (DataObject.PLayerDiedCount, 3), (DataObject.IsBossLvPLayDie, 1), (DataObject.BossTypeNum, 0));
-        Play.Run("tap GameManager.GameStart", "wait 0.5");
+        Play.Run("click ModeButton0", "wait 0.5");
         Assert.True(Play.Find<UIManager>().isRanWanZun);
         Assert.Null(GameObject.Find("BossEnchantment(Clone)"));
         Assert.True(GameObject.Find("LibParents").transform.childCount > 0);
