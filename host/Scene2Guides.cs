@@ -113,7 +113,7 @@ static partial class Scenes
         admin.SaveABButton.GetComponent<Button>().onClick.AddPersistentListener(admin.SaveABConfig);
         admin.Wudi.onClick.AddPersistentListener(admin.wudiClick);
         admin.Wuxian.onClick.AddPersistentListener(admin.wuxianClick);
-        // The six spots on the menu that take the tap code.
+        // The six hidden spots that take the tap code.
         for (int spot = 0; spot < 6; spot++)
         {
             int index = spot;
