@@ -112,6 +112,12 @@ public static class GameHost
         {
             Button button = go.GetComponent<Button>();
             if (!go.activeInHierarchy || go.name != name || button == null || index-- > 0) continue;
+            // The input module presses only an enabled, interactable button.
+            if (!button.enabled || !button.interactable)
+            {
+                Console.WriteLine("button " + name + " is off");
+                return;
+            }
             // The input module selects what it presses before the click.
             UnityEngine.EventSystems.EventSystem.current?.SetSelectedGameObject(go);
             try { button.onClick.Invoke(); }

@@ -175,7 +175,8 @@ public class MenuJobTests
         int hero = DataCtrl.Instance.GetRadomDialCharacterMergeMode();
         for (int spin = 1; spin <= 5; spin++)
         {
-            Play.Run("click Double", "wait 7");
+            // A second press while the wheel turns finds Double off.
+            Play.Run("click Double", "wait 0.3", "click Double", "wait 7");
             Assert.Equal(spin, DataCtrl.Instance.mainViewOpenDialRotateAmount);
             if (spin == 1) Assert.False(DataCtrl.Instance.GetCharacterNewLocked(hero));
             if (Play.Find<UIDrops>().gameObject.activeSelf) Play.Run("click BtnGet", "wait 1");
@@ -183,6 +184,9 @@ public class MenuJobTests
         Assert.False(dial.gameObject.activeSelf);
         Assert.NotEqual("", PlayerPrefs.GetString(DataObject.LASTOPENMAINVIEWDIALTIME + "4"));
         Assert.False(Play.Find<OpenNewUserContent>().DialButton.interactable);
+        Play.Run("click DialButton", "wait 1");
+        Assert.False(dial.gameObject.activeSelf);
+        Assert.Equal(5, DataCtrl.Instance.mainViewOpenDialRotateAmount);
 
         // A spin older than 4 hours is free again.
         PlayerPrefs.SetString(DataObject.LASTOPENMAINVIEWDIALTIME, DateTime.Now.AddHours(-5).ToString("yyyy-MM-dd HH:mm:ss"));
