@@ -27,22 +27,19 @@ public class Boom : MonoBehaviour
                     Vector3 center = transform.position;
                     //获取Layer为BoomResidual的障碍物集合
                     Collider[] colliders = Physics.OverlapSphere(center, radius, LayerMask.GetMask("BoomResidual"));
-                    for (int i = 0; i < transform.childCount; i++)
+                    foreach (Collider obj in colliders)
                     {
-                        foreach (Collider obj in colliders)
+                        if (obj.transform.gameObject.tag == "Enemy")
                         {
-                            if (obj.transform.gameObject.tag == "Enemy")
-                            {
-                                // Enemy bodies become kinematic, so explosion force does not move
-                                // them.
-                                obj.transform.GetComponent<Rigidbody>().isKinematic = true; ;
-                            }
-                            if (obj.GetComponent<Rigidbody>())
-                            {
-                                // Upward modifier 1 gives only a slight lift; only colliders on
-                                // the BoomResidual layer are pushed.
-                                obj.GetComponent<Rigidbody>().AddExplosionForce(power, center, radius, 1f);
-                            }
+                            // Enemy bodies become kinematic, so explosion force does not move
+                            // them.
+                            obj.transform.GetComponent<Rigidbody>().isKinematic = true; ;
+                        }
+                        if (obj.GetComponent<Rigidbody>())
+                        {
+                            // Upward modifier 1 gives only a slight lift; only colliders on
+                            // the BoomResidual layer are pushed.
+                            obj.GetComponent<Rigidbody>().AddExplosionForce(power, center, radius, 1f);
                         }
                     }
                 }
@@ -52,18 +49,15 @@ public class Boom : MonoBehaviour
                     Vector3 center = transform.position;
                     //获取Layer为MoneyLib的障碍物集合
                     Collider[] colliders = Physics.OverlapSphere(center, radius, LayerMask.GetMask("MoneyLib"));
-                    for (int i = 0; i < transform.childCount; i++)
+                    foreach (Collider obj in colliders)
                     {
-                        foreach (Collider obj in colliders)
+
+                        if (obj.GetComponent<Rigidbody>())
                         {
 
-                            if (obj.GetComponent<Rigidbody>())
-                            {
-
-                                obj.GetComponent<Rigidbody>().AddExplosionForce(power, center, radius, 1f);
-                            }
-
+                            obj.GetComponent<Rigidbody>().AddExplosionForce(power, center, radius, 1f);
                         }
+
                     }
                 }
                 break;
