@@ -201,14 +201,12 @@ public class boss : MonoBehaviour
 
         if (hpCurrent != null)
         {
-            float value = hpCurrent.fillAmount;
-            hpCurrent.fillAmount = Mathf.Lerp(value, fillAmount, Time.deltaTime * 10);
+            hpCurrent.fillAmount = fillAmount;
         }
 
         if (hpGradient != null)
         {
-            float total = hpGradient.fillAmount;
-            hpGradient.fillAmount = Mathf.Lerp(total, fillAmount, Time.deltaTime * 5);
+            hpGradient.fillAmount = fillAmount;
         }
     }
 
@@ -1003,6 +1001,7 @@ public class boss : MonoBehaviour
             DeadEffect();
             isAttack = false;
             BossDie.Kill();
+            transform.DOKill();
             HpManager._instance.BossDieUI();
         }
     }

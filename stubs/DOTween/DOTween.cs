@@ -109,12 +109,12 @@ namespace DG.Tweening
             tweens.RemoveAll(t => !t.active || t.sequenceParent != null);
         }
 
-        internal static int KillAll(bool complete)
+        internal static int KillAll(bool complete, object target = null)
         {
             int count = 0;
             foreach (Tween t in tweens.ToArray())
             {
-                if (!t.active || t.sequenceParent != null) continue;
+                if (!t.active || t.sequenceParent != null || (target != null && !ReferenceEquals(t.target, target))) continue;
                 if (complete) t.DoComplete();
                 t.DoKill();
                 count++;

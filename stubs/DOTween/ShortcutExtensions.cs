@@ -8,6 +8,12 @@ namespace DG.Tweening
     // movement of the object goes on.
     public static class ShortcutExtensions
     {
+        // Kills the running tweens whose target is this component, as DOTween.KillAll does.
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return TweenManager.KillAll(complete, target);
+        }
+
         // ---- position ----
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
