@@ -616,6 +616,7 @@ public class BossPig : MonoBehaviour
                 }
             }
         }
+        MoveTween?.Kill();
         MoveTween = transform.DOLocalMove(new Vector3(DoMovePosX, transform.localPosition.y, DoMovePosZ), time).OnComplete(() => {
             MovedCount++;
             moveComplete();
