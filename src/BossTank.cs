@@ -971,6 +971,7 @@ public class BossTank : MonoBehaviour
     private void DieResetAllBehaviour()
     {
         StopAllCoroutines();
+        MoveTween?.Kill();
         ShootTips.transform.gameObject.SetActive(false);
         xuliEffect.transform.gameObject.SetActive(false);
         shootEffect.transform.gameObject.SetActive(false);
