@@ -25,11 +25,16 @@ public class BulletBoom : MonoBehaviour
         BulltSize = new Vector3(transform.localScale.x, transform.localScale.y, transform.localScale.z);
     }
 
+    void OnEnable()
+    {
+        times = 0;
+    }
+
     // Update is called once per frame
     void Update()
     {
-        // The timer is reset only on expiry, so a bullet deactivated by a hit resumes counting
-        // from where it stopped when it is reused.
+        // The timer is reset on expiry and on each activation, so a reused bullet always gets
+        // its full lifetime.
         times += Time.deltaTime;
         if (times > DestroyBulletTime)
         {
