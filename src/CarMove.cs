@@ -1826,6 +1826,11 @@ public class CarMove : MonoBehaviour
                     BulletManager._Instance.g_ButtleName = "Green" + (DataCtrl.Instance.CharacterLists[DataCtrl.Instance.SelectedCharacter].secondId - 1);
 
                     GameObject buttle = BulletManager._Instance.GetGameObjectInDic(BulletManager._Instance.g_ButtleName);
+                    if (buttle == null)
+                    {
+                        return;
+                    }
+
                     buttle.transform.position = BulletPos.transform.position;
                     var bulletRig1 = buttle.GetComponent<Rigidbody>();
                     if (Test._instance.type == TestType.test)
@@ -1842,6 +1847,11 @@ public class CarMove : MonoBehaviour
                 {
                     BulletManager._Instance.g_ButtleName = "BulletBoom";
                     GameObject buttle = BulletManager._Instance.GetGameObjectInDic(BulletManager._Instance.g_ButtleName);
+                    if (buttle == null)
+                    {
+                        return;
+                    }
+
                     buttle.transform.position = BulletPos.transform.position;
                     var bulletRig1 = buttle.GetComponent<Rigidbody>();
                     if (Test._instance.type == TestType.test)
@@ -2146,11 +2156,13 @@ public class CarMove : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
+        bool dongHandled = false;
         // isDrop blocks repeated triggers from the same fall until StartRun clears it.
         if (other.name == "Dong")
         {
             if (isDrop == false)
             {
+                dongHandled = true;
                 BossReduceHp(other.gameObject);
 
                 // With HP left the player stops and is respawned past the hole. Otherwise the hole
@@ -2330,7 +2342,7 @@ public class CarMove : MonoBehaviour
                 }
             }
 
-            if (other.name == "Dong")
+            if (other.name == "Dong" && !dongHandled)
             {
                 BossReduceHp(other.gameObject);
             }
@@ -3543,14 +3555,14 @@ public class CarMove : MonoBehaviour
         {
             DOTween.To(() => HeChengBossDiamondNum, x => HeChengBossDiamondNum = x, HeChengBossDiamondNum + BossDiamondNum, 1.3f).OnComplete(() =>
             {
-                CommonEndManager._instance.ZuanShi.text = (HeChengBossDiamondNum + BossDiamondNum).ToString();
+                CommonEndManager._instance.ZuanShi.text = HeChengBossDiamondNum.ToString();
             });
         }
         else
         {
             DOTween.To(() => HeChengBossDiamondNum, x => HeChengBossDiamondNum = x, HeChengBossDiamondNum + (BossDiamondNum + 5), 1.3f).OnComplete(() =>
             {
-                CommonEndManager._instance.ZuanShi.text = (HeChengBossDiamondNum + BossDiamondNum).ToString();
+                CommonEndManager._instance.ZuanShi.text = HeChengBossDiamondNum.ToString();
             });
         }
     }
