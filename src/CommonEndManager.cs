@@ -185,13 +185,12 @@ public class CommonEndManager : MonoBehaviour
             //第一关boss的血条展示
             if (!CarMove._instance.isBossBired)
             {
-                // The text shows only while more than half the route remains, e.g. at 0.38
-                // travelled, 100 - 38 = 62 > 50.
+                // CurrentDistances is the distance still to go, so the text shows only once more
+                // than half the route is covered, e.g. at 0.38 left, 100 - 38 = 62 > 50.
                 if ((100-System.Math.Round(UIManager._instance.CurrentDistances / UIManager._instance.distances,2)*100) > 50)
                 {
                     CurrentPercent.gameObject.SetActive(true);
-                    // Distance is the travelled fraction tweened by showEndAnimator, so the number
-                    // shown is the share covered rather than what is left.
+                    // Distance is the fraction left, tweened by showEndAnimator.
                     CurrentPercent.text = "还差" + (System.Math.Round(Distance,2)*100) + "%就到终点！";
                 }
                 else
@@ -260,7 +259,7 @@ public class CommonEndManager : MonoBehaviour
             DataCtrl.Instance.SumPassLVrecord = ShowBuDuan;
             //保存 确保无误
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.SumPassLVrecord, DataCtrl.Instance.SumPassLVrecord);
-            SumLVText.text = DataCtrl.Instance.PassLVrecord.ToString();
+            SumLVText.text = DataCtrl.Instance.SumPassLVrecord.ToString();
             NewScore.SetActive(true);
         }
         else
