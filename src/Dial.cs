@@ -539,6 +539,7 @@ public class Dial : MonoBehaviour {
             // nothing.
             if (isRewarded)
             {
+                isRewarded = false;
             
 
                 DataCtrl.Instance.AllGameClickCount = 0 ;
