@@ -168,7 +168,7 @@ public class DropBoxTicKet : MonoBehaviour
             }
         }, null, () =>
         {
-            isRewrad = true;
+            isRewrad = false;
             ADManager.Instance.IsPlayingAD = true;
         }, null, 0, null, null, ADID.OpenChest);
 
