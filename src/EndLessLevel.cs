@@ -570,9 +570,8 @@ public class EndLessLevel : MonoBehaviour
     #region 地景
     private void InitLandScape()
     {
-        // This picks the prefab by LevelNum while the height below uses LevelNum - 1, so the two
-        // lookups read different stage entries.
-        var prefab = LandScapePrefabs[GameDefaultDataManager.Instance.SceneEnvData[InitData.stageData.StageList[UIManager._instance.LevelNum].combination_id - 1].ID - 1];
+        // The prefab and the height below both read the stage entry at LevelNum - 1.
+        var prefab = LandScapePrefabs[GameDefaultDataManager.Instance.SceneEnvData[InitData.stageData.StageList[UIManager._instance.LevelNum - 1].combination_id - 1].ID - 1];
         LandScapeLength = prefab.GetComponent<Renderer>().bounds.size.z;
         LandScapeHalfLength = LandScapeLength / 2;
         LandScapeWidth = prefab.GetComponent<Renderer>().bounds.size.x;
@@ -884,10 +883,9 @@ public class EndLessLevel : MonoBehaviour
                 currentPhaseDistanceMin = EndLessListData.data[inPhase].intervallow;
                 currentPhaseDistanceMax = EndLessListData.data[inPhase].intervalmax;
                 currentPhaseCreateProbability = EndLessListData.data[inPhase].initprobability;
-                // The drain distance is taken from upgrade level 40 rather than the player's
-                // current level, as InitBattery uses.
-                expendBatteryDistance = DataCtrl.Instance.SmallBatteryLists[40].distanceone +
-                         DataCtrl.Instance.BigBatteryLists[40].distancetwo -
+                // The drain distance uses the player's current upgrade levels, as InitBattery does.
+                expendBatteryDistance = DataCtrl.Instance.SmallBatteryLists[DataCtrl.Instance.LVSmallBattery].distanceone +
+                         DataCtrl.Instance.BigBatteryLists[DataCtrl.Instance.LVBigBattery].distancetwo -
                          EndLessListData.data[inPhase].movedistance;
             }
             inPhaseCreatedLibNums = 0;
@@ -1362,7 +1360,6 @@ public class EndLessLevel : MonoBehaviour
         else
         {
             lib = Instantiate(UIRewads.Instance.Libs[index - 1]);
-            LibRefListPool[index - 1].Enqueue(lib);
             lib.AddComponent<LibContorl>();
         }
         var intervalDistance = UnityEngine.Random.Range(EndLessListData.data[inPhase].intervallow, EndLessListData.data[inPhase].intervalmax);
