@@ -57,9 +57,7 @@ public class EndLessLevelBattery : MonoBehaviour
         Debug.Log("电池进入 " + other.tag);
         if (other.tag == "PlayerChild")
         {
-            // PropCount goes up on every trigger entry, even while the effect is already playing.
-            // Only the volume and sound below are held back by isPlayEffect.
-            EndLessLevel.Instance.PropCount = EndLessLevel.Instance.PropCount + 1;
+            // PropCount, the volume and the sound are all held back by isPlayEffect.
             PlayerEffect();
         }
     }
@@ -71,6 +69,7 @@ public class EndLessLevelBattery : MonoBehaviour
         if(!isPlayEffect)
         {
             isPlayEffect = true;
+            EndLessLevel.Instance.PropCount = EndLessLevel.Instance.PropCount + 1;
             Particle.Play();
             UtilsCtrl.Instance.Vibrate(0);
             // Only the mesh is hidden, so the particle effect on the same object keeps playing
