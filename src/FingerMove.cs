@@ -5,6 +5,7 @@ using DG.Tweening;
 public class FingerMove : MonoBehaviour
 {
     public SkillGuideType type;
+    private float startY;
     // Start is called before the first frame update
     void Start()
     {
@@ -40,13 +41,14 @@ public class FingerMove : MonoBehaviour
 
     public void upMove()
     {
-        // The up and down moves both aim at y -85 and each one starts the other when it ends, so
-        // the loop never stops.
+        // The up move aims at y -85 and the down move returns to the starting y; each one starts
+        // the other when it ends, so the loop never stops.
+        startY = transform.position.y;
         transform.DOMoveY(-85f, 1f).OnComplete(delegate { DownMove(); }).SetEase(Ease.InOutQuad);
     }
     public void DownMove()
     {
-        transform.DOMoveY(-85f, 1f).OnComplete(delegate { upMove(); }).SetEase(Ease.InOutQuad);
+        transform.DOMoveY(startY, 1f).OnComplete(delegate { upMove(); }).SetEase(Ease.InOutQuad);
     }
     public void ShowColor()
     {
