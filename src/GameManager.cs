@@ -646,14 +646,14 @@ public class GameManager : MonoBehaviour
     public void ManShuXing()
     {
         throwFoce = DataCtrl.Instance.AmmoLists[DataCtrl.Instance.SelectedAmmo].bullet_throwforce;//玩家子弹速度
-        // The character stats are looked up by the selected ammo index, while the ammo stats use
-        // the same index.
-        skill = DataCtrl.Instance.CharacterLists[DataCtrl.Instance.SelectedAmmo].chargerate;//充能速度
+        // The character stats are looked up by the selected character index, while the ammo stats
+        // use the selected ammo index.
+        skill = DataCtrl.Instance.CharacterLists[DataCtrl.Instance.SelectedCharacter].chargerate;//充能速度
         generation = DataCtrl.Instance.AmmoLists[DataCtrl.Instance.SelectedAmmo].Bullet_generation;//发射子弹个数
         // Stage type 4 always runs at speed 30, whatever the character's move speed.
         if (InitData.stageData.StageList[UIManager._instance.LevelNum - 1].stage_type!=4)
         {
-            speed = DataCtrl.Instance.CharacterLists[DataCtrl.Instance.SelectedAmmo].move_speed;//奔跑速度
+            speed = DataCtrl.Instance.CharacterLists[DataCtrl.Instance.SelectedCharacter].move_speed;//奔跑速度
         }
         else
         {
@@ -1507,7 +1507,7 @@ public class GameManager : MonoBehaviour
                 }              
                 break;
             case LevelType.Endless:
-                if (!EndLessManager.activeInHierarchy)
+                if (!EndLessManager.activeInHierarchy || SuperManager.activeInHierarchy)
                 {
             
                     SuperManager.SetActive(false);
