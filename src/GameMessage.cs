@@ -28,8 +28,12 @@ public class GameMessage : MonoBehaviour
     public int GunValue;
     void Awake()
     {
-        // _instance is set on every Awake, so a second copy loaded with a scene replaces the
-        // surviving one as _instance.
+        // Only the first copy is kept as _instance; a later copy loaded with a scene is removed.
+        if (_instance != null && _instance != this)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
         _instance = this;
     }
 
