@@ -430,6 +430,7 @@ public class LibContorl : MonoBehaviour
                 {
                     this.transform.GetChild(i).gameObject.SetActive(true);
                 }
+                isBack = false;
                 this.gameObject.SetActive(false);
             }
         }
