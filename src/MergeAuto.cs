@@ -106,7 +106,7 @@ public class MergeAuto : MonoBehaviour {
             TTManager.Instance.TTEventAdRequest(UIManager._instance.LevelNum, "激励视频", "加速收益", "合成加速", UIManager._instance.LevelNum);
         }
 
-        // isRewrad starts false. Both the reward callback and the show callback set it, and
+        // isRewrad starts false. Only the reward callback sets it, and
         // auto-merge is granted on close only if it became true.
         isRewrad = false;
         ADManager.Instance.ShowRewardAd(() => {
@@ -130,7 +130,6 @@ public class MergeAuto : MonoBehaviour {
                 AutoCallBack();
             }
         },null, ()=> {
-            isRewrad = true;
             TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", "加速收益", "合成加速", UIManager._instance.LevelNum);
             ADManager.Instance.IsPlayingAD = true;
         },null,0,null,null,ADID.MergeEarningSixtySec);
