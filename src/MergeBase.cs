@@ -309,10 +309,11 @@ public class MergeBase : MonoBehaviour
         TTManager.Instance.TTEventAdRequest(UIManager._instance.LevelNum, "激励视频", "购买武器按钮",
             "主界面", UIManager._instance.LevelNum);
 
+        isRewarded = false;
         ADManager.Instance.ShowRewardAd(() =>
         {
-            // The completion callback only reads this flag. It is never reset here, so once set,
-            // later completions also grant the reward.
+            // The completion callback only reads this flag. It is cleared before each ad is shown,
+            // so only a finished ad grants the reward.
             isRewarded = true;
         }, null,
         () =>
