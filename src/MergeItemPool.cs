@@ -82,11 +82,10 @@ public class MergeItemPool : MonoBehaviour {
 
         if (!lockPoolSize)
         {
-            // Made when the pool is full; it is returned active and at the origin, and pos is not
-            // applied.
+            // Made when the pool is full; it is returned active and at pos.
             GameObject obj = (GameObject)Instantiate(mergeItem);
             obj.transform.SetParent(gameObject.transform);
-            obj.transform.localPosition = Vector3.zero;
+            obj.transform.localPosition = pos;
             obj.transform.localScale = Vector3.one;
             obj.transform.localEulerAngles = Vector3.zero;
             pooledObjects.Add(obj);
@@ -116,7 +115,7 @@ public class MergeItemPool : MonoBehaviour {
         {
             GameObject obj = (GameObject)Instantiate(mergeSmallBoxItem);
             obj.transform.SetParent(gameObject.transform);
-            obj.transform.localPosition = Vector3.zero;
+            obj.transform.localPosition = pos;
             obj.transform.localScale = Vector3.one;
             obj.transform.localEulerAngles = Vector3.zero;
             pooledSmallObjects.Add(obj);
@@ -145,7 +144,7 @@ public class MergeItemPool : MonoBehaviour {
         {
             GameObject obj = (GameObject)Instantiate(mergeBigBoxItem);
             obj.transform.SetParent(gameObject.transform);
-            obj.transform.localPosition = Vector3.zero;
+            obj.transform.localPosition = pos;
             obj.transform.localScale = Vector3.one;
             obj.transform.localEulerAngles = Vector3.zero;
             pooledBigObjects.Add(obj);
