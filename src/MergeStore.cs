@@ -29,11 +29,15 @@ public class MergeStore : MonoBehaviour
     }
     IEnumerator ShowItem()
     {
-        // Rows are created once, one per merge level starting at 1; later opens only refresh
-        // existing rows, so the level count must not change after the first build.
-        if (scrollCharParent.childCount == 0)
+        // Rows are created one per merge level starting at 1; later opens refresh existing rows
+        // and build any still missing, so the level count must not change after the first build.
+        if (scrollCharParent.childCount < DataCtrl.Instance.MergeLevelTotalCount)
         {
-            for (int i = 1; i <= DataCtrl.Instance.MergeLevelTotalCount; i++)
+            for (int i = 0; i < scrollCharParent.childCount; i++)
+            {
+                scrollCharParent.GetChild(i).GetComponent<MergeStoreItem>().RefreshItem();
+            }
+            for (int i = scrollCharParent.childCount + 1; i <= DataCtrl.Instance.MergeLevelTotalCount; i++)
             {
                 GameObject itemObj = Instantiate(storeItem);
                 itemObj.transform.SetParent(scrollCharParent);
