@@ -178,7 +178,6 @@ public class MergeStoreItem : MonoBehaviour
                 }
             }, null,()=>
             {
-                isRewrad = true;
                 TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", "购买角色", "合成商店", UIManager._instance.LevelNum);
                 ADManager.Instance.IsPlayingAD = true;
             }, null, 0, null, null, ADID.MergeShopBuy);
