@@ -191,7 +191,6 @@ public class MergeUFODrop : MonoBehaviour
             }
         }, null,()=>
         {
-            isRewrad = true;
             TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", adPosition, "合成UFO掉落", UIManager._instance.LevelNum);
             ADManager.Instance.IsPlayingAD = true;
         }, null, 0, null, null, adId);
