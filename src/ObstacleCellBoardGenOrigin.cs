@@ -134,22 +134,22 @@ public class ObstacleCellBoardGenOrigin : MonoBehaviour
         // With bounds 1, the scale is 5.4.
         float cellScaleX = cellW / initialCellX;  // 自己预制件的对应的缩放值
         Debug.Log("cellScaleX "+ cellScaleX);
-        finalCell.x = cellScaleX;
+        finalCell.x = cellScaleX * Cell.transform.localScale.x;
 
         // y
         float cellH = BoardWidth / CreateColumns - ObsInterval / 2 * (BoardWidth / CreateColumns);  // 自己预制件的高度
         float cellScaleY = cellH / initialCellX;  // 自己预制件的对应的缩放值
-        finalCell.y = cellScaleY;
+        finalCell.y = cellScaleY * Cell.transform.localScale.x;
 
         // z
         float cellL = BoardWidth / CreateColumns - ObsInterval / 2 * (BoardWidth / CreateColumns);  // 自己预制件的长度
         float cellScaleZ = cellL / initialCellX;  // 自己预制件的对应的缩放值
-        finalCell.z = cellScaleZ;
+        finalCell.z = cellScaleZ * Cell.transform.localScale.x;
         
 
         int cellCount = 0;
         GameObject boardParentObject = new GameObject(BoardName);
-        boardParentObject.transform.position = new Vector3(cellW * CreateColumns / 2, cellH / 2, cellL * CreateRows / 2);
+        boardParentObject.transform.position = new Vector3(boardWalllong * CreateColumns / 2, cellH / 2, boardWalllong * CreateRows / 2);
         GameObject container = new GameObject("Cells");
         container.transform.position = boardParentObject.transform.position;
 
