@@ -182,6 +182,7 @@ public class OpenNewUserContent : MonoBehaviour
                 }
                 DialTimeText.gameObject.SetActive(true);
             }
+            DialButton.gameObject.SetActive(true);
             DialButton.interactable = true;
         }
         else
@@ -199,6 +200,7 @@ public class OpenNewUserContent : MonoBehaviour
             }
             else
             {
+                DialButton.gameObject.SetActive(true);
                 DialButton.interactable = false;
             }
         }
