@@ -49,6 +49,7 @@ public class PLaneBoss : MonoBehaviour {
     public Color Five;
     public Color Six;
     public Material[] bossMaterialSelf;
+    private Color[] bossMaterialSelfColors;
 
     //boss的单层血量
     public int singleLayerHP = 30;
@@ -356,6 +357,39 @@ public class PLaneBoss : MonoBehaviour {
     void Awake()
     {
         _instance = this;
+    }
+
+    void OnDisable()
+    {
+        if (bossMaterialSelfColors != null)
+        {
+            for (int i = 0; i < bossMaterialSelf.Length; i++)
+            {
+                bossMaterialSelf[i].color = bossMaterialSelfColors[i];
+            }
+        }
+    }
+
+    private void SaveBossMaterialSelf()
+    {
+        if (bossMaterialSelfColors != null)
+        {
+            return;
+        }
+        bossMaterialSelfColors = new Color[bossMaterialSelf.Length];
+        for (int i = 0; i < bossMaterialSelf.Length; i++)
+        {
+            bossMaterialSelfColors[i] = bossMaterialSelf[i].color;
+        }
+    }
+
+    private IEnumerator RestoreBossMaterialSelf()
+    {
+        yield return new WaitForSeconds(0.1f);
+        for (int i = 0; i < bossMaterialSelf.Length; i++)
+        {
+            bossMaterialSelf[i].color = bossMaterialSelfColors[i];
+        }
     }
 
     void Start()
@@ -1741,10 +1775,12 @@ public class PLaneBoss : MonoBehaviour {
 
                         // This writes white into the material assets themselves, so every renderer
                         // that shares them turns white too.
+                        SaveBossMaterialSelf();
                         for (int i = 0; i < bossMaterialSelf.Length; i++)
                         {
                             bossMaterialSelf[i].color = new Color(1f, 1f, 1f);
                         }
+                        StartCoroutine(RestoreBossMaterialSelf());
 
                         // The bullet is disabled rather than destroyed.
                         collision.transform.gameObject.SetActive(false);
@@ -1864,10 +1900,12 @@ public class PLaneBoss : MonoBehaviour {
 
                     GameManager._instance.BiaoXue(GameManager._instance.UseSkillReduceBossHp(), gameObject.transform);
 
+                    SaveBossMaterialSelf();
                     for (int i = 0; i < bossMaterialSelf.Length; i++)
                     {
                         bossMaterialSelf[i].color = new Color(1f, 1f, 1f);
                     }
+                    StartCoroutine(RestoreBossMaterialSelf());
 
                     collision.transform.gameObject.SetActive(false);
 
