@@ -488,6 +488,7 @@ public class PlayerSkill : MonoBehaviour
                             ShowAllUIsprites(17);
                             isReleaseBQs = false;
                             transform.parent.parent.GetChild(20).gameObject.SetActive(true);
+                            break;
                         }
                         if (DataCtrl.Instance.CharacterLists[DataCtrl.Instance.SelectedCharacter].skill_se == 2)
                         {
@@ -495,7 +496,7 @@ public class PlayerSkill : MonoBehaviour
                             transform.parent.parent.GetChild(24).gameObject.SetActive(true);
                             ShowAllUIsprites(17);
                             // This break leaves the whole switch, so skill_se 2 keeps icon 17 and
-                            // isReleaseBQs false. skill_se 3 has no break and continues to the two
+                            // isReleaseBQs false. Other skill_se values continue to the two
                             // lines below, which set icon 5 and isReleaseBQs true.
                             break;
                         }
@@ -511,6 +512,7 @@ public class PlayerSkill : MonoBehaviour
                             ShowAllUIsprites(17);
                             isReleaseBQs = false;
                             transform.parent.parent.GetChild(20).gameObject.SetActive(true);
+                            break;
                         }
                         if (DataCtrl.Instance.CharacterLists[DataCtrl.Instance.SelectedCharacter].skill_se == 2)
                         {
