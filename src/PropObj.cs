@@ -70,7 +70,7 @@ public class PropObj : MonoBehaviour
                         //提示组件放大，出现提示
                         this.transform.parent.GetChild(1).gameObject.SetActive(true);
                         // The inner z check repeats the outer one, so the alert sound plays once
-                        // and is then allowed to replay on the next frame.
+                        // while the player stays within range.
                         if (!isPlayerAlert && transform.position.z > PLayerTarget.transform.position.z)
                         {
                             this.transform.GetComponent<AudioSource>().Play();
@@ -78,7 +78,7 @@ public class PropObj : MonoBehaviour
                         }
                         else
                         {
-                            isPlayerAlert = false;
+                            isPlayerAlert = true;
                         }
                     }
                     else
