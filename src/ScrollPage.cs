@@ -54,6 +54,10 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         endX = eventData.position.x;
         isDrag = false;
         float posX = rect.horizontalNormalizedPosition;
+        if (index > pages.Count - 1)
+        {
+            index = pages.Count - 1;
+        }
         // For 3 pages at index 0 the threshold is 1/9, about 0.11. Moving left advances and moving
         // right goes back. Equal x leaves the page unchanged. Clamping keeps pages.Count - index
         // at 1 or more, so the divisor is never zero.
