@@ -221,10 +221,10 @@ public class SdkCtrl : MonoBehaviour {
         SetLocalizeString();
         tipsText.text = DataCtrl.Instance.GetRandomTips();
         startTime = Time.time;
-        // Resetting isReady and isSceneLoaded lets a second call retrigger the time-then-load
-        // sequence.
+        // Resetting isReady, and isSceneLoaded while no load has started, lets a second call
+        // retrigger the time-then-load sequence.
         isReady = 0;
-        isSceneLoaded = false;
+        isSceneLoaded = operation != null;
         GetTimeFormNet();
         GetABtestCoerceAD();
         ELVOFENGameManager.Instance.Authenticate();
