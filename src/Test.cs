@@ -139,9 +139,9 @@ public class Test : MonoBehaviour
 
                     break;
                 case SkillType.flashBeforeOne:
-                    // For this skill the character's powertime is written into the flash distance
+                    // For this skill the character's powertime is written into the flash duration
                     // field.
-                    FlashBeforeOneInvDistance = DataCtrl.Instance.CharacterLists[DataCtrl.Instance.SelectedCharacter].powertime;
+                    FlashBeforeOneTime = DataCtrl.Instance.CharacterLists[DataCtrl.Instance.SelectedCharacter].powertime;
                     break;
                 case SkillType.SiBaDa:
                     // SiBaDa forces sibada back to 3 on every frame, replacing any Inspector value
