@@ -241,10 +241,10 @@ public class UIDaily : MonoBehaviour {
 
             // The first callback only marks the reward. The third callback runs when the ad ends
             // and pays only if that mark was set.
+            isRewrad = false;
             ADManager.Instance.ShowRewardAd(() => {
                 
-                // isRewrad is never reset in this class, so a reward earned on one ad still counts
-                // for later ads.
+                // isRewrad is cleared before each ad, so only a reward earned on this ad counts.
                 isRewrad = true;
 
             }, null, () => {
