@@ -154,8 +154,8 @@ public class UIGuideLevel : MonoBehaviour
     }
 
     /// <summary>
-    /// Closes the current step. This method opens the wingman panel or runs the callback even when
-    /// further steps remain.
+    /// Closes the current step. The wingman panel or the callback follows only once no further
+    /// steps remain.
     /// </summary>
     public void OnBtnNext()
     {
@@ -167,8 +167,7 @@ public class UIGuideLevel : MonoBehaviour
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.LEVELGUIDECOUNT, DataCtrl.Instance.LevelGuideCount);
             guide.SetActive(false);
             UIManager._instance.isCommonLvGuideOver = true;
-            // At level 5 or below with the guide finished, this runs the callback, and the block
-            // below runs it a second time.
+            // At level 5 or below with the guide finished, this runs the callback once.
             if (UIManager._instance.LevelNum <= 5)
             {
                 if (startCallBack != null)
@@ -178,6 +177,7 @@ public class UIGuideLevel : MonoBehaviour
         else
         {
             ShowStep();
+            return;
         }
 
         // 显示僚机界面
@@ -189,11 +189,6 @@ public class UIGuideLevel : MonoBehaviour
             {
                 CoerceAD();
             }
-        }
-        else
-        {
-            if (startCallBack != null)
-                startCallBack();
         }
 
         // 显示技能引导

@@ -105,8 +105,11 @@ public class GuideTests
         Assert.True(level.guide.activeSelf);
         Assert.Equal(DataCtrl.Instance.LocalizationData.levelStep1, level.step1Text.text);
         Assert.Same(level.TipsSprites[0], level.androidObj[0].GetComponent<UnityEngine.UI.Image>().sprite);
-        Play.Run("click LevelGuideStep0", "click LevelGuideStep1", "click LevelGuideStep2", "wait 1");
+        Play.Run("click LevelGuideStep0", "wait 1");
+        Assert.NotEqual(CarState.Run, CarMove._instance.state);
+        Play.Run("click LevelGuideStep1", "click LevelGuideStep2", "wait 1");
         Assert.False(level.guide.activeSelf);
+        Assert.Equal(CarState.Run, CarMove._instance.state);
         Assert.Equal(1, PlayerPrefs.GetInt("levelGuideCount"));
         Play.Clean();
 
