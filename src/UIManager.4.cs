@@ -429,9 +429,10 @@ public partial class UIManager : MonoBehaviour
                 SuperUIMsg._instance.SuperCurrentDicText.text = ((int)SuperUIMsg._instance.CurrentScore).ToString();
             }
 
-            // MaxScore is saved as the best distance even when this run's score was higher, so the
-            // best is only as current as MaxScore.
-            DataCtrl.Instance.BestDistanceSuper = (int)SuperUIMsg._instance.MaxScore;
+            // The higher of MaxScore and this run's score is saved as the best distance.
+            DataCtrl.Instance.BestDistanceSuper = SuperUIMsg._instance.MaxScore < SuperUIMsg._instance.CurrentScore
+                ? (int)SuperUIMsg._instance.CurrentScore
+                : (int)SuperUIMsg._instance.MaxScore;
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BESTDISTANCESUPER, DataCtrl.Instance.BestDistanceSuper);
             ELVOFENGameManager.Instance.PostSuperScoreToLeaderboard(DataCtrl.Instance.BestDistanceSuper);
             
@@ -531,11 +532,11 @@ public partial class UIManager : MonoBehaviour
                 GameObject lib;
                 var libId = (int)CurrentLevels[i, 0][LevelConfigType.LibID];
                 //大资源型
-                if (libId != -1 && libId >= UIRewads.Instance.LowPrefabLibs.LowPrefabs.Length)
+                if (libId != -1 && libId > UIRewads.Instance.LowPrefabLibs.LowPrefabs.Length)
                 {
                    
                     // The extra -1 means the first big lib id is one past the small-prefab count;
-                    // an id equal to that count gives index -1 and throws.
+                    // an id equal to that count is a small prefab.
                     lib = Instantiate(UIRewads.Instance.Libs[libId - UIRewads.Instance.LowPrefabLibs.LowPrefabs.Length - 1]);//大资源型
                    
                     lib.tag = "BigLibs";
