@@ -435,9 +435,8 @@ public partial class UIManager : MonoBehaviour
                     }
                 }
             }
-            // The pick runs through two independent if/else chains, so each iteration adds two ids
-            // and sometimes three (a value of 1 also adds one). AllRandomLibPrefabs ends up longer
-            // than SaveFaceNum, and only the first SaveFaceNum entries are used below.
+            // The pick runs through a single if/else chain, so each iteration adds exactly one id
+            // and AllRandomLibPrefabs gains SaveFaceNum entries, which are used below.
             for (int i = 0; i < DataCtrl.Instance.SaveFaceNum; i++)
             {
                 int num = Random.Range(1, 4);
@@ -450,13 +449,13 @@ public partial class UIManager : MonoBehaviour
                 // The checks against lastRandom123 stop difficulty 2, and then 3, from being
                 // chosen twice in a row. When the check fails, the id is drawn from the other
                 // difficulties.
-                if (num == 2 && lastRandom123 != 2)
+                else if (num == 2 && lastRandom123 != 2)
                 {
                     randomLibIDIndex = Random.Range(0, RandomLibTwo.Count);
                     AllRandomLibPrefabs.Add(RandomLibTwo[randomLibIDIndex]);
                     lastRandom123 = 2;
                 }
-                else
+                else if (num == 2)
                 {
                     int firstPick = Random.Range(0, 2);
                     if (firstPick == 0)
@@ -472,7 +471,7 @@ public partial class UIManager : MonoBehaviour
                         lastRandom123 = 3;
                     }
                 }
-                if (num == 3 && lastRandom123 != 3)
+                else if (num == 3 && lastRandom123 != 3)
                 {
                     randomLibIDIndex = Random.Range(0, RandomLibThree.Count);
                     AllRandomLibPrefabs.Add(RandomLibThree[randomLibIDIndex]);

@@ -428,6 +428,7 @@ public class RunRuleTests
         RunPlay.EnterAt(5, (DataObject.PLayerDiedCount, 3), (DataObject.IsBossLvPLayDie, 1), (DataObject.BossTypeNum, 0));
         Play.Run("click ModeButton0", "wait 0.5");
         Assert.True(Play.Find<UIManager>().isRanWanZun);
+        Assert.Equal(DataCtrl.Instance.SaveFaceNum, Play.Find<UIManager>().AllRandomLibPrefabs.Count);
         Assert.Null(GameObject.Find("BossEnchantment(Clone)"));
         Assert.True(GameObject.Find("LibParents").transform.childCount > 0);
         // The tank is skipped: the plane is next.
