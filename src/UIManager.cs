@@ -742,10 +742,6 @@ public partial class UIManager : MonoBehaviour
         MainCamera = Camera.main;
         AllRoad = GameObject.Find("AllRoad");
 
-        // ReadLevelNum is a zero-based combination index taken from the stage table, using
-        // LevelNum as a one-based stage number. LevelNum must be at least 1 here, or the index
-        // becomes -1.
-        ReadLevelNum = InitData.stageData.StageList[_instance.LevelNum - 1].combination_id - 1;
         // All three level types look up the spawned player by its clone name. Only endless and
         // super levels turn on distance counting and statistics from the start.
         switch (leveltype)
@@ -805,6 +801,10 @@ public partial class UIManager : MonoBehaviour
         {
             LevelNum = UserDataManager.Instance.DebugLevel;
         }
+
+        // ReadLevelNum is a zero-based combination index taken from the stage table, using
+        // LevelNum as a one-based stage number.
+        ReadLevelNum = InitData.stageData.StageList[LevelNum - 1].combination_id - 1;
 
         // In mode 0 with lives left, revive spends a heart. Otherwise revive goes through the
         // video path. Each call adds another listener to the button, so calling this more than
