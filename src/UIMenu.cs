@@ -131,11 +131,15 @@ public class UIMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Only activates the button for the current mode and never deactivates the others. Calling it
-    /// again after a mode change can leave more than one button active.
+    /// Deactivates all mode buttons, then activates the button for the current mode, so only one
+    /// button is active after a mode change.
     /// </summary>
     private void ShowModeButton()
     {
+        foreach (GameObject btn in modeBtns)
+        {
+            btn.SetActive(false);
+        }
         if (DataCtrl.Instance.CurrentMode == 0) // 当前是关卡模式
         {
             // The index is CurrentLevel-1, so CurrentLevel must be at least 1. Type 3 (new scene)

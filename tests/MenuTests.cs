@@ -33,6 +33,10 @@ public class MenuTests
         Assert.True(game.SuperManager.activeSelf);
         Assert.False(game.EndLessManager.activeSelf);
         Assert.True(Play.Find<UIMenu>().modeBtns[3].activeSelf);
+        Assert.False(Play.Find<UIMenu>().modeBtns[4].activeSelf);
+        Play.Run("click BtnMode1", "wait 1");
+        Assert.True(game.EndLessManager.activeSelf);
+        Assert.False(game.SuperManager.activeSelf);
         Play.Clean();
     }
 
