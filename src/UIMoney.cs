@@ -119,6 +119,7 @@ public class UIMoney : MonoBehaviour
         }
 
         TTManager.Instance.TTEventAdRequest(UIManager._instance.LevelNum, "激励视频", ADMsg, "主界面", UIManager._instance.LevelNum);
+        isRewarded = false;
         ADManager.Instance.ShowRewardAd(() =>
         {
             // Rewarded fires before close. The grant happens only on close, and only if the reward
@@ -128,8 +129,8 @@ public class UIMoney : MonoBehaviour
         null,
         () =>
         {
-            // isRewarded is never reset in this class, so after the first rewarded video, later
-            // closes grant again even without a reward.
+            // isRewarded is cleared before each ad is shown, so only a reward earned in this ad
+            // grants on close.
             if (isRewarded)
             {
                 TTManager.Instance.TTEventAdSend(UIManager._instance.LevelNum, "激励视频", ADMsg, "主界面", UIManager._instance.LevelNum);
