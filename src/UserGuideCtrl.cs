@@ -81,7 +81,7 @@ public class UserGuideCtrl : MonoBehaviour {
             }
             else if (DataCtrl.Instance.UserGuideStep == 8 || DataCtrl.Instance.UserGuideStep == 9)
             {
-                DataCtrl.Instance.UserGuideStep = 2;
+                DataCtrl.Instance.UserGuideStep = 7;
                 DataCtrl.Instance.WriteUserLocalIntData(DataObject.USERGUIDESTEP, DataCtrl.Instance.UserGuideStep);
             }
             else if(DataCtrl.Instance.MergeMaxLevel == 2)
