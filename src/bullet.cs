@@ -17,10 +17,12 @@ public class bullet : MonoBehaviour
     public float Speed;    //速度
 
     /// <summary>
-    /// Seconds since the projectile was last expired; reset to 0 when Update deactivates it, so a
+    /// Seconds since the projectile was last expired; reset to 0 whenever it is deactivated, so a
     /// reused projectile starts its lifetime over.
     /// </summary>
     private float times;
+
+    private bool madeTrigger;
 
     public float radius = 10f;     
     public float power = 600f;
@@ -88,6 +90,16 @@ public class bullet : MonoBehaviour
             isArriveFirePos = true;
         }
 
+    }
+
+    private void OnDisable()
+    {
+        times = 0;
+        if (madeTrigger && GetComponent<BoxCollider>())
+        {
+            GetComponent<BoxCollider>().isTrigger = false;
+        }
+        madeTrigger = false;
     }
 
 
@@ -801,6 +813,7 @@ public class bullet : MonoBehaviour
                     // Making the collider a trigger after the blast stops it from landing again
                     // and re-exploding on later road contacts.
                     this.transform.GetComponent<BoxCollider>().isTrigger = true;
+                    madeTrigger = true;
                 }
             }
         }
@@ -851,6 +864,7 @@ public class bullet : MonoBehaviour
                 // Unlike the branch above, there is no BoxCollider check here, so a wingman
                 // projectile without one throws.
                 this.transform.GetComponent<BoxCollider>().isTrigger = true;
+                madeTrigger = true;
             }
         }
 
