@@ -21,7 +21,7 @@ public class destroyMe : MonoBehaviour
                       // time have passed.
                       if (timer >= deathtimer)
                       {
-
+                                 timer = 0;
                                  this.gameObject.SetActive(false);
                       }
 
