@@ -541,9 +541,8 @@ public class PLaneBoss : MonoBehaviour {
     #region 更新UI
 
     /// <summary>
-    /// The bar is driven by totalHP, not CurrentHP. The fill eases toward its target: the front
-    /// image moves at rate 10 and the trailing gradient at rate 5, so the gradient lags behind and
-    /// shows the damage just taken.
+    /// The bar is driven by totalHP, not CurrentHP. On each hit both images are set to the share of
+    /// health left.
     /// </summary>
     void UpdateUI()
     {
@@ -576,14 +575,12 @@ public class PLaneBoss : MonoBehaviour {
 
         if (hpCurrent != null)
         {
-            float currentfillAmount = hpCurrent.fillAmount;
-            hpCurrent.fillAmount = Mathf.Lerp(currentfillAmount, newFillAmount, Time.deltaTime * 10f);
+            hpCurrent.fillAmount = newFillAmount;
         }
 
         if (hpGradient != null)
         {
-            float currentfillAmount = hpGradient.fillAmount;
-            hpGradient.fillAmount = Mathf.Lerp(currentfillAmount, newFillAmount, Time.deltaTime * 5f);
+            hpGradient.fillAmount = newFillAmount;
         }
     }
 

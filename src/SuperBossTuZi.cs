@@ -227,19 +227,12 @@ public class SuperBossTuZi : MonoBehaviour
         var progress = (float)totalHP / BloodsStage;
         if (hpCurrent != null)
         { 
-            var curAmount = hpCurrent.fillAmount;
-            // Lerp moves only part of the way on each call, so the bar eases toward its target.
-            // Because this method is called on hits and not every frame, the bar may stop short of
-            // the exact value.
-            hpCurrent.fillAmount = Mathf.Lerp(curAmount, progress, Time.deltaTime * 10);
+            hpCurrent.fillAmount = progress;
         }
         
         if (hpGradient != null)
         { 
-            var curAmount = hpGradient.fillAmount;
-            // This layer moves at half the speed of hpCurrent, so it trails behind and shows the
-            // health just lost.
-            hpGradient.fillAmount = Mathf.Lerp(curAmount, progress, Time.deltaTime * 5);
+            hpGradient.fillAmount = progress;
         }
     }
     void Update()

@@ -126,19 +126,13 @@ public class YuJingBoss : MonoBehaviour
         totalHpC= totalHP/ BloodsStage;
         if (hpCurrent != null)
         {
-            float hpCurrentFillAmountOld = hpCurrent.fillAmount;
-            // Lerp by deltaTime*10 only moves part of the way each call, so the bar reaches its
-            // target only through repeated calls.
-            hpCurrent.fillAmount = Mathf.Lerp(hpCurrentFillAmountOld, totalHpC, Time.deltaTime * 10);
+            hpCurrent.fillAmount = totalHpC;
         }
 
 
         if (hpGradient != null)
         {
-            float hpCGradientAmountOld = hpGradient.fillAmount;
-            // The gradient layer eases at half the rate, so it trails the main bar and shows the
-            // recent loss.
-            hpGradient.fillAmount = Mathf.Lerp(hpCGradientAmountOld, totalHpC, Time.deltaTime * 5);
+            hpGradient.fillAmount = totalHpC;
         }
     }
     IEnumerator RandomCoordinate()
