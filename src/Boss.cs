@@ -713,6 +713,7 @@ public class boss : MonoBehaviour
                 DeadEffect();
                 isAttack = false;
                 BossDie.Kill();
+                transform.DOKill();
                 HpManager._instance.BossDieUI();
             }
         }
@@ -773,6 +774,7 @@ public class boss : MonoBehaviour
                 DeadEffect();
                 isAttack = false;
                 BossDie.Kill();
+                transform.DOKill();
                 HpManager._instance.BossDieUI();
             }
         }
@@ -1027,6 +1029,7 @@ public class boss : MonoBehaviour
             DeadEffect();
             isAttack = false;
             BossDie.Kill();
+            transform.DOKill();
             HpManager._instance.BossDieUI();
         }
     }

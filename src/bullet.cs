@@ -988,6 +988,7 @@ public class bullet : MonoBehaviour
                     collision.transform.GetComponent<boss>().effect.gameObject.SetActive(false);
 
                     collision.transform.GetComponent<boss>().BossDie.Kill();
+                    collision.transform.DOKill();
                 }
 
                 // The idle coroutines are restarted on every hit, including after death.
