@@ -617,6 +617,7 @@ public class BossTank : MonoBehaviour
 
     private void DoMove()
     {
+        MoveTween?.Kill();
         MoveTween = transform.DOLocalMove(new Vector3(DoMovePosX, transform.localPosition.y, DoMovePosZ), behaviourMoveTime).OnComplete(() => { moveComplete(); });
     }
 
