@@ -116,6 +116,7 @@ public class BossMonkey : MonoBehaviour
         if (!isDie)
         {
             isDie = true;
+            MoveTween?.Kill();
             animator.SetTrigger("Retreat");
         }
     }
@@ -674,6 +675,7 @@ public class BossMonkey : MonoBehaviour
     {
         // Each arrival unlocks and runs the chosen behaviour, which later triggers the next
         // RandomRange.
+        MoveTween?.Kill();
         MoveTween = transform.DOLocalMove(new Vector3(DoMovePosX, transform.localPosition.y, DoMovePosZ), behaviourMoveTime).OnComplete(
 
               () =>

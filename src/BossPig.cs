@@ -714,6 +714,7 @@ public class BossPig : MonoBehaviour
         if (!isPlayDieAnimation)
         { 
         isPlayDieAnimation = true;
+        MoveTween?.Kill();
         animator.SetTrigger("Die");
 
         BossRunAwayCountDownText.gameObject.SetActive(false);
