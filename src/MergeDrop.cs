@@ -147,12 +147,11 @@ public class MergeDrop : MonoBehaviour {
             if (isRewrad)
             {
                 DataCtrl.Instance.AllGameClickCount = 0;
-                // The reward is granted in the close callback, and only when a reward or show
-                // callback set isRewrad first.
+                // The reward is granted in the close callback, and only when the reward callback
+                // set isRewrad first.
                 GetCallback(5);
             }
         }, null, () => {
-            isRewrad = true;
             TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", "翻倍领取", "合成超级空投", UIManager._instance.LevelNum);
                 ADManager.Instance.IsPlayingAD = true;
         }, null, 0, null, null, ADID.MergeGifePackage);

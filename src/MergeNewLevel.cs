@@ -139,8 +139,8 @@ public class MergeNewLevel : MonoBehaviour
         {
             TTManager.Instance.TTEventAdRequest(UIManager._instance.LevelNum, "激励视频", "钻石翻倍", "合成获得新角色", UIManager._instance.LevelNum);
         }
-        // isRewrad is cleared before the ad and set by the reward or show callbacks; the close
-        // callback pays only if one of them fired.
+        // isRewrad is cleared before the ad and set by the reward callback; the close callback
+        // pays only if it fired.
         isRewrad = false;
         ADManager.Instance.ShowRewardAd(() =>
         {
@@ -166,7 +166,6 @@ public class MergeNewLevel : MonoBehaviour
         }, null,
         () =>
         {
-            isRewrad = true;
             TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", "钻石翻倍", "合成获得新角色", UIManager._instance.LevelNum);
             ADManager.Instance.IsPlayingAD = true;
         }, null, 0, null, null,

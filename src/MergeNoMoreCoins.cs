@@ -165,8 +165,8 @@ public class MergeNoMoreCoins : MonoBehaviour
                 TTManager.Instance.TTEventAdSend(UIManager._instance.LevelNum, "激励视频", "购买角色", "合成金币不足", UIManager._instance.LevelNum);
             }
             ADManager.Instance.IsPlayingAD = false;
-            // Coins are granted only if the reward or show callback ran; closing the ad early
-            // grants nothing.
+            // Coins are granted only if the reward callback ran; closing the ad early grants
+            // nothing.
             if (isRewrad)
             {
                 DataCtrl.Instance.AllGameClickCount = 0;
@@ -175,7 +175,6 @@ public class MergeNoMoreCoins : MonoBehaviour
         }, null,
         () =>
         {
-            isRewrad = true;
             TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", "购买角色", "合成金币不足", UIManager._instance.LevelNum);
             ADManager.Instance.IsPlayingAD = true;
         }, null, 0, null, null,

@@ -173,7 +173,6 @@ public class MergeSpeedup : MonoBehaviour
         }, null,
         () =>
         {
-            isRewrad = true;
             TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", "加速收益", "合成加速", UIManager._instance.LevelNum);
             ADManager.Instance.IsPlayingAD = true;
         }, null, 0, null, null,

@@ -650,7 +650,6 @@ public class UICharacterList : MonoBehaviour
             }, null,
             () =>
             {
-                isRewarded = true;
                 TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", "看视频购买", "人物商店",
                     UIManager._instance.LevelNum);
                 ADManager.Instance.IsPlayingAD = true;
