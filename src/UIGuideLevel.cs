@@ -263,9 +263,9 @@ public class UIGuideLevel : MonoBehaviour
             null,
             () =>
             {
-                // The show callback also sets isRewrad to true, so the close callback grants the
-                // wingman whether or not the reward callback fired.
-                isRewrad = true;
+                // The show callback clears isRewrad, so the close callback grants the wingman only
+                // if the reward callback fired.
+                isRewrad = false;
                 TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", "使用第一种僚机", "游戏中界面", UIManager._instance.LevelNum);
                 ADManager.Instance.IsPlayingAD = true;
             },
@@ -355,7 +355,7 @@ public class UIGuideLevel : MonoBehaviour
             null,
             () =>
             {
-                isRewrad = true;
+                isRewrad = false;
                 TTManager.Instance.TTEventADShow(UIManager._instance.LevelNum, "激励视频", "使用第二种僚机", "游戏中界面", UIManager._instance.LevelNum);
                 ADManager.Instance.IsPlayingAD = true;
             },

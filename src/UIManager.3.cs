@@ -506,8 +506,8 @@ public partial class UIManager : MonoBehaviour
         
         // The first callback only sets isRewrad. The close callback sends the reward-analytics
         // event and then revives only if isRewrad is set. Any other close path ends the run
-        // through LookTVerror. isRewrad is never cleared in this method, so a reward flag left
-        // over from an earlier ad still counts here.
+        // through LookTVerror. The show callback clears isRewrad, so only a reward earned on this
+        // ad counts.
         ADManager.Instance.ShowRewardAd(() =>
             {
                 isRewrad = true;
@@ -538,7 +538,7 @@ public partial class UIManager : MonoBehaviour
             },null,
             ()=>
             {
-                isRewrad = true;
+                isRewrad = false;
                 TTManager.Instance.TTEventADShow(LevelNum, "激励视频", "看视频复活", model, LevelNum);
                 ADManager.Instance.IsPlayingAD = true;
                 DieReadSecond.Kill();
