@@ -731,9 +731,6 @@ public class EndLessLevel : MonoBehaviour
             else
             {
                 lib = Instantiate(UIRewads.Instance.Libs[index - 1]);
-                // A fresh instance is also enqueued into its pool while it stays in use, so that
-                // pool can later hand out the same object again.
-                LibRefListPool[index - 1].Enqueue(lib);
             }
             float intervalDistance = 0;
             if (i == 0)
