@@ -54,18 +54,16 @@ public partial class UIManager : MonoBehaviour
                 AllRandomLibPrefabs.Add(RandomLibOne[randomLibIDIndex]);//获取难度1中随机生产的一个Lib
                 lastRandom123 = 1;
             }
-            // The two blocks below each add one id, so every pass appends two or three ids, not
-            // one. With temp 1 the pass also falls into both else branches; with temp 2 or 3 it
-            // falls into the other block's else. A tier equal to lastRandom123 is turned into a
-            // coin flip between the other two tiers, which steers away from repeating the tier of
-            // the id just added.
-            if (temp == 2 && lastRandom123 != 2)
+            // One chain, so every pass appends exactly one id. A tier equal to lastRandom123 is
+            // turned into a coin flip between the other two tiers, which steers away from
+            // repeating the tier of the id just added.
+            else if (temp == 2 && lastRandom123 != 2)
             {
                 randomLibIDIndex = UnityEngine.Random.Range(0, RandomLibTwo.Count);
                 AllRandomLibPrefabs.Add(RandomLibTwo[randomLibIDIndex]);
                 lastRandom123 = 2;
             }
-            else
+            else if (temp == 2)
             {
                 int temp2 = UnityEngine.Random.Range(0, 2);
                 if (temp2 == 0)
@@ -81,7 +79,7 @@ public partial class UIManager : MonoBehaviour
                     lastRandom123 = 3;
                 }
             }
-            if (temp == 3 && lastRandom123 != 3)
+            else if (temp == 3 && lastRandom123 != 3)
             {
                 randomLibIDIndex = UnityEngine.Random.Range(0, RandomLibThree.Count);
                 AllRandomLibPrefabs.Add(RandomLibThree[randomLibIDIndex]);
