@@ -300,9 +300,10 @@ public partial class UIManager : MonoBehaviour
                 SuperUIMsg._instance.SuperCurrentDicText.text = ((int)SuperUIMsg._instance.CurrentScore).ToString();
             }
             
-            // Saves MaxScore as the best distance even when CurrentScore is higher. The text above
-            // shows CurrentScore as the max in that case.
-            DataCtrl.Instance.BestDistanceSuper = (int)SuperUIMsg._instance.MaxScore;
+            // The higher of MaxScore and this run's score is saved as the best distance.
+            DataCtrl.Instance.BestDistanceSuper = SuperUIMsg._instance.MaxScore < SuperUIMsg._instance.CurrentScore
+                ? (int)SuperUIMsg._instance.CurrentScore
+                : (int)SuperUIMsg._instance.MaxScore;
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BESTDISTANCESUPER, DataCtrl.Instance.BestDistanceSuper);
             ELVOFENGameManager.Instance.PostSuperScoreToLeaderboard(DataCtrl.Instance.BestDistanceSuper);
             
