@@ -57,14 +57,14 @@ public class AmmoSelection : MonoBehaviour {
 
 
     /// <summary>
-    /// The items are built only once. Later openings only refresh them, which assumes AmmoLists
-    /// keeps its size.
+    /// The items are built once; a build cut short by closing the panel goes on at the next
+    /// opening. Later openings only refresh them, which assumes AmmoLists keeps its size.
     /// </summary>
     IEnumerator LoadList()
     {
-        if (ammoScrollParent.childCount == 0)
+        if (ammoScrollParent.childCount < DataCtrl.Instance.AmmoLists.Count)
         {
-            for (int i = 0; i < DataCtrl.Instance.AmmoLists.Count; i++)
+            for (int i = ammoScrollParent.childCount; i < DataCtrl.Instance.AmmoLists.Count; i++)
             {
                 var go = GameObject.Instantiate(ammoItem);
                 go.transform.SetParent(ammoScrollParent);

@@ -226,12 +226,12 @@ public class UICharacterList : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds the list only the first time, while the gem scroll view has no children. Later
-    /// openings reuse the items and only refresh them.
+    /// Builds the list the first time, and goes on with a build cut short by closing the panel.
+    /// Later openings reuse the items and only refresh them.
     /// </summary>
     IEnumerator LoadList()
     {
-        if (scrollStoneParent.childCount == 0)
+        if (allItems.Count < DataCtrl.Instance.CharacterLists.Count)
         {
             if (DataCtrl.Instance.UserGuideDone)
             {
@@ -243,10 +243,9 @@ public class UICharacterList : MonoBehaviour
             }
             
             UpdateDesc(DataCtrl.Instance.SelectedCharacter, true);
-            allItems.Clear();
             // There is one item per entry in CharacterLists, in list order. The item's index i is
             // also its index in allItems, which is why allItems[id] can be used later.
-            for (int i = 0; i < DataCtrl.Instance.CharacterLists.Count; i++)
+            for (int i = allItems.Count; i < DataCtrl.Instance.CharacterLists.Count; i++)
             {
                 GameObject go = Instantiate<GameObject>(item);
                 var unlockType = DataCtrl.Instance.GetMergeUnlockType(DataCtrl.Instance.CharacterLists[i].unlockedType);
