@@ -201,14 +201,12 @@ public class boss : MonoBehaviour
 
         if (hpCurrent != null)
         {
-            float value = hpCurrent.fillAmount;
-            hpCurrent.fillAmount = Mathf.Lerp(value, fillAmount, Time.deltaTime * 10);
+            hpCurrent.fillAmount = fillAmount;
         }
 
         if (hpGradient != null)
         {
-            float total = hpGradient.fillAmount;
-            hpGradient.fillAmount = Mathf.Lerp(total, fillAmount, Time.deltaTime * 5);
+            hpGradient.fillAmount = fillAmount;
         }
     }
 
@@ -715,6 +713,7 @@ public class boss : MonoBehaviour
                 DeadEffect();
                 isAttack = false;
                 BossDie.Kill();
+                transform.DOKill();
                 HpManager._instance.BossDieUI();
             }
         }
@@ -775,6 +774,7 @@ public class boss : MonoBehaviour
                 DeadEffect();
                 isAttack = false;
                 BossDie.Kill();
+                transform.DOKill();
                 HpManager._instance.BossDieUI();
             }
         }
@@ -1003,6 +1003,7 @@ public class boss : MonoBehaviour
             DeadEffect();
             isAttack = false;
             BossDie.Kill();
+            transform.DOKill();
             HpManager._instance.BossDieUI();
         }
     }
@@ -1028,6 +1029,7 @@ public class boss : MonoBehaviour
             DeadEffect();
             isAttack = false;
             BossDie.Kill();
+            transform.DOKill();
             HpManager._instance.BossDieUI();
         }
     }

@@ -616,6 +616,7 @@ public class BossPig : MonoBehaviour
                 }
             }
         }
+        MoveTween?.Kill();
         MoveTween = transform.DOLocalMove(new Vector3(DoMovePosX, transform.localPosition.y, DoMovePosZ), time).OnComplete(() => {
             MovedCount++;
             moveComplete();
@@ -713,6 +714,7 @@ public class BossPig : MonoBehaviour
         if (!isPlayDieAnimation)
         { 
         isPlayDieAnimation = true;
+        MoveTween?.Kill();
         animator.SetTrigger("Die");
 
         BossRunAwayCountDownText.gameObject.SetActive(false);

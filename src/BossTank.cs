@@ -617,6 +617,7 @@ public class BossTank : MonoBehaviour
 
     private void DoMove()
     {
+        MoveTween?.Kill();
         MoveTween = transform.DOLocalMove(new Vector3(DoMovePosX, transform.localPosition.y, DoMovePosZ), behaviourMoveTime).OnComplete(() => { moveComplete(); });
     }
 
@@ -971,6 +972,7 @@ public class BossTank : MonoBehaviour
     private void DieResetAllBehaviour()
     {
         StopAllCoroutines();
+        MoveTween?.Kill();
         ShootTips.transform.gameObject.SetActive(false);
         xuliEffect.transform.gameObject.SetActive(false);
         shootEffect.transform.gameObject.SetActive(false);

@@ -49,6 +49,7 @@ public class PLaneBoss : MonoBehaviour {
     public Color Five;
     public Color Six;
     public Material[] bossMaterialSelf;
+    private Color[] bossMaterialSelfColors;
 
     //boss的单层血量
     public int singleLayerHP = 30;
@@ -358,6 +359,39 @@ public class PLaneBoss : MonoBehaviour {
         _instance = this;
     }
 
+    void OnDisable()
+    {
+        if (bossMaterialSelfColors != null)
+        {
+            for (int i = 0; i < bossMaterialSelf.Length; i++)
+            {
+                bossMaterialSelf[i].color = bossMaterialSelfColors[i];
+            }
+        }
+    }
+
+    private void SaveBossMaterialSelf()
+    {
+        if (bossMaterialSelfColors != null)
+        {
+            return;
+        }
+        bossMaterialSelfColors = new Color[bossMaterialSelf.Length];
+        for (int i = 0; i < bossMaterialSelf.Length; i++)
+        {
+            bossMaterialSelfColors[i] = bossMaterialSelf[i].color;
+        }
+    }
+
+    private IEnumerator RestoreBossMaterialSelf()
+    {
+        yield return new WaitForSeconds(0.1f);
+        for (int i = 0; i < bossMaterialSelf.Length; i++)
+        {
+            bossMaterialSelf[i].color = bossMaterialSelfColors[i];
+        }
+    }
+
     void Start()
     {
         TextAsset textAsset = Resources.Load("PLaneBossJson/PLaneBossList") as TextAsset;
@@ -507,9 +541,8 @@ public class PLaneBoss : MonoBehaviour {
     #region 更新UI
 
     /// <summary>
-    /// The bar is driven by totalHP, not CurrentHP. The fill eases toward its target: the front
-    /// image moves at rate 10 and the trailing gradient at rate 5, so the gradient lags behind and
-    /// shows the damage just taken.
+    /// The bar is driven by totalHP, not CurrentHP. On each hit both images are set to the share of
+    /// health left.
     /// </summary>
     void UpdateUI()
     {
@@ -542,14 +575,12 @@ public class PLaneBoss : MonoBehaviour {
 
         if (hpCurrent != null)
         {
-            float currentfillAmount = hpCurrent.fillAmount;
-            hpCurrent.fillAmount = Mathf.Lerp(currentfillAmount, newFillAmount, Time.deltaTime * 10f);
+            hpCurrent.fillAmount = newFillAmount;
         }
 
         if (hpGradient != null)
         {
-            float currentfillAmount = hpGradient.fillAmount;
-            hpGradient.fillAmount = Mathf.Lerp(currentfillAmount, newFillAmount, Time.deltaTime * 5f);
+            hpGradient.fillAmount = newFillAmount;
         }
     }
 
@@ -1741,10 +1772,12 @@ public class PLaneBoss : MonoBehaviour {
 
                         // This writes white into the material assets themselves, so every renderer
                         // that shares them turns white too.
+                        SaveBossMaterialSelf();
                         for (int i = 0; i < bossMaterialSelf.Length; i++)
                         {
                             bossMaterialSelf[i].color = new Color(1f, 1f, 1f);
                         }
+                        StartCoroutine(RestoreBossMaterialSelf());
 
                         // The bullet is disabled rather than destroyed.
                         collision.transform.gameObject.SetActive(false);
@@ -1864,10 +1897,12 @@ public class PLaneBoss : MonoBehaviour {
 
                     GameManager._instance.BiaoXue(GameManager._instance.UseSkillReduceBossHp(), gameObject.transform);
 
+                    SaveBossMaterialSelf();
                     for (int i = 0; i < bossMaterialSelf.Length; i++)
                     {
                         bossMaterialSelf[i].color = new Color(1f, 1f, 1f);
                     }
+                    StartCoroutine(RestoreBossMaterialSelf());
 
                     collision.transform.gameObject.SetActive(false);
 

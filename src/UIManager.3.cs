@@ -300,9 +300,10 @@ public partial class UIManager : MonoBehaviour
                 SuperUIMsg._instance.SuperCurrentDicText.text = ((int)SuperUIMsg._instance.CurrentScore).ToString();
             }
             
-            // Saves MaxScore as the best distance even when CurrentScore is higher. The text above
-            // shows CurrentScore as the max in that case.
-            DataCtrl.Instance.BestDistanceSuper = (int)SuperUIMsg._instance.MaxScore;
+            // The higher of MaxScore and this run's score is saved as the best distance.
+            DataCtrl.Instance.BestDistanceSuper = SuperUIMsg._instance.MaxScore < SuperUIMsg._instance.CurrentScore
+                ? (int)SuperUIMsg._instance.CurrentScore
+                : (int)SuperUIMsg._instance.MaxScore;
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BESTDISTANCESUPER, DataCtrl.Instance.BestDistanceSuper);
             ELVOFENGameManager.Instance.PostSuperScoreToLeaderboard(DataCtrl.Instance.BestDistanceSuper);
             
@@ -506,8 +507,8 @@ public partial class UIManager : MonoBehaviour
         
         // The first callback only sets isRewrad. The close callback sends the reward-analytics
         // event and then revives only if isRewrad is set. Any other close path ends the run
-        // through LookTVerror. isRewrad is never cleared in this method, so a reward flag left
-        // over from an earlier ad still counts here.
+        // through LookTVerror. The show callback clears isRewrad, so only a reward earned on this
+        // ad counts.
         ADManager.Instance.ShowRewardAd(() =>
             {
                 isRewrad = true;
@@ -538,7 +539,7 @@ public partial class UIManager : MonoBehaviour
             },null,
             ()=>
             {
-                isRewrad = true;
+                isRewrad = false;
                 TTManager.Instance.TTEventADShow(LevelNum, "激励视频", "看视频复活", model, LevelNum);
                 ADManager.Instance.IsPlayingAD = true;
                 DieReadSecond.Kill();
