@@ -721,14 +721,14 @@ public partial class UIManager : MonoBehaviour
     GameObject LastObj;
 
     #region 减少boss闪烁bug
-#if false // duplicates inSceneLibs and StartNum (= 7) in UIManager.8.cs (those are built)
+#if false // duplicates inSceneLibs and StartNum (= 7) in UIManager.ABTestCourse.cs (those are built)
     public Stack<GameObject> inSceneLibs = new Stack<GameObject>();
     public int StartNum;
 #endif
     #endregion
 
     #region ABTEST对应库ID
-#if false // duplicates AllRandomLibPrefabs and AllRandomLibPrefabsDistance in UIManager.8.cs (those are built)
+#if false // duplicates AllRandomLibPrefabs and AllRandomLibPrefabsDistance in UIManager.ABTestCourse.cs (those are built)
     public List<int> AllRandomLibPrefabs=new List<int>();
     public List<int> AllRandomLibPrefabsDistance=new List<int>();
 #endif
