@@ -1,5 +1,5 @@
 // The host: does Unity's part. It holds the scene list (Scenes.cs), starts the time and ad-config
-// server stand-in, points the game's URLs at it, loads scene 0 and runs the commands of shared/PLAN.md.
+// server stand-in, points the game's URLs at it, loads scene 0 and runs the commands that README.md lists.
 using System;
 using System.Globalization;
 using System.Reflection;

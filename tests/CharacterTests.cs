@@ -1,4 +1,4 @@
-// Characters and weapons (jobs J17-J25): the character store, equip, video unlock, random buy, upgrade,
+// Characters and weapons: the character store, equip, video unlock, random buy, upgrade,
 // milestone unlocks, trial, ammo and the car carousel, each driven from its entry; then the unlock
 // conditions and the upgrade price.
 using System.Linq;

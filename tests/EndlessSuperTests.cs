@@ -1,4 +1,4 @@
-// The Endless (night) and Super runs and their results, pause and the reward chest (jobs J49-J54), each
+// The Endless (night) and Super runs and their results, pause and the reward chest, each
 // driven from its entry on the host; then the battery volume rules and the Super reward tiers.
 using System.Linq;
 using System.Numerics;

@@ -1,4 +1,4 @@
-// The guides, the legacy panels and the admin panel (jobs J55-J60): the new-player tutorial, the mode
+// The guides, the legacy panels and the admin panel: the new-player tutorial, the mode
 // intro tips, the skill tutorial on level 2, the legacy achievement panel, the legacy online earnings and
 // the admin panel behind its tap code, each driven from its entry on the host.
 using System.Globalization;

@@ -1,4 +1,4 @@
-// The menu jobs (issue 5): offline earnings, the reward popup, free currency, sign-in, daily tasks,
+// The menu jobs: offline earnings, the reward popup, free currency, sign-in, daily tasks,
 // achievements, the prize wheel, mode tickets, clean-screen bombs, leaderboard and settings; then the
 // rules they rest on (sign-in day, offline time, the wheel's draw, achievement progress).
 using System;

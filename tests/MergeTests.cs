@@ -1,4 +1,4 @@
-// The merge-idle board (jobs J26-J36): buy, merge, recycle, crates, new level, shop, buffs, speed-up,
+// The merge-idle board: buy, merge, recycle, crates, new level, shop, buffs, speed-up,
 // UFO and auto-merge, each driven from its entry on the host; then the price, level-up and income rules.
 using System.Globalization;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The normal and boss runs (jobs J38-J48): start a level from the mode's button, play its track (auto-fire,
+// The normal and boss runs: start a level from the mode's button, play its track (auto-fire,
 // steering, pickups, skill, wingman, clean-screen bomb), win or fight its boss, take the reward, revive
 // or give up; each driven on the host from its entry. Then the rules: the level layouts, the boss
 // put-off after repeated deaths and the reward arithmetic.
