@@ -30,7 +30,7 @@ public class MergeItemPool : MonoBehaviour {
 
        for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(mergeItem);
+            GameObject obj = Instantiate(mergeItem);
             obj.transform.SetParent(gameObject.transform);
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localScale = Vector3.one;
@@ -38,7 +38,7 @@ public class MergeItemPool : MonoBehaviour {
             obj.SetActive(false);
             pooledObjects.Add(obj);
 
-            GameObject obj1 = (GameObject)Instantiate(mergeSmallBoxItem);
+            GameObject obj1 = Instantiate(mergeSmallBoxItem);
             obj1.transform.SetParent(gameObject.transform);
             obj1.transform.localPosition = Vector3.zero;
             obj1.transform.localScale = Vector3.one;
@@ -46,7 +46,7 @@ public class MergeItemPool : MonoBehaviour {
             obj1.SetActive(false);
             pooledSmallObjects.Add(obj1);
 
-            GameObject obj2 = (GameObject)Instantiate(mergeBigBoxItem);
+            GameObject obj2 = Instantiate(mergeBigBoxItem);
             obj2.transform.SetParent(gameObject.transform);
             obj2.transform.localPosition = Vector3.zero;
             obj2.transform.localScale = Vector3.one;
@@ -83,7 +83,7 @@ public class MergeItemPool : MonoBehaviour {
         if (!lockPoolSize)
         {
             // Made when the pool is full; it is returned active and at pos.
-            GameObject obj = (GameObject)Instantiate(mergeItem);
+            GameObject obj = Instantiate(mergeItem);
             obj.transform.SetParent(gameObject.transform);
             obj.transform.localPosition = pos;
             obj.transform.localScale = Vector3.one;
@@ -113,7 +113,7 @@ public class MergeItemPool : MonoBehaviour {
 
         if (!lockPoolSize)
         {
-            GameObject obj = (GameObject)Instantiate(mergeSmallBoxItem);
+            GameObject obj = Instantiate(mergeSmallBoxItem);
             obj.transform.SetParent(gameObject.transform);
             obj.transform.localPosition = pos;
             obj.transform.localScale = Vector3.one;
@@ -142,7 +142,7 @@ public class MergeItemPool : MonoBehaviour {
 
         if (!lockPoolSize)
         {
-            GameObject obj = (GameObject)Instantiate(mergeBigBoxItem);
+            GameObject obj = Instantiate(mergeBigBoxItem);
             obj.transform.SetParent(gameObject.transform);
             obj.transform.localPosition = pos;
             obj.transform.localScale = Vector3.one;
