@@ -779,8 +779,8 @@ public class boss : MonoBehaviour
             }
         }
 
-        // Runs after every collision, including ones that are not hits, so the bar keeps easing
-        // toward its target.
+        // Runs after every collision, including ones that are not hits, and sets the bar to the
+        // health left.
         UpdateUI();
     }
 
