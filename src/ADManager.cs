@@ -104,7 +104,7 @@ public class ADManager
         CSJSDKManager.instance.PlayStateSuccessEvent = show;
         CSJSDKManager.instance.PlayStateFailedEvent = error;
         CSJSDKManager.instance.PlayStateEndEvent = compelte;
-        CSJSDKManager.instance.showAD((int)gameSlotId);
+        CSJSDKManager.instance.showAD((long)gameSlotId);
     }
 
     void LoadFullScreenVideoAd(System.Action loadSuccess, System.Action<int> loadError = null, System.Action loadInCached = null)

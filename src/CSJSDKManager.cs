@@ -54,7 +54,7 @@ public class CSJSDKManager : MonoBehaviour
     }
 
 
-    public void showAD(int gameSlotId)
+    public void showAD(long gameSlotId)
     {
         if (this._ajc != null)
         {

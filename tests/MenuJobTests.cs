@@ -48,7 +48,13 @@ public class MenuJobTests
         Assert.True(earned > 0);
         Assert.Equal("X" + MergeUtils.Instance.ConvertBigIntToString(earned), offline.coinsText.text);
         BigInteger before = DataCtrl.Instance.CoinsAmount;
-        Play.Run("tap UIOffline.OnBtnDouble", "wait 1");
+        System.IO.TextWriter stdout = Console.Out;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        Console.SetOut(log);
+        try { Play.Run("tap UIOffline.OnBtnDouble", "wait 1"); }
+        finally { Console.SetOut(stdout); }
+        // The SDK is asked for the offline slot whole, and reports the reward on that slot.
+        Assert.Contains("广告奖励发放 " + (long)ADID.Offline, log.ToString());
         Assert.Equal(before + earned * 3, DataCtrl.Instance.CoinsAmount);
         Assert.False(offline.gameObject.activeSelf);
         Assert.Equal(DataCtrl.Instance.TimeNow, DataCtrl.Instance.LoginTime);
