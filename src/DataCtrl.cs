@@ -1226,7 +1226,7 @@ public class DataCtrl
             if (!string.IsNullOrEmpty(fetchSkillTextVersion))
             {
                 Instance.GameSkillTextVersion = (GameSkillTextVersion)int.Parse(fetchSkillTextVersion);
-                Instance.WriteUserLocalIntData(DataObject.ENDLESSLISTVERSION, (int)Instance.GameSkillTextVersion);
+                Instance.WriteUserLocalIntData(DataObject.SKILLTEXTVERSION, (int)Instance.GameSkillTextVersion);
                 Debug.Log("ConfigABData 保存取到版本 fetchSkillTextVersion" + fetchSkillTextVersion);
             }
         }
@@ -1260,7 +1260,7 @@ public class DataCtrl
             if (!string.IsNullOrEmpty(fetchQuaVersion))
             {
                 Instance.GameQuaVersion = (GameQuaVersion)int.Parse(fetchQuaVersion);
-                Instance.WriteUserLocalIntData(DataObject.ENDLESSLISTVERSION, (int)Instance.GameQuaVersion);
+                Instance.WriteUserLocalIntData(DataObject.QUAVERSION, (int)Instance.GameQuaVersion);
                 Debug.Log("ConfigABData 保存取到版本 fetchQuaVersion" + fetchQuaVersion);
             }
         }

@@ -11,6 +11,7 @@ public class BootTests
         Play.Run("wait 3");
         Assert.Equal(1, SceneManager.ActiveSceneIndex);
         Assert.True(((SdkCtrl)GameHost.Find("SdkCtrl")).PrivacyTipUI.activeSelf);
+        Play.Run("tap SdkCtrl.ABConfigFetched {\"endlesslistversion\":\"2\",\"skilltextversion\":\"1\",\"quaversion\":\"1\"}");
         Play.Run("click AcceptButton", "wait 3");
         Assert.Equal(2, SceneManager.ActiveSceneIndex);
         Assert.Equal(1, PlayerPrefs.GetInt("UserPrivacy"));
@@ -24,6 +25,10 @@ public class BootTests
         Assert.True(sdk.StartgameButton.activeSelf);
         Play.Run("click StartgameButton", "wait 1");
         Assert.Equal(2, SceneManager.ActiveSceneIndex);
+        // Each version the remote config gave is kept under its own key.
+        Assert.Equal(GameLoadEndlessListVersion.version130Now, DataCtrl.Instance.EndlessListVersion);
+        Assert.Equal(GameSkillTextVersion.veersionnew, DataCtrl.Instance.GameSkillTextVersion);
+        Assert.Equal(GameQuaVersion.versinoNew, DataCtrl.Instance.GameQuaVersion);
         Play.Clean();
     }
 }
