@@ -1,6 +1,7 @@
 using LitJson;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Numerics;
 using UnityEngine;
@@ -1473,9 +1474,7 @@ public class DataCtrl
             stageModleAnalysis.score_coin = int.Parse(readData[7]);
             stageModleAnalysis.score_dazhao = int.Parse(readData[8]);
             stageModleAnalysis.score_box = int.Parse(readData[9]);
-            // float.Parse follows the current culture, so decimal points in these tables depend on
-            // the device locale.
-            stageModleAnalysis.pingfenxishu = float.Parse(readData[10]);
+            stageModleAnalysis.pingfenxishu = float.Parse(readData[10], CultureInfo.InvariantCulture);
             InitData.stageData.StageList.Add(stageModleAnalysis);
         }
         TextAsset sceneCombiniationListJson = Resources.Load("StageJson/SceneCombiniationListJson") as TextAsset;
@@ -1536,8 +1535,8 @@ public class DataCtrl
             SkillValueModle SkillValueModleAnalysis;
             SkillValueModleAnalysis.id = int.Parse(readData[0]);
             SkillValueModleAnalysis.skillname = readData[1];
-            SkillValueModleAnalysis.attackcoefficient = float.Parse(readData[2]);
-            SkillValueModleAnalysis.BossAttack = float.Parse(readData[3]);
+            SkillValueModleAnalysis.attackcoefficient = float.Parse(readData[2], CultureInfo.InvariantCulture);
+            SkillValueModleAnalysis.BossAttack = float.Parse(readData[3], CultureInfo.InvariantCulture);
             InitData.SkillValueData.SkillValueList.Add(SkillValueModleAnalysis);
         }
 
@@ -1796,22 +1795,22 @@ public class DataCtrl
             cl.descEn = arrContent[12];
             cl.chargerate = int.Parse(arrContent[13]);
             cl.chargerate_ex = int.Parse(arrContent[14]);
-            cl.powertime = float.Parse(arrContent[15]);
-            cl.bullet_throwforce = float.Parse(arrContent[16]);
-            cl.bullet_force_ex = float.Parse(arrContent[17]);
-            cl.Bullet_fadetime = float.Parse(arrContent[18]);
-            cl.Bullet_generation = float.Parse(arrContent[19]);
-            cl.shoot_frenquency_ex = float.Parse(arrContent[20]);
-            cl.move_speed = float.Parse(arrContent[21]);
-            cl.move_speed_ex = float.Parse(arrContent[22]);
-            cl.follow_speed = float.Parse(arrContent[23]);
-            cl.follow_speed_ex = float.Parse(arrContent[24]);
-            cl.bullet_range = float.Parse(arrContent[25]);
-            cl.bullet_range_ex = float.Parse(arrContent[26]);
-            cl.hit_range = float.Parse(arrContent[27]);
-            cl.hit_range_ex = float.Parse(arrContent[28]);
-            cl.ATK = float.Parse(arrContent[29]);
-            cl.ATK_ex = float.Parse(arrContent[30]);
+            cl.powertime = float.Parse(arrContent[15], CultureInfo.InvariantCulture);
+            cl.bullet_throwforce = float.Parse(arrContent[16], CultureInfo.InvariantCulture);
+            cl.bullet_force_ex = float.Parse(arrContent[17], CultureInfo.InvariantCulture);
+            cl.Bullet_fadetime = float.Parse(arrContent[18], CultureInfo.InvariantCulture);
+            cl.Bullet_generation = float.Parse(arrContent[19], CultureInfo.InvariantCulture);
+            cl.shoot_frenquency_ex = float.Parse(arrContent[20], CultureInfo.InvariantCulture);
+            cl.move_speed = float.Parse(arrContent[21], CultureInfo.InvariantCulture);
+            cl.move_speed_ex = float.Parse(arrContent[22], CultureInfo.InvariantCulture);
+            cl.follow_speed = float.Parse(arrContent[23], CultureInfo.InvariantCulture);
+            cl.follow_speed_ex = float.Parse(arrContent[24], CultureInfo.InvariantCulture);
+            cl.bullet_range = float.Parse(arrContent[25], CultureInfo.InvariantCulture);
+            cl.bullet_range_ex = float.Parse(arrContent[26], CultureInfo.InvariantCulture);
+            cl.hit_range = float.Parse(arrContent[27], CultureInfo.InvariantCulture);
+            cl.hit_range_ex = float.Parse(arrContent[28], CultureInfo.InvariantCulture);
+            cl.ATK = float.Parse(arrContent[29], CultureInfo.InvariantCulture);
+            cl.ATK_ex = float.Parse(arrContent[30], CultureInfo.InvariantCulture);
             cl.level_max = int.Parse(arrContent[31]);
             cl.lvup_price = int.Parse(arrContent[32]);
             cl.lvuprate = int.Parse(arrContent[33]);
@@ -1873,9 +1872,9 @@ public class DataCtrl
             am.nameCn = arrContent[2];
             am.descCn = arrContent[3];
             am.ATK = int.Parse(arrContent[4]);
-            am.Bullet_generation = float.Parse(arrContent[5]);
-            am.Bullet_fadetime = float.Parse(arrContent[6]);
-            am.bullet_throwforce = float.Parse(arrContent[7]);
+            am.Bullet_generation = float.Parse(arrContent[5], CultureInfo.InvariantCulture);
+            am.Bullet_fadetime = float.Parse(arrContent[6], CultureInfo.InvariantCulture);
+            am.bullet_throwforce = float.Parse(arrContent[7], CultureInfo.InvariantCulture);
 
             am.character_hp = int.Parse(arrContent[8]);
 
@@ -1945,9 +1944,9 @@ public class DataCtrl
             string[] arrContent = arrValueProps[i].Split(',');
             SmallBatteryList sb;
             sb.id = int.Parse(arrContent[0]);
-            sb.power = float.Parse(arrContent[1]);
+            sb.power = float.Parse(arrContent[1], CultureInfo.InvariantCulture);
             sb.cost = int.Parse(arrContent[2]);
-            sb.distanceone = float.Parse(arrContent[3]);
+            sb.distanceone = float.Parse(arrContent[3], CultureInfo.InvariantCulture);
             SmallBatteryLists.Add(sb);
         }
 
@@ -1962,9 +1961,9 @@ public class DataCtrl
             string[] arrContent = arrValueProps[i].Split(',');
             BigBatteryList bb;
             bb.id = int.Parse(arrContent[0]);
-            bb.power = float.Parse(arrContent[1]);
+            bb.power = float.Parse(arrContent[1], CultureInfo.InvariantCulture);
             bb.cost = int.Parse(arrContent[2]);
-            bb.distancetwo = float.Parse(arrContent[3]);
+            bb.distancetwo = float.Parse(arrContent[3], CultureInfo.InvariantCulture);
             BigBatteryLists.Add(bb);
         }
     }
@@ -1978,7 +1977,7 @@ public class DataCtrl
             string[] arrContent = arrValueProps[i].Split(',');
             MeteoritesRewardList cp;
             cp.id = int.Parse(arrContent[0]);
-            cp.ratio = float.Parse(arrContent[1]);
+            cp.ratio = float.Parse(arrContent[1], CultureInfo.InvariantCulture);
             cp.cost = int.Parse(arrContent[2]);
             MeteoritesRewardLists.Add(cp);
         }
@@ -2011,10 +2010,10 @@ public class DataCtrl
             cs.id = int.Parse(arrContent[0]);
             cs.quality = int.Parse(arrContent[1]);
             cs.type = int.Parse(arrContent[2]);
-            cs.parm = float.Parse(arrContent[3]);
+            cs.parm = float.Parse(arrContent[3], CultureInfo.InvariantCulture);
             cs.perEnergy = int.Parse(arrContent[4]);
             cs.fullEnergy = int.Parse(arrContent[5]);
-            cs.skillTime = float.Parse(arrContent[6]);
+            cs.skillTime = float.Parse(arrContent[6], CultureInfo.InvariantCulture);
             cs.skillRange = int.Parse(arrContent[7]);
 
             CharacterSkillLists.Add(cs);
@@ -2032,7 +2031,7 @@ public class DataCtrl
             pl.id = int.Parse(arrContent[0]);
             pl.desc = arrContent[1];
             pl.num = int.Parse(arrContent[2]);
-            pl.weight = float.Parse(arrContent[3]);
+            pl.weight = float.Parse(arrContent[3], CultureInfo.InvariantCulture);
             pl.tip = arrContent[4];
 
             PrizeWheelLists.Add(pl);
@@ -2064,7 +2063,7 @@ public class DataCtrl
             cs.uiIncomeDuration = int.Parse(arrContent[2]);
             cs.exactIncome = BigInteger.Parse(arrContent[3].Trim());
             cs.firstCost = BigInteger.Parse(arrContent[4].Trim());
-            cs.costRate = float.Parse(arrContent[5]);
+            cs.costRate = float.Parse(arrContent[5], CultureInfo.InvariantCulture);
             cs.coinsUnlockLevel = int.Parse(arrContent[6]);
             cs.adUnlockLevel = int.Parse(arrContent[7]);
             cs.stoneUnlockLevel = int.Parse(arrContent[8]);
@@ -2180,7 +2179,7 @@ public class DataCtrl
             OfflineList cs;
             cs.leftTime = int.Parse(arrContent[0]);
             cs.rightTime = int.Parse(arrContent[1]);
-            cs.rate = float.Parse(arrContent[2]);
+            cs.rate = float.Parse(arrContent[2], CultureInfo.InvariantCulture);
 
             OfflineLists.Add(cs);
         }

@@ -97,9 +97,18 @@ public class DataLoaderTests
     [Fact]
     public void TablesSkipTheirHeaderAndGroupAchievementsByAdjacentType()
     {
-        Play.Fresh();
-        Play.Run("wait 2");
+        // A device whose locale writes decimals with a comma reads the tables' points all the same.
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Play.Fresh();
+            Play.Run("wait 2");
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
         DataCtrl data = DataCtrl.Instance;
+        Assert.Equal(0.3f, data.CharacterLists[0].Bullet_generation);
+        Assert.Equal(0.3f, data.AmmoLists[0].Bullet_generation);
         Assert.Equal(7, data.SignAwards.Count);
         Assert.Equal(6, data.AchievementLists.Count);
         foreach (var track in data.AchievementLists)
