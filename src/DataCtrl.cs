@@ -3109,7 +3109,7 @@ public class DataCtrl
                 for (int j = 0; j < br.weight; j++)
                 {
                     ranWeightArray.Add(i);
-                    randomWeight += i;
+                    randomWeight += 1;
                 }
             }
         }
@@ -3130,12 +3130,12 @@ public class DataCtrl
         }
         else
         {
-            // The roll subtracts pool entries in order until it reaches 0 or below. That entry's
-            // number minus 1 is the reward index.
-            int randomVal = UnityEngine.Random.Range(1, randomWeight - 1);
+            // The roll picks one pool entry, each row holding as many entries as its weight. That
+            // entry's number minus 1 is the reward index.
+            int randomVal = UnityEngine.Random.Range(1, randomWeight + 1);
             for (int i = 0; i < ranWeightArray.Count; i++)
             {
-                randomVal -= ranWeightArray[i];
+                randomVal -= 1;
                 if (randomVal <= 0)
                 {
                     index = ranWeightArray[i] - 1;
@@ -3194,9 +3194,11 @@ public class DataCtrl
             resScoreTwo = 0;
         }
         int resSocreOne = 0;
-        // This band is not clamped at 0, so a score under the tier 1 threshold gives a negative
-        // share. Integer division truncates it toward zero.
         resSocreOne = score - resScore - resScoreTwo - CommonData.superRewardCoins1[0];
+        if (resSocreOne <= 0)
+        {
+            resSocreOne = 0;
+        }
         rewardCoins = resScore / CommonData.superRewardCoins3[1] + resScoreTwo / CommonData.superRewardCoins2[1] + resSocreOne / CommonData.superRewardCoins1[1];
         return rewardCoins;
     }

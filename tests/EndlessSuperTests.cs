@@ -242,13 +242,25 @@ public class EndlessSuperRuleTests
 
         // No chest below the first tier; the top tier always drops one, a coin row of BoxRewardList.
         Assert.Empty(data.GetChestDropData(99));
-        int[] parms = data.BoxRewardLists.Where(r => r.type == 1).Select(r => r.parm).ToArray();
-        for (int i = 0; i < 20; i++)
+        // Each coin row drops as often as its weight says.
+        var rows = data.BoxRewardLists.Where(r => r.type == 1).ToList();
+        int[] parms = rows.Select(r => r.parm).ToArray();
+        int[] drops = new int[rows.Count];
+        const int draws = 3000;
+        for (int i = 0; i < draws; i++)
         {
             DropData drop = Assert.Single(data.GetChestDropData(1000));
             Assert.Equal(DropType.COIN, drop.dropType);
             Assert.Contains((int)drop.Amount, parms);
+            drops[System.Array.IndexOf(parms, (int)drop.Amount)]++;
         }
+        double weights = rows.Sum(r => r.weight);
+        for (int i = 0; i < rows.Count; i++)
+            Assert.InRange(drops[i] / (double)draws, rows[i].weight / weights - 0.04, rows[i].weight / weights + 0.04);
+
+        // A score under the first band's threshold earns nothing rather than a debt.
+        data.CommonData.superRewardCoins1[0] = 100;
+        Assert.Equal(0, data.GetSuperRewardCoins(50));
         Play.Clean();
     }
 }
