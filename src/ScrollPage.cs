@@ -27,8 +27,8 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     void Start()
     {
         rect = transform.GetComponent<ScrollRect>();
-        // Pages must exist before CreateIndicator so the dot count matches. Dots are built only
-        // here, and later page changes add none.
+        // Pages must exist before CreateIndicator so the dot count matches. Update builds the dots
+        // again when the page count changes.
         UpdatePages();
         CreateIndicator();       // 创建指示器
     }
@@ -36,7 +36,12 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     void Update()
     {
         // Rebuilt every frame so that showing or hiding children changes the page count.
+        int pageCount = pages.Count;
         UpdatePages();
+        if (pages.Count != pageCount)
+        {
+            CreateIndicator();
+        }
         if (!isDrag && pages.Count > 0)
         {
             rect.horizontalNormalizedPosition = Mathf.Lerp(rect.horizontalNormalizedPosition, targethorizontal, Time.deltaTime * smooting);
@@ -133,6 +138,11 @@ public class ScrollPage : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         float posX = 0;
         if (pages.Count > 0)
         {
+            // The dots of the old page count go first, so the moving dot stays the last child.
+            while (indicatorObj.childCount > 0)
+            {
+                DestroyImmediate(indicatorObj.GetChild(0).gameObject);
+            }
             int res = pages.Count % 2;
             int num = pages.Count / 2;
             if (res == 1)
